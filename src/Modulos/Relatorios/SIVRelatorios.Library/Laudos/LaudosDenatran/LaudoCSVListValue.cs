@@ -1,0 +1,79 @@
+using System;
+using Csla;
+
+namespace SIVRelatorios.Library.Laudos.LaudosDenatran
+{
+	[Serializable()]
+	public class LaudoCSVListValue : NameValueListBase<string, string>
+	{
+		#region  Factory Methods
+
+		private LaudoCSVListValue()
+		{
+		}
+
+		public static LaudoCSVListValue Get()
+		{
+			return DataPortal.Fetch<LaudoCSVListValue>(new FilterCriteria());
+		}
+
+
+		public static LaudoCSVListValue Get(string initialValue)
+		{
+			return DataPortal.Fetch<LaudoCSVListValue>(new FilterCriteria(initialValue));
+		}
+
+		#endregion
+
+		private void DataPortal_Fetch(FilterCriteria criteria)
+		{
+			RaiseListChangedEvents = false;
+
+			using (var cn = new System.Data.SqlClient.SqlConnection(Database.Connection))
+			{
+				using (var cm = cn.CreateCommand())
+				{
+					cn.Open();
+					cm.CommandType = System.Data.CommandType.StoredProcedure;
+					cm.CommandText = "GetTabelaTipoCsvListValue";
+					using (var dr = new Csla.Data.SafeDataReader(cm.ExecuteReader()))
+					{
+						IsReadOnly = false;
+
+						if (criteria.InitialValueEnabled)
+						{
+							Add(new NameValuePair("0", criteria.InitialValue));
+						}
+						while (dr.Read())
+						{
+							Add(new NameValuePair(dr.GetInt32("TipoCSVId").ToString(), dr.GetString("Nome")));
+						}
+						IsReadOnly = true;
+					}
+				}
+			}
+			RaiseListChangedEvents = true;
+		}
+
+		#region Nested type: FilterCriteria
+
+		[Serializable]
+		private class FilterCriteria
+		{
+			public bool InitialValueEnabled = false;
+			public string InitialValue = string.Empty;
+
+			public FilterCriteria(string initialValue)
+			{
+				InitialValue = initialValue;
+				InitialValueEnabled = true;
+			}
+
+			public FilterCriteria()
+			{
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,11 @@
+namespace SIVRelatorios.Library.ART
+{
+    public enum EstadosART
+    {
+        RJ,
+        SC,
+        AL,
+        SP,
+        ES
+    }
+}

@@ -1,0 +1,7 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumSituacaoVeiculo
+    {
+        Aprovado,Reprovado,ND
+    }
+}

@@ -1,0 +1,10 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumTipoLaudoCSV
+    {
+        LD,
+        LG,
+        LS,
+        Todos,
+    }
+}

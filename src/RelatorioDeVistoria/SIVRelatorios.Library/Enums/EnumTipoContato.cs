@@ -1,0 +1,7 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumTipoContato
+    {
+        Condutor, Contratante, Proprietario, Indicacao, NA
+    }
+}

@@ -1,0 +1,8 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumTipoData
+    {
+        Emissao,
+        Vencimento
+    }
+}

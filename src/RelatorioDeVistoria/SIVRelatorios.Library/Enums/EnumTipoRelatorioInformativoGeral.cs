@@ -1,0 +1,13 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumTipoRelatorioInformativoGeral
+    {
+        LaudoGeralSivpp,
+        LaudoGeralSivwin,
+        Denatran,
+        LaudoOnline,
+        InmetroSivpp,
+        InmetroSivwin,
+        Todos
+    }
+}

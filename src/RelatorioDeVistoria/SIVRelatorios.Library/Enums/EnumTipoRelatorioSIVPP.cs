@@ -1,0 +1,11 @@
+namespace SIVRelatorios.Library.Enums
+{
+    public enum EnumTipoRelatorioSIVPP
+    {
+        TODOS,
+        CIV,
+        CIPP,
+        OUTROS,
+        DESCONTAMINACAO
+    }
+}

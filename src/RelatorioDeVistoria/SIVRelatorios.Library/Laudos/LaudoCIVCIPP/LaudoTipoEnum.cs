@@ -1,0 +1,9 @@
+namespace SIVRelatorios.Library.Laudos.LaudoCIVCIPP
+{
+    public enum LaudoTipoEnum
+    {
+        CIV,
+        CIPP,
+        OUTROS,
+    }
+}

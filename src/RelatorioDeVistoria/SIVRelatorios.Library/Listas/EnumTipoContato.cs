@@ -1,0 +1,9 @@
+namespace SIVRelatorios.Library.Listas
+{
+    public enum EnumTipoContato
+    {
+        CLIENTE,
+        PROPRIETÁRIO,
+        CONDUTOR,
+    }
+}

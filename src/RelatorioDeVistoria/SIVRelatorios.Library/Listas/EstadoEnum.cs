@@ -1,0 +1,13 @@
+namespace SIVRelatorios.Library.Listas
+{
+    public enum EstadoEnum
+    {
+        Alagoas,
+        EspiritoSanto,
+        RiodeJaneiro,
+        SantaCatarina,
+        SaoPaulo,
+        Paraná,
+        Outros
+    }
+}

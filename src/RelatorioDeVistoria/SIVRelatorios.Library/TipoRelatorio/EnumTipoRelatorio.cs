@@ -1,0 +1,7 @@
+namespace SIVRelatorios.Library.TipoRelatorio
+{
+    public enum EnumTipoRelatorio
+    {
+        LaudoGeral, Denatran, LaudoOnline, Todos
+    }
+}

@@ -1,0 +1,13 @@
+namespace SIVRelatorios.Library.Views.NaoConformidades
+{
+    public enum NaoConformidade_Tipos
+    {
+        TODOS,
+        CIV,
+        CIPP,
+        DENATRAN,
+        SISLIT,
+        GERAL,
+        INMETRO
+    }
+}

@@ -1,0 +1,335 @@
+/* 
+/////////////////////////////////////////////////////////////////////////////////
+// UMBRELLA RELATÓRIOS - ARQUITETURA BASEADA NO FRAMEWORK CSLA.NET VERSÃO 4.0. //
+/////////////////////////////////////////////////////////////////////////////////
+*/
+
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Collections.Generic;
+using Csla.Data;
+using Csla;
+
+namespace SIVRelatorios.Library.Views.FechamentoCaixaPorServico
+{
+	/// <summary>
+	/// Item 4.1 do Menu de Relatórios - Filha do List Parent 
+    /// FechamentoCaixaPorServico_View da Base do 
+    /// Site de Relatórios.
+	/// Leiaute = SivWin/Financeiro/FechamentoCaixaPorServico/FechamentoCaixaPorServico.xml
+	/// DataGridView = SivWin/Financeiro/FechamentoCaixaPorServico/FechamentoCaixaPorServicoRDLC.rdlc
+	/// </summary>
+	public class FechamentoCaixaPorServicoSivWinViewChild : BusinessBase<FechamentoCaixaPorServicoSivWinViewChild>
+    {
+        #region Atributos
+
+        private int _numeroOrdemServico;
+        private string _tipoServico = string.Empty;
+        private int _situacao;
+        private DateTime _aberturaDataHora;
+        private string _marcaModelo = string.Empty;
+        private string _placa = string.Empty;
+        private string _chassi = string.Empty;
+        private string _indicacao = string.Empty;
+        private string _ordemServicoEmitidoUsuarioNome = string.Empty;
+        private decimal _valorLiquidoServico;
+        private decimal _valorBrutoServico;
+        private string _tipoVeiculo = string.Empty;
+        private string _portariaInmetro = string.Empty;
+        private string _tipoCsvNome = string.Empty;
+        private string _numeroNFSE = string.Empty;
+        private int _numeroNotaFiscal = 0;
+
+        #endregion
+
+        #region Atributos Públicos
+
+        public int NumeroOrdemServico
+        {
+            get { return _numeroOrdemServico; }
+        }
+
+        /// <summary>
+        /// Retorna a ordem de servico com 6 digitos.
+        /// </summary>
+        public string NumeroOrdemServicoString
+        {
+            get { return _numeroOrdemServico.ToString().PadLeft(6,'0'); }
+        }
+        
+        /// <summary>
+        /// Retorna tipo servico - caso seja vazio retorna '-' para o relatorio.
+        /// </summary>
+        public string TipoServico
+        {
+            get 
+            {
+                if (_tipoServico.Equals(string.Empty))
+                {
+                    _tipoServico = "-";
+                }
+
+                return _tipoServico; 
+            }
+        }
+
+        public int Situacao
+        {
+            get { return _situacao; }
+        }
+
+        public bool Cancelado
+        {
+            get 
+            {
+                if (_situacao == 2) // serviço cancelado
+                {
+                    return true;
+                }
+
+                return false;
+            }
+        }
+
+        public string DataAbertura
+        {
+            get { return _aberturaDataHora.ToString("dd/MM/yyyy"); }
+        }
+
+        /// <summary>
+        /// Retorna MarcaModelo - caso seja vazio retorna '-' para o relatorio.
+        /// </summary>
+        public string MarcaModelo
+        {
+            get 
+            {
+                if (string.IsNullOrEmpty(_marcaModelo))
+                {
+                    _marcaModelo = "-";
+                }
+
+                return _marcaModelo; 
+            }
+        }
+
+        /// <summary>
+        /// Retorna Placa - caso seja vazio retorna '-' para o relatorio.
+        /// </summary>
+        public string Placa
+        {
+            get
+            {
+                if (_placa.Equals(string.Empty))
+                {
+                    _placa = "-";
+                }
+
+                return _placa;
+            }
+        }
+
+        /// <summary>
+        /// Retorna Chassi - caso seja vazio retorna '-' para o relatorio.
+        /// </summary>
+        public string Chassi
+        {
+            get 
+            {
+                if (_chassi.Equals(string.Empty))
+                {
+                    _chassi = "-";
+                }
+
+                return _chassi; 
+            }
+        }
+
+        /// <summary>
+        /// Retorna Placa caso exista, caso contrario retorna Chassi.
+        /// </summary>
+        public string PlacaOuChassi
+        {
+            get 
+            {
+                if (string.IsNullOrEmpty(_placa))
+                {
+                    return _chassi;
+                }
+                else
+                {
+                    return _placa;
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Retorna Indicacao - caso seja vazio retorna 'Sem Indicação' para o relatorio.
+        /// </summary>
+        public string Indicacao
+        {
+            get 
+            {
+                if (_indicacao.Equals(string.Empty))
+                {
+                    _indicacao = "Sem Indicação";
+                }
+                
+                return _indicacao; 
+            }
+        }
+
+        /// <summary>
+        /// Retorna Usuario - caso seja vazio retorna '-' para o relatorio.
+        /// </summary>
+        public string OrdemServicoEmitidoUsuarioNome
+        {
+            get 
+            {
+                if (_ordemServicoEmitidoUsuarioNome.Equals(string.Empty))
+                {
+                    _ordemServicoEmitidoUsuarioNome = "-";
+                }
+
+                return _ordemServicoEmitidoUsuarioNome; 
+            }
+        }
+
+        public decimal ValorLiquidoServico
+        {
+            get { return _valorLiquidoServico; }
+        }
+
+        public decimal ValorBrutoServico
+        {
+            get { return _valorBrutoServico; }
+        }
+
+        /// <summary>
+        /// Retorna tipo veiculo.
+        /// </summary>
+        public string TipoVeiculo
+        {
+            get 
+            {
+                return _tipoVeiculo;
+            }
+        }
+
+        /// <summary>
+        /// Portaria(default), caso vazia busca SubGrupo,
+        /// caso vazio busca ProjetoSisLitIdentificacao.
+        /// </summary>
+        public string PortariaInmetro
+        {
+            get { return _portariaInmetro; }
+        }
+
+        public string TipoCsvNome
+        {
+            get { return _tipoCsvNome; }
+        }
+
+        public string NumeroNFSE
+        {
+            get { return _numeroNFSE; }
+        }
+
+        public int NumeroNotaFiscal
+        {
+            get { return _numeroNotaFiscal; }
+        }
+        
+        #endregion
+
+        #region Fetch
+
+        #region Factory Methods
+
+        internal static FechamentoCaixaPorServicoSivWinViewChild GetFechamentoCaixaPorServicoSivWinViewChild(SafeDataReader dr)
+        {
+            return new FechamentoCaixaPorServicoSivWinViewChild(dr);
+        }
+
+        #endregion //Factory Methods
+
+        private FechamentoCaixaPorServicoSivWinViewChild(SafeDataReader dr)
+        {
+            Fetch(dr);
+        }
+
+
+        private void Fetch(SafeDataReader dr)
+        {
+            this.FetchObject(dr);
+        }
+
+        private void FetchObject(SafeDataReader dr)
+        {
+            _numeroOrdemServico = dr.GetInt32("NumeroOrdemServico");
+            _tipoServico = dr.GetString("TipoServico");            
+            _situacao = dr.GetByte("Situacao");
+            _aberturaDataHora = dr.GetDateTime("AberturaDataHora");
+            _marcaModelo = dr.GetString("MarcaModelo");
+            if (string.IsNullOrEmpty(_marcaModelo)) // sw nao tem marcamodelo
+            {
+                _marcaModelo = dr.GetString("MarcaModeloSerpro");   
+            }            
+            _placa = dr.GetString("Placa");
+            _chassi = dr.GetString("Chassi");
+            _indicacao = dr.GetString("Indicacao");
+            _ordemServicoEmitidoUsuarioNome = dr.GetString("OrdemServicoEmitidoUsuarioNome");
+            if (string.IsNullOrEmpty(_ordemServicoEmitidoUsuarioNome)) // sw nao tem ordservlogin
+            {
+                _ordemServicoEmitidoUsuarioNome = dr.GetString("OrdemServicoEmitidoUsuarioLogin");   
+            }
+            _valorLiquidoServico = dr.GetDecimal("ValorLiquidoServico");
+            _valorBrutoServico = dr.GetDecimal("ValorBrutoServico");
+            _tipoVeiculo = dr.GetString("TipoVeiculo");
+            if (string.IsNullOrEmpty(_tipoVeiculo)) // sw nao tem tipoveiculo
+            {
+                _tipoVeiculo = dr.GetString("TipoVeiculoSerpro");
+            }
+            _portariaInmetro = dr.GetString("PortariaInmetro"); // Portaria
+            if (_portariaInmetro.Equals(string.Empty))
+            {
+                _portariaInmetro = dr.GetString("SubGrupo");
+            }
+
+            if (_portariaInmetro.Equals(string.Empty))
+            {
+                _portariaInmetro = dr.GetString("ProjetoSisLitIdentificacao");
+            }
+
+            _tipoCsvNome = dr.GetString("TipoCsvNome");
+            if (string.IsNullOrEmpty(_tipoCsvNome)) // sw nao tem tipocsvnome
+            {
+                _tipoCsvNome = dr.GetString("TipoCsvSerproNome");
+            }
+            _numeroNFSE = dr.GetString("NumeroNFSE");
+            _numeroNotaFiscal = dr.GetInt32("NumeroNotaFiscal");
+        }
+        #endregion //Fetch
+
+        #region Metodos
+
+        /// <summary>
+        /// Informa ao usuário se foi cancelado
+        /// </summary>
+        public void AlterarItemCancelado()
+        {
+            _tipoServico = string.Format("{0} - {1}", _tipoServico, "SERVIÇO CANCELADO");
+        }
+
+        #endregion //Metodos
+
+        #region Propriedades Obrigatorias do Csla
+
+        protected override object GetIdValue()
+        {
+            return _numeroOrdemServico;
+        }
+
+        #endregion //Propriedades Obrigatorias do Csla
+    }
+}

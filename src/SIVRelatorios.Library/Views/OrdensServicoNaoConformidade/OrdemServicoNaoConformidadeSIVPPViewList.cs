@@ -1,0 +1,105 @@
+namespace SIVRelatorios.Library.Views.OrdensServicoNaoConformidade
+{
+    using System;
+    using System.Data.SqlClient;
+    using Csla;
+    using Csla.Data;
+
+    [Serializable]
+    public class OrdemServicoNaoConformidadeSIVPPViewList : ReadOnlyListBase<OrdemServicoNaoConformidadeSIVPPViewList, OrdemServicoNaoConformidadeSIVPPViewChild>
+    {
+        #region Factory Methods
+
+        /// <summary>
+        /// Private constructor to force use of factory methods.
+        /// </summary>
+        private OrdemServicoNaoConformidadeSIVPPViewList()
+        { }
+
+        #region GetServicoNaoConformidadeSIVPPViewList
+
+        /// <summary>
+        /// Returns all Items objects with the specified filter returned.
+        /// </summary>
+        private static OrdemServicoNaoConformidadeSIVPPViewList GetServicoNaoConformidadeSIVPPViewList(string filter)
+        {
+            return DataPortal.Fetch<OrdemServicoNaoConformidadeSIVPPViewList>(new FilterCriteria(filter));
+        }
+
+        /// <summary>
+        /// Criteria used as Business Object.
+        /// </summary>
+        [Serializable]
+        private class FilterCriteria
+        {
+            public string Filter = string.Empty;
+
+            public FilterCriteria(string filter)
+            {
+                Filter = filter;
+            }
+        }
+
+        /// <summary>
+		/// Called by the server-side DataPortal to create a list of all Item objects.
+		/// </summary>
+		/// <param name="criteria">Filter Criteria.</param>
+		private void DataPortal_Fetch(FilterCriteria criteria)
+        {
+            this.RaiseListChangedEvents = false;
+            IsReadOnly = false;
+            using (SqlConnection cn = new SqlConnection(Database.Connection))
+            {
+                cn.Open();
+                this.ExecuteFetch(cn, criteria);
+            }
+
+            IsReadOnly = true;
+            this.RaiseListChangedEvents = true;
+        }
+
+        private void ExecuteFetch(SqlConnection cn, FilterCriteria criteria)
+        {
+            string sqlComand = "SELECT * FROM RelatoriosSiv_SIVPP_ServicosNaoConformidade_View";
+            if (criteria.Filter != string.Empty)
+            {
+                sqlComand += " WHERE " + criteria.Filter;
+            }
+
+            using (SqlCommand cmd = cn.CreateCommand())
+            {
+                cmd.CommandType = System.Data.CommandType.Text;
+                cmd.CommandText = sqlComand;
+
+                using (SafeDataReader dr = new SafeDataReader(cmd.ExecuteReader()))
+                {
+                    while (dr.Read())
+                    {
+                        this.Add(OrdemServicoNaoConformidadeSIVPPViewChild.GetServicoNaoConformidadeSIVPPViewChild(dr));
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #endregion
+
+        #region Find Methods
+
+        public static OrdemServicoNaoConformidadeSIVPPViewList GetPorPeriodoTipo(DateTime dataInicial, DateTime dataFinal, string tipoRelatorio)
+        {
+            string comparacaoData = string.Format("AberturaDataHora between '{0}' and '{1}' AND SituacaoServico <> 'CA' {2} ORDER BY {3}", dataInicial.ToString("s"), dataFinal.ToString("s"), tipoRelatorio, "NumeroOrdemServico ASC, TipoServico ASC, Aprovado");
+
+            return GetServicoNaoConformidadeSIVPPViewList(comparacaoData);
+        }
+
+        public static OrdemServicoNaoConformidadeSIVPPViewList GetNaoConformidadesPorPeriodoTipo(DateTime dataInicial, DateTime dataFinal, string tipoRelatorio)
+        {
+            string comparacaoData = string.Format("AberturaDataHora between '{0}' and '{1}' AND SituacaoServico <> 'CA' AND Aprovado = 0 {2} ORDER BY {3}", dataInicial.ToString("s"), dataFinal.ToString("s"), tipoRelatorio, "NumeroOrdemServico ASC, TipoServico");
+
+            return GetServicoNaoConformidadeSIVPPViewList(comparacaoData);
+        }
+
+        #endregion
+    }
+}

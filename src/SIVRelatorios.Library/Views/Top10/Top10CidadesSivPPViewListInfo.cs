@@ -1,0 +1,67 @@
+using System;
+using System.Data.SqlClient;
+using SIVRelatorios.Library.DataAccess;
+using Csla.Data;
+
+namespace SIVRelatorios.Library.Views.Top10
+{
+    public class Top10CidadesSivPPViewListInfo : System.Collections.Generic.List<Top10CidadesSivPPChild>
+    {
+        #region Critetia
+        #region public Filter Criteria
+        [Serializable()]
+        private class FilterCriteria
+        {
+            public string Filter = string.Empty;
+            public string ContatoSelecionado = string.Empty;
+
+            public FilterCriteria(String filter, string contatoSelecionado)
+            {
+                this.Filter = filter;
+                this.ContatoSelecionado = contatoSelecionado;
+            }
+        }
+        #endregion
+        #endregion
+
+        #region Factory Methods
+
+        private Top10CidadesSivPPViewListInfo()
+        { /* require use of factory methods */ }
+
+        public static Top10CidadesSivPPViewListInfo GetTop10CidadesSivPPViewListInfo(string filter, string contatoSelecionado)
+        {
+            return Csla.DataPortal.Fetch<Top10CidadesSivPPViewListInfo>(
+                new FilterCriteria(filter, contatoSelecionado));
+        }
+
+        private void DataPortal_Fetch(FilterCriteria criteria)
+        {
+            using (SqlConnection cn = new SqlConnection(Database.Connection))
+            {
+                cn.Open();
+                ExecuteFetch(cn, criteria);
+            }
+        }
+
+        private void ExecuteFetch(SqlConnection cn, FilterCriteria criteria)
+        {
+            string commandText = "SELECT Municipio, Count(*) AS Qtde FROM RelatoriosSiv_SIVPP_Top10{0}_View {1} GROUP BY Municipio {2}";
+            commandText = String.Format(commandText, criteria.ContatoSelecionado, "WHERE " + criteria.Filter, "ORDER BY Qtde Desc");
+
+            using (SqlCommand cm = cn.CreateCommand())
+            {
+                cm.CommandType = System.Data.CommandType.Text;
+                cm.CommandText = commandText;
+                using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                {
+                    while (dr.Read())
+                    {
+                        this.Add(new Top10CidadesSivPPChild(dr));
+                    }
+                }
+            }
+        }
+        #endregion
+    }
+}

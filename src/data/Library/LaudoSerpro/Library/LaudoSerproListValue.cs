@@ -1,0 +1,79 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Csla;
+using Csla.Data;
+
+namespace SIVRelatorios.Library.Laudos.LaudoSerpro
+{
+    [Serializable]
+    public class LaudoSerproListValue : Csla.NameValueListBase<string, string>
+    {
+        #region [ Construtores ]
+
+        private LaudoSerproListValue()
+        { }
+
+        #endregion
+
+        #region [ Métodos/Funções ]
+
+        public static LaudoSerproListValue Get()
+        {
+            return DataPortal.Fetch<LaudoSerproListValue>(new FilterCriteria());
+        }
+
+        public static LaudoSerproListValue Get(string initialValue)
+        {
+            return DataPortal.Fetch<LaudoSerproListValue>(new FilterCriteria(initialValue));
+        }
+
+        [Serializable()]
+        private class FilterCriteria
+        {
+            public bool InitialValueEnabled = false;
+            public string InitialValue = String.Empty;
+
+            public FilterCriteria(string initialValue)
+            {
+                this.InitialValue = initialValue;
+                InitialValueEnabled = true;
+            }
+
+            public FilterCriteria()
+            { }
+        }
+
+        private void DataPortal_Fetch(FilterCriteria criteria)
+        {
+            RaiseListChangedEvents = false;
+
+            using (SqlConnection cn = new SqlConnection(Database.Connection))
+            {
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cn.Open();
+                    cm.CommandType = CommandType.StoredProcedure;
+                    cm.CommandText = "SivWin_TabelaTipoCsvSerpro_GetListValue";
+
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        IsReadOnly = false;
+
+                        if (criteria.InitialValueEnabled)
+                            Add(new NameValuePair("0", criteria.InitialValue));
+
+                        while (dr.Read())
+                            Add(new NameValuePair(dr.GetString("Id"), dr.GetString("Nome")));
+
+                        IsReadOnly = true;
+                    }
+                }
+            }
+
+            RaiseListChangedEvents = true;
+        }
+
+        #endregion
+    }
+}
