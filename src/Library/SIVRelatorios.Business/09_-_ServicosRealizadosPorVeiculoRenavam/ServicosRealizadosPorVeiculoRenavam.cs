@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Csla;
-using TalberiaCsla;
+using OtimizaCsla;
 
 using SIVRelatorios.Library.Checklist.Rules;
 using SIVRelatorios.Library.Views.ServicosVeiculo;

@@ -1,7 +1,7 @@
 using System;
 
-using TalberiaCoreSF;
-using TalberiaCsla.Data;
+using OtimizaCoreSF;
+using OtimizaCsla.Data;
 using PrincipalLibrary;
 using PrincipalLibrary.UnidadesOrganizacionais;
 

@@ -3,8 +3,8 @@ using System.IO;
 using System.Xml.Serialization;
 
 using Csla;
-using TalberiaCsla;
-using TalberiaCsla.Data;
+using OtimizaCsla;
+using OtimizaCsla.Data;
 
 using SIVRelatorios.Library.Views.ServicosItensNaoConformidade;
 

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using Csla.Data;
 using SIVPP.Library.Properties;
 using SIVRelatorios.Library.Resources;
-using Talberia.Csla.Library.Security;
+using Otimiza.Csla.Library.Security;
 
 namespace SIVRelatorios.Library.Views.ART
 {

@@ -12,11 +12,11 @@ using System.Data.SqlClient;
 using Csla;
 using System.Xml.Serialization;
 using Csla.Data;
-using Talberia;
+using Otimiza;
 using Library;
 using System.Collections.Generic;
-using Talberia.Csla.Security;
-using Talberia.DataClient;
+using Otimiza.Csla.Security;
+using Otimiza.DataClient;
 using System.Data.Common;
 
 namespace SIVRelatorios.Library.Views.FechamentoCaixaPorNotaFiscal

@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using Csla.Data;
 using Csla;
-using Talberia;
+using Otimiza;
 
 namespace SIVRelatorios.Library.Views.FechamentoCaixaPorServico
 {

@@ -148,8 +148,8 @@ namespace SIVRelatorios.Library.Views.InspecoesRealizadasPorEscopo
                         _csvDigitoVerificadorDenatran.ToString().PadLeft(2, '0'));
                 }
 
-                return Talberia.MaskedString.RenderMask(
-                    Talberia.MaskedString.RemoveMask(_csvNumeroSerpro),
+                return Otimiza.MaskedString.RenderMask(
+                    Otimiza.MaskedString.RemoveMask(_csvNumeroSerpro),
                     "#########-##/####");
             }
         }

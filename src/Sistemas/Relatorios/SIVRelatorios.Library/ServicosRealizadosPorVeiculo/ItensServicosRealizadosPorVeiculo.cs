@@ -1,6 +1,6 @@
 using System;
 using SIV.Library.Servicos;
-using Talberia.Utility;
+using Otimiza.Utility;
 using SIVRelatorios.Library.Enums;
 using SIVRelatorios.Library.Views.ServicosVeiculo;
 using SIVRelatorios.Library.Listas;

@@ -3,7 +3,7 @@ using System.Text;
 using Csla;
 using Csla.Data;
 using SIV.Library.Servicos;
-using Talberia.Csla;
+using Otimiza.Csla;
 using SIVRelatorios.Library;
 
 namespace SIVRelatorios.Library.Views.FechamentoCaixaPorContato

@@ -4,8 +4,8 @@ using Csla.Core;
 using Csla.Data;
 using System.Data.SqlClient;
 using System.Data;
-using TalberiaCoreSF;
-using TalberiaCsla;
+using OtimizaCoreSF;
+using OtimizaCsla;
 
 namespace SIVRelatorios.Library.Views.InspecoesRealizadasPorPortaria
 {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Xml.Serialization;
 using CrystalDecisions.CrystalReports.Engine;
-using TalberiaCsla.Data;
+using OtimizaCsla.Data;
 using PrincipalLibrary;
 using PrincipalLibrary.Contatos;
 using SIV.Library.Configuracoes;
@@ -21,7 +21,7 @@ using SIVPP.Library.Servico;
 using SIVPP.Library.Veiculo;
 using SIVRelatorios.Library.Views.ServicosVeiculo.Inspecoes;
 using SIVRelatorios.Library.Views.ServicosVeiculo.Inspecoes.Laudo;
-using Talberia;
+using Otimiza;
 using SIVPP.Library.DocumentoInspecao;
 using SIVPP.Library.Empresas.EmpresasDadosInmetro;
 

@@ -1,0 +1,84 @@
+using System;
+using System.Data.SqlClient;
+using Csla;
+using Csla.Data;
+using SIVRelatorios.Library;
+
+namespace PrincipalLibrary.UnidadesOrganizacionais
+{
+    /// <summary>
+    /// Unidade organizacional (a ITL), lida da tabela Principal_UnidadesOrganizacionais.
+    /// </summary>
+    [Serializable()]
+    public class UnidadeOrganizacional : ReadOnlyBase<UnidadeOrganizacional>
+    {
+        #region Propriedades
+
+        private Guid _id = Guid.Empty;
+        public Guid Id
+        {
+            get { return _id; }
+        }
+
+        private string _nomeRazaoSocial = string.Empty;
+        public string NomeRazaoSocial
+        {
+            get { return _nomeRazaoSocial; }
+        }
+
+        protected override object GetIdValue()
+        {
+            return _id;
+        }
+
+        #endregion
+
+        #region Factory Methods
+
+        public static UnidadeOrganizacional Get(Guid id)
+        {
+            return DataPortal.Fetch<UnidadeOrganizacional>(new Criteria(id));
+        }
+
+        private UnidadeOrganizacional()
+        { /* require use of factory methods */ }
+
+        #endregion
+
+        #region Data Access
+
+        [Serializable()]
+        private class Criteria
+        {
+            public Guid Id;
+
+            public Criteria(Guid id)
+            {
+                Id = id;
+            }
+        }
+
+        private void DataPortal_Fetch(Criteria criteria)
+        {
+            using (SqlConnection cn = new SqlConnection(Database.Connection))
+            {
+                cn.Open();
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandText = "SELECT Id, NomeRazaoSocial FROM Principal_UnidadesOrganizacionais WHERE Id = @Id";
+                    cm.Parameters.AddWithValue("@Id", criteria.Id);
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        if (dr.Read())
+                        {
+                            _id = dr.GetGuid("Id");
+                            _nomeRazaoSocial = dr.GetString("NomeRazaoSocial");
+                        }
+                    }
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,179 @@
+// Stand-in for CSLA .NET, written from how src/ calls it.
+using System;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Csla.Validation;
+
+namespace Csla.Core
+{
+    /// <summary>
+    /// Editable business object: keeps its new/dirty/deleted state and runs its validation rules.
+    /// </summary>
+    [Serializable()]
+    public abstract class BusinessBase : INotifyPropertyChanged
+    {
+        private bool _isNew = true;
+        private bool _isDirty = true;
+        private bool _isDeleted;
+        private bool _isChild;
+        [NonSerialized()]
+        private ValidationRules _validationRules;
+
+        [field: NonSerialized()]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected BusinessBase()
+        {
+            AddInstanceBusinessRules();
+            AddBusinessRules();
+        }
+
+        protected ValidationRules ValidationRules
+        {
+            get
+            {
+                if (_validationRules == null)
+                    _validationRules = new ValidationRules(this);
+                return _validationRules;
+            }
+        }
+
+        protected virtual void AddBusinessRules()
+        {
+        }
+
+        protected virtual void AddInstanceBusinessRules()
+        {
+        }
+
+        public bool IsNew
+        {
+            get { return _isNew; }
+        }
+
+        public virtual bool IsDirty
+        {
+            get { return _isDirty; }
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+        }
+
+        public bool IsChild
+        {
+            get { return _isChild; }
+        }
+
+        public virtual bool IsValid
+        {
+            get { return ValidationRules.IsValid; }
+        }
+
+        public virtual bool IsSavable
+        {
+            get { return IsDirty && IsValid; }
+        }
+
+        public BrokenRulesCollection BrokenRulesCollection
+        {
+            get { return ValidationRules.GetBrokenRules(); }
+        }
+
+        protected void MarkNew()
+        {
+            _isNew = true;
+            _isDeleted = false;
+            MarkDirty();
+        }
+
+        protected void MarkOld()
+        {
+            _isNew = false;
+            MarkClean();
+        }
+
+        protected void MarkDirty()
+        {
+            _isDirty = true;
+        }
+
+        protected void MarkClean()
+        {
+            _isDirty = false;
+        }
+
+        protected void MarkDeleted()
+        {
+            _isDeleted = true;
+            MarkDirty();
+        }
+
+        protected void MarkAsChild()
+        {
+            _isChild = true;
+        }
+
+        internal void DeleteChild()
+        {
+            MarkDeleted();
+        }
+
+        internal void SetState(bool isNew, bool isDirty, bool isDeleted)
+        {
+            _isNew = isNew;
+            _isDirty = isDirty;
+            _isDeleted = isDeleted;
+        }
+
+        /// <summary>
+        /// Marks the object dirty, checks the rules of the property and tells the listeners.
+        /// </summary>
+        protected void PropertyHasChanged([CallerMemberName] string propertyName = "")
+        {
+            ValidationRules.CheckRules(propertyName);
+            MarkDirty();
+            OnPropertyChanged(propertyName);
+        }
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        public virtual void Delete()
+        {
+            if (_isChild)
+                throw new NotSupportedException("Um objeto filho não pode ser apagado diretamente.");
+            MarkDeleted();
+        }
+
+        protected virtual void DataPortal_Create()
+        {
+            ValidationRules.CheckRules();
+        }
+
+        protected virtual void DataPortal_Insert()
+        {
+            throw new NotSupportedException("DataPortal_Insert não implementado.");
+        }
+
+        protected virtual void DataPortal_Update()
+        {
+            throw new NotSupportedException("DataPortal_Update não implementado.");
+        }
+
+        protected virtual void DataPortal_DeleteSelf()
+        {
+            throw new NotSupportedException("DataPortal_DeleteSelf não implementado.");
+        }
+
+        internal void Create() { DataPortal_Create(); }
+        internal void Insert() { DataPortal_Insert(); }
+        internal void Update() { DataPortal_Update(); }
+        internal void DeleteSelf() { DataPortal_DeleteSelf(); }
+    }
+}
