@@ -71,5 +71,42 @@ namespace Csla
         {
             return Text;
         }
+
+        public override bool Equals(object obj)
+        {
+            if (obj is SmartDate)
+                return _date.Equals(((SmartDate)obj)._date);
+            if (obj is DateTime)
+                return _date.Equals((DateTime)obj);
+            string text = obj as string;
+            if (obj == null || text != null)
+                return string.IsNullOrEmpty(text) ? IsEmpty : !IsEmpty && _date.Equals(DateTime.Parse(text));
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return _date.GetHashCode();
+        }
+
+        public static bool operator ==(SmartDate date, DateTime other)
+        {
+            return date.Equals(other);
+        }
+
+        public static bool operator !=(SmartDate date, DateTime other)
+        {
+            return !date.Equals(other);
+        }
+
+        public static bool operator ==(SmartDate date, string other)
+        {
+            return date.Equals(other);
+        }
+
+        public static bool operator !=(SmartDate date, string other)
+        {
+            return !date.Equals(other);
+        }
     }
 }
