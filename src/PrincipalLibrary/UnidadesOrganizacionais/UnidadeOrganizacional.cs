@@ -26,6 +26,36 @@ namespace PrincipalLibrary.UnidadesOrganizacionais
             get { return _nomeRazaoSocial; }
         }
 
+        private string _logradouro = string.Empty;
+        public string Logradouro
+        {
+            get { return _logradouro; }
+        }
+
+        private string _numero = string.Empty;
+        public string Numero
+        {
+            get { return _numero; }
+        }
+
+        private string _cep = string.Empty;
+        public string Cep
+        {
+            get { return _cep; }
+        }
+
+        private string _telefone1DDD = string.Empty;
+        public string Telefone1DDD
+        {
+            get { return _telefone1DDD; }
+        }
+
+        private string _telefone1 = string.Empty;
+        public string Telefone1
+        {
+            get { return _telefone1; }
+        }
+
         protected override object GetIdValue()
         {
             return _id;
@@ -65,7 +95,7 @@ namespace PrincipalLibrary.UnidadesOrganizacionais
                 cn.Open();
                 using (SqlCommand cm = cn.CreateCommand())
                 {
-                    cm.CommandText = "SELECT Id, NomeRazaoSocial FROM Principal_UnidadesOrganizacionais WHERE Id = @Id";
+                    cm.CommandText = "SELECT Id, NomeRazaoSocial, Logradouro, Numero, Cep, Telefone1DDD, Telefone1 FROM Principal_UnidadesOrganizacionais WHERE Id = @Id";
                     cm.Parameters.AddWithValue("@Id", criteria.Id);
                     using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
                     {
@@ -73,6 +103,11 @@ namespace PrincipalLibrary.UnidadesOrganizacionais
                         {
                             _id = dr.GetGuid("Id");
                             _nomeRazaoSocial = dr.GetString("NomeRazaoSocial");
+                            _logradouro = dr.GetString("Logradouro");
+                            _numero = dr.GetString("Numero");
+                            _cep = dr.GetString("Cep");
+                            _telefone1DDD = dr.GetString("Telefone1DDD");
+                            _telefone1 = dr.GetString("Telefone1");
                         }
                     }
                 }
