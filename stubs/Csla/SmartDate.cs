@@ -89,6 +89,21 @@ namespace Csla
             return _date.GetHashCode();
         }
 
+        public TimeSpan Subtract(DateTime value)
+        {
+            return _date.Subtract(value);
+        }
+
+        public static bool operator >(SmartDate date, SmartDate other)
+        {
+            return date._date > other._date;
+        }
+
+        public static bool operator <(SmartDate date, SmartDate other)
+        {
+            return date._date < other._date;
+        }
+
         public static bool operator ==(SmartDate date, DateTime other)
         {
             return date.Equals(other);
