@@ -175,8 +175,8 @@ namespace SIVRelatorios.Library.InspecoesRealizadasPorPortaria
                     break;
                 case Enums.EnumTipoRelatorio.Todos:
                     filtro = "(StatusServico = 1 " +
-                             "AND (TipoServico = 'SR' AND TipoCsvSerproNome <> 'ANTT' AND TipoCsvSerproNome <> 'MERCOSUL' AND TipoCsvSerproNome <> 'BASCULANTE PERIÓDICO') " +
-                             "OR (TipoServico = 'LD' AND TipoCsvNome<> 'ANTT' AND TipoCsvNome<> 'MERCOSUL'))";
+                             "AND ((TipoServico = 'SR' AND TipoCsvSerproNome <> 'ANTT' AND TipoCsvSerproNome <> 'MERCOSUL' AND TipoCsvSerproNome <> 'BASCULANTE PERIÓDICO') " +
+                             "OR (TipoServico = 'LD' AND TipoCsvNome<> 'ANTT' AND TipoCsvNome<> 'MERCOSUL')))";
                     break;
                 default:
                     filtro = "(TipoServico <> 'LA' AND TipoServico <> 'SA')";
