@@ -113,7 +113,7 @@ namespace SIVRelatorios.Library.Views.ART
                     break;
             }
 
-            string stringQuery = String.Format("InspecaoEmissaoDataHora Between '{0}' and '{1}' and StatusInspecao=1 and StatusServico=1 and ({2}) ORDER BY NumeroOrdemServico, InspecaoEmissaoDataHora DESC", dataInicial, dataFinal, tipoBusca);
+            string stringQuery = String.Format("InspecaoEmissaoDataHora Between '{0}' and '{1}' and StatusInspecao=1 and StatusServico=1 and ({2}) ORDER BY NumeroOrdemServico, InspecaoEmissaoDataHora DESC", dataInicial.ToString("s"), dataFinal.ToString("s"), tipoBusca);
             return GetART_PR_ViewListInfo(stringQuery);
         }
         #endregion Static Methods

@@ -76,6 +76,11 @@ namespace SIVRelatorios.Library.Views.ART
         }
         #endregion
 
+        public static Int32 GetCount(String filter)
+        {
+            return DataPortal.Execute<GetCountCommand>(new GetCountCommand(filter)).Count;
+        }
+
         #region Nested Classes
 
         [Serializable()]

@@ -23,6 +23,11 @@ namespace SIVRelatorios.Library.Views.ART
             return DataPortal.Fetch<ARTViewListInfo>(new FilterCriteria(filter));
         }
 
+        public static int GetCount(string filter)
+        {
+            return DataPortal.Execute<GetCountCommand>(new GetCountCommand(filter)).Count;
+        }
+
         #endregion
 
         #region "Data Access"
@@ -128,7 +133,7 @@ namespace SIVRelatorios.Library.Views.ART
 
                     using (SqlCommand cmd = cn.CreateCommand())
                     {
-                        string commandText = "SELECT count(*) FROM RelatoriosSivWinViewART";
+                        string commandText = "SELECT count(*) FROM RelatoriosSiv_SivWin_ART_View";
 
                         if (_filter != string.Empty)
                             commandText += " WHERE " + _filter;
