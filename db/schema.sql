@@ -114,3 +114,293 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Certificados, selos, cancelamentos e CSV ==
+
+CREATE TABLE RelatoriosSiv_SivWin_CI_View (
+    NumeroOrdemServico int NOT NULL,
+    NumeroNotaFiscal int NULL,
+    NumeroCsv int NULL,
+    NumeroCsvSerpro varchar(20) NULL,
+    Portaria nvarchar(100) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    EspecieVeiculo nvarchar(50) NULL,
+    EspecieVeiculoSerpro nvarchar(50) NULL,
+    TipoVeiculo nvarchar(50) NULL,
+    TipoVeiculoSerpro nvarchar(50) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    NumeroCI int NULL,
+    EmitidoDataHora datetime NULL,
+    StatusServico tinyint NULL,
+    DataLimiteRetorno datetime NULL,
+    TabelaCertificadoCancelado bit NULL,
+    TabelaCertificadoCanceladoMotivo nvarchar(255) NULL,
+    NumeroSelo varchar(20) NULL,
+    StatusInspecao tinyint NULL,
+    AberturaDataHora datetime NULL,
+    CapacidadePassageiros int NULL,
+    CapacidadePassageirosSerpro int NULL,
+    AnoFabricacao int NULL,
+    AnoFabricacaoSerpro int NULL,
+    NomeProprietario nvarchar(255) NULL,
+    InspecaoEmissaoDataHora datetime NOT NULL,
+    DenatranCsvDigitoVerificador tinyint NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIV_View (
+    NumeroCIV nvarchar(20) NULL,
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NULL,
+    DescricaoServico nvarchar(255) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    NumeroNotaFiscal int NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Estado varchar(2) NULL,
+    Motivo nvarchar(255) NULL,
+    SituacaoOrdemServico varchar(2) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    EspecieTipo nvarchar(100) NULL,
+    CapacidadePassageiros float NULL,
+    AnoFabricacao int NULL,
+    NomeProprietario nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPP_View (
+    NumeroCIPP nvarchar(20) NULL,
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NULL,
+    DescricaoServico nvarchar(255) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    NumeroNotaFiscal int NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    EquipamentoNumero nvarchar(30) NULL,
+    Estado varchar(2) NULL,
+    Motivo nvarchar(255) NULL,
+    SituacaoOrdemServico varchar(2) NULL,
+    EspecieTipoVeiculo nvarchar(100) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    CapacidadePassageiros float NULL,
+    AnoFabricacao int NULL,
+    NomeProprietario nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_CiCancelados_View (
+    CINumero int NOT NULL,
+    EmitidoDataHora datetime NOT NULL,
+    Cancelado bit NOT NULL,
+    CanceladoMotivo nvarchar(255) NULL,
+    TipoServico varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPPCancelados_View (
+    CIPP nvarchar(20) NOT NULL,
+    DataEmissao datetime NULL,
+    DataCancelamento datetime NULL,
+    Motivo nvarchar(255) NULL,
+    Estado varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIVCancelados_View (
+    NumeroCIV nvarchar(20) NOT NULL,
+    DataEmissao datetime NULL,
+    DataCancelamento datetime NULL,
+    Motivo nvarchar(255) NULL,
+    Estado varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_CiPorEngenheiro_View (
+    CsvEmitidoDataHora datetime NULL,
+    NumeroCI int NOT NULL,
+    NumeroOrdemServico int NOT NULL,
+    CsvNumero varchar(20) NULL,
+    NumeroCsvSerpro varchar(20) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    InspecaoConfirmadoNome nvarchar(100) NULL,
+    InspecaoConfirmadoCpf varchar(14) NULL,
+    InspecaoEmissaoDataHora datetime NOT NULL,
+    InspecaoStatus tinyint NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    ServicoTipo varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIVPorEngenheiro_View (
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    CIVDataEmissao datetime NULL,
+    NumeroCIV nvarchar(20) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    IspecaoSituacao varchar(2) NOT NULL,
+    IspecaoAprovado bit NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    TipoServico nvarchar(20) NULL,
+    ResponsavelInspecaoCpf varchar(14) NULL,
+    ResponsavelInspecaoNome nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPPPorEngenheiro_View (
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    NumeroCIPP nvarchar(20) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    IspecaoSituacao varchar(2) NOT NULL,
+    IspecaoAprovado bit NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    TipoServico nvarchar(20) NULL,
+    ResponsavelInspecaoCpf varchar(14) NULL,
+    ResponsavelInspecaoNome nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPP_NaoConforme_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ServicoTipo nvarchar(20) NOT NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    CheckListNome nvarchar(100) NULL,
+    NumeroCIPP nvarchar(20) NULL,
+    Aprovado bit NOT NULL,
+    Item nvarchar(20) NULL,
+    Descricao nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    ServicoSituacao varchar(2) NOT NULL,
+    InspecaoSituacao varchar(2) NOT NULL,
+    InspecaoId uniqueidentifier NULL,
+    InspecaoAberturaDataHora datetime NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIV_NaoConforme_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ServicoTipo nvarchar(20) NOT NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    CheckListNome nvarchar(100) NULL,
+    NumeroCIV nvarchar(20) NULL,
+    Aprovado bit NOT NULL,
+    Item nvarchar(20) NULL,
+    Descricao nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    ServicoSituacao varchar(2) NOT NULL,
+    InspecaoSituacao varchar(2) NOT NULL,
+    InspecaoId uniqueidentifier NULL,
+    InspecaoAberturaDataHora datetime NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_Selos_View (
+    NumeroSelo varchar(20) NULL,
+    NumeroOrdemServico int NOT NULL,
+    NumeroNotaFiscal int NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    EmitidoDataHora datetime NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    EspecieVeiculo nvarchar(50) NULL,
+    EspecieVeiculoSerpro nvarchar(50) NULL,
+    TipoVeiculo nvarchar(50) NULL,
+    TipoVeiculoSerpro nvarchar(50) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Portaria nvarchar(100) NULL,
+    PortariaId int NULL,
+    NumeroCI int NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_Selos_ViewCancelados (
+    SeloNumero varchar(20) NULL,
+    TipoServico varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    CanceladoDataHora datetime NULL,
+    CanceladoMotivo nvarchar(255) NULL,
+    Status tinyint NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosCancelados_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    CanceladoDataHora datetime NULL,
+    CanceladoMotivo nvarchar(255) NULL,
+    Status tinyint NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    Portaria nvarchar(100) NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_Servicos_View (
+    ServicoNumero nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    Status varchar(2) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NULL,
+    CanceladoMotivo nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_CSV_View (
+    NumeroOrdemServico int NOT NULL,
+    NumeroNotaFiscal int NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    NumeroCI int NULL,
+    NumeroSelo varchar(20) NULL,
+    EmitidoDataHora datetime NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL,
+    CsvAssinadoSerpro bit NULL,
+    EnviadoOtimiza bit NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_CSVCancelados_View (
+    NumeroOrdemServico int NOT NULL,
+    MotivoCancelamento nvarchar(255) NULL,
+    CanceladoDataHora datetime NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    CanceladoNome nvarchar(100) NULL,
+    SituacaoVeiculo tinyint NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL
+)
+GO
