@@ -10,6 +10,8 @@ using Cancelado = SIVRelatorios.Library.CertificadoInspecaoCancelado.Certificado
 
 namespace SIVRelatorios.Library.Tests
 {
+    using CertificadoInspecaoPorEngenheiro = SIVRelatorios.Library.CertificadoInspecaoPorEngenheiro.CertificadoInspecaoPorEngenheiro;
+
     public class CertificadosTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);

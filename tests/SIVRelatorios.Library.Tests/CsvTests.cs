@@ -1,12 +1,13 @@
 using System;
 using System.Linq;
-using SIVRelatorios.Library.CsvCancelados;
 using SIVRelatorios.Library.Enums;
 using Xunit;
 using Csv = SIVRelatorios.Library.CSV.CSV;
 
 namespace SIVRelatorios.Library.Tests
 {
+    using CsvCancelados = SIVRelatorios.Library.CsvCancelados.CsvCancelados;
+
     public class CsvTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);

@@ -1,13 +1,14 @@
 using System;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
-using SIVRelatorios.Library.Selo;
-using SIVRelatorios.Library.ServicosCanceladas;
 using Xunit;
-using SeloCancelado = SIVRelatorios.Library.SeloCancelado.SeloCancelado;
 
 namespace SIVRelatorios.Library.Tests
 {
+    using Selo = SIVRelatorios.Library.Selo.Selo;
+    using SeloCancelado = SIVRelatorios.Library.SeloCancelado.SeloCancelado;
+    using ServicosCanceladas = SIVRelatorios.Library.ServicosCanceladas.ServicosCanceladas;
+
     public class SelosEServicosCanceladosTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
