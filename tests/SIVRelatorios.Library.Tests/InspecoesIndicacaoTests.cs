@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
-using SIVRelatorios.Library.InspecoesIndicacao;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
 {
+    using InspecoesIndicacao = SIVRelatorios.Library.InspecoesIndicacao.InspecoesIndicacao;
+    using IndicacaoListValueAux = SIVRelatorios.Library.InspecoesIndicacao.IndicacaoListValueAux;
+
     public class InspecoesIndicacaoTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);

@@ -1,11 +1,14 @@
 using System;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
-using SIVRelatorios.Library.InspecoesRealizadasPorPortaria;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
 {
+    using InspecoesRealizadasPorPortaria = SIVRelatorios.Library.InspecoesRealizadasPorPortaria.InspecoesRealizadasPorPortaria;
+    using ItensInspecoesRealizadasPorPortaria = SIVRelatorios.Library.InspecoesRealizadasPorPortaria.ItensInspecoesRealizadasPorPortaria;
+    using TotalizadorPorPortariaChild = SIVRelatorios.Library.InspecoesRealizadasPorPortaria.TotalizadorPorPortariaChild;
+
     public class InspecoesRealizadasPorPortariaTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);

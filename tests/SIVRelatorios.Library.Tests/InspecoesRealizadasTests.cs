@@ -1,11 +1,13 @@
 using System;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
-using SIVRelatorios.Library.InspecoesRealizadas;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
 {
+    using InspecoesRealizadas = SIVRelatorios.Library.InspecoesRealizadas.InspecoesRealizadas;
+    using TotalizadorTempoChild = SIVRelatorios.Library.InspecoesRealizadas.TotalizadorTempoChild;
+
     public class InspecoesRealizadasTests : TesteComBanco
     {
         private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
