@@ -114,3 +114,778 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Documentos de serviço (OS, CIV, CIPP) e objetos editáveis (CIPP, parâmetros de fotos, e-mail) ==
+
+CREATE TABLE Principal_Historicos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Objeto nvarchar(100) NOT NULL,
+    ObjetoId nvarchar(50) NOT NULL,
+    Operacao nvarchar(20) NOT NULL,
+    Campo nvarchar(100) NOT NULL,
+    ValorAnterior nvarchar(max) NULL,
+    ValorNovo nvarchar(max) NULL,
+    Usuario nvarchar(100) NULL,
+    DataHora datetime NOT NULL
+)
+GO
+
+-- Principal_Contatos copied unchanged from issue 11's section (ContatoViewListInfo reads it there too); one copy goes when both land.
+CREATE TABLE Principal_Contatos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    NomeRazaoSocial nvarchar(255) NOT NULL,
+    CpfCnpj varchar(18) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    Municipio nvarchar(100) NULL,
+    UF varchar(2) NULL,
+    Cep nvarchar(9) NULL,
+    Telefone1DDD nvarchar(3) NULL,
+    Telefone1 nvarchar(15) NULL,
+    Email nvarchar(255) NULL,
+    EntradaDataHora datetime NULL,
+    DataNascimento datetime NULL
+)
+GO
+
+CREATE TABLE Fiscal_ContatosDadosFiscais_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome_RazaoSocial nvarchar(255) NOT NULL,
+    NomeFantasia nvarchar(255) NULL,
+    NomeReferencia nvarchar(255) NULL,
+    CPF_CNPJ varchar(18) NULL,
+    DocumentoTipo nvarchar(20) NULL,
+    DocumentoNumero nvarchar(30) NULL,
+    InscricaoEstadual nvarchar(30) NULL,
+    InscricaoMunicipal nvarchar(30) NULL,
+    Situacao nvarchar(20) NULL,
+    Ativo bit NULL,
+    MatrizFilial bit NULL,
+    Leasing bit NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    Municipio nvarchar(100) NULL,
+    MunicipioCodigoIBGE int NULL,
+    UF varchar(2) NULL,
+    CEP varchar(9) NULL,
+    Telefone1DDD varchar(3) NULL,
+    Telefone1 varchar(15) NULL,
+    Telefone2DDD varchar(3) NULL,
+    Telefone2 varchar(15) NULL,
+    Telefone3DDD varchar(3) NULL,
+    Telefone3 varchar(15) NULL,
+    Radio varchar(30) NULL,
+    Email nvarchar(255) NULL,
+    Site nvarchar(255) NULL,
+    ContatoNome nvarchar(100) NULL,
+    CargoContato nvarchar(100) NULL,
+    Observacoes nvarchar(1000) NULL,
+    LogradouroCobranca nvarchar(255) NULL,
+    NumeroCobranca nvarchar(20) NULL,
+    ComplementoCobranca nvarchar(100) NULL,
+    BairroCobranca nvarchar(100) NULL,
+    MunicipioCobranca nvarchar(100) NULL,
+    UFCobranca varchar(2) NULL,
+    CEPCobranca varchar(9) NULL,
+    Telefone1CobrancaDDD varchar(3) NULL,
+    Telefone1Cobranca varchar(15) NULL,
+    Telefone2CobrancaDDD varchar(3) NULL,
+    Telefone2Cobranca varchar(15) NULL,
+    Telefone3CobrancaDDD varchar(3) NULL,
+    Telefone3Cobranca varchar(15) NULL,
+    RadioCobranca varchar(30) NULL,
+    EmailCobranca nvarchar(255) NULL,
+    ContatoCobranca nvarchar(100) NULL,
+    CargoContatoCobranca nvarchar(100) NULL,
+    RetemIR bit NULL,
+    RetemPCC bit NULL,
+    RetemISS bit NULL
+)
+GO
+
+CREATE TABLE SIVPP_EmpresasDadosInmetroComFinanceiro_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasId uniqueidentifier NOT NULL,
+    NomeRazaoSocial nvarchar(255) NOT NULL,
+    NomeFantasia nvarchar(255) NULL,
+    NomeIdentificacaoRapida nvarchar(50) NULL,
+    CpfCnpj varchar(18) NULL,
+    InscricaoEstadual nvarchar(30) NULL,
+    InscricaoMunicipal nvarchar(30) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    Municipio nvarchar(100) NULL,
+    MunicipioCodigoIBGE int NULL,
+    UF varchar(2) NULL,
+    CEP varchar(9) NULL,
+    Email nvarchar(255) NULL,
+    Site nvarchar(255) NULL,
+    ContatoNome nvarchar(100) NULL,
+    ContatoCargo nvarchar(100) NULL,
+    GrupoGerencialNome nvarchar(100) NULL,
+    DataCadastro datetime NULL,
+    Observacoes nvarchar(1000) NULL,
+    Ativo bit NULL,
+    Telefone1DDD varchar(3) NULL,
+    Telefone1 varchar(15) NULL,
+    Telefone1Tipo int NULL,
+    Telefone2DDD varchar(3) NULL,
+    Telefone2 varchar(15) NULL,
+    Telefone2Tipo int NULL,
+    Telefone3DDD varchar(3) NULL,
+    Telefone3 varchar(15) NULL,
+    Telefone3Tipo int NULL,
+    Oiapp bit NULL,
+    NumeroOiapp varchar(10) NULL,
+    Oiva bit NULL,
+    NumeroOiva varchar(10) NULL,
+    Li bit NULL,
+    NumeroLi varchar(10) NULL,
+    CarimboCIV nvarchar(255) NULL,
+    CarimboCIPP nvarchar(255) NULL,
+    PrefixoOs varchar(10) NULL,
+    SufixoOs varchar(10) NULL,
+    NumeroDigitosOs int NULL
+)
+GO
+
+CREATE TABLE SIVPP_Parametros_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasId uniqueidentifier NOT NULL,
+    NumeroRNCTipo varchar(4) NULL,
+    UsarNumeroOSInspecao bit NULL,
+    ContratoOrdemServico nvarchar(max) NULL,
+    RevisaoDocumentoContrato nvarchar(50) NULL,
+    EmitirDeclaracaoRecebimento bit NULL,
+    EmitirNotaFiscalLaudos bit NULL,
+    ImprimirDuasViasRecibo bit NULL,
+    Logomarca varbinary(max) NULL,
+    PastaFotos nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_Usuarios_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL,
+    Cpf varchar(14) NULL
+)
+GO
+
+CREATE TABLE SIVPP_Indicacoes_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome_RazaoSocial nvarchar(255) NOT NULL,
+    CPF_CNPJ varchar(18) NULL,
+    TipoIndicacao nvarchar(50) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    Municipio nvarchar(100) NULL,
+    UF varchar(2) NULL,
+    Cep varchar(9) NULL,
+    Email nvarchar(255) NULL,
+    Telefone1DDD varchar(3) NULL,
+    Telefone1 varchar(15) NULL,
+    Telefone2DDD varchar(3) NULL,
+    Telefone2 varchar(15) NULL,
+    Telefone3DDD varchar(3) NULL,
+    Telefone3 varchar(15) NULL,
+    ComissaoPorc decimal(9, 2) NULL,
+    ComissaoValor money NULL,
+    PagamentoFatura bit NULL,
+    Ativo bit NULL,
+    Observacao nvarchar(1000) NULL
+)
+GO
+
+CREATE TABLE SIVPP_NotasFiscais_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Numero int NOT NULL,
+    Serie varchar(5) NULL,
+    DataEmissao datetime NULL,
+    DataVencimento datetime NULL,
+    Principal_ContatosContratanteId uniqueidentifier NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CpfCnpj varchar(18) NULL,
+    NumeroOs nvarchar(20) NULL,
+    NumeroOsRelacionadas nvarchar(255) NULL,
+    CondicoesPagamento nvarchar(255) NULL,
+    ValorServicos money NULL,
+    ISSRetido bit NULL,
+    ValorISS money NULL,
+    RetencaoIR money NULL,
+    RetencaoPIS money NULL,
+    RetencaoCOFINS money NULL,
+    RetencaoCS money NULL,
+    RetencaoConforme459 bit NULL,
+    ValorTotal money NULL,
+    ImprimirDadosBancario bit NULL,
+    NotaFiscalImpressa bit NULL,
+    NotaFiscalCancelada bit NULL,
+    MotivoCancelamento nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_OrdensServico_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Numero nvarchar(20) NOT NULL,
+    NumeroSequencialOs int NULL,
+    Placa varchar(8) NULL,
+    Chassi varchar(21) NULL,
+    Prisma int NULL,
+    DataAbertura datetime NULL,
+    DataRetorno datetime NULL,
+    DataVencimento datetime NULL,
+    Observacao nvarchar(1000) NULL,
+    RecebimentoValor money NULL,
+    SituacaoValor nvarchar(50) NULL,
+    Cancelado bit NULL,
+    CanceladoMotivo nvarchar(255) NULL,
+    CanceladoPor nvarchar(100) NULL,
+    ContratanteReferencia nvarchar(100) NULL,
+    EmitirNotaFiscal bit NULL,
+    NotaFiscal int NULL,
+    Fiscal_NfseNumero varchar(20) NULL,
+    SIVPP_UsuariosId uniqueidentifier NULL,
+    SIVPP_NotasFiscaisId uniqueidentifier NULL,
+    SIVPP_IndicacoesId uniqueidentifier NULL,
+    Principal_ContatosProprietarioId uniqueidentifier NULL,
+    Principal_ContatosContratanteId uniqueidentifier NULL,
+    Principal_ContatosCondutorId uniqueidentifier NULL
+)
+GO
+
+CREATE TABLE SIVPP_OrdensServicoItens_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoId uniqueidentifier NOT NULL,
+    SIVPP_ServicosId uniqueidentifier NULL,
+    Ordem int NULL,
+    TipoServico varchar(10) NOT NULL,
+    NomeServico nvarchar(100) NULL,
+    Situacao tinyint NOT NULL,
+    Inspecao bit NULL,
+    ValidadeDias int NULL,
+    ValidadeMes int NULL,
+    Valor money NULL,
+    ValorDesconto money NULL,
+    ValorLiquido money NULL,
+    EmitiuSegundaVia bit NULL
+)
+GO
+
+CREATE TABLE SIVPP_Servicos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Descricao nvarchar(255) NOT NULL,
+    TipoServico varchar(10) NULL,
+    Procedimentos nvarchar(255) NULL,
+    InstrucoesTrabalho nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_ServicosDocumentosInspecao (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_ServicosId uniqueidentifier NOT NULL,
+    Norma nvarchar(50) NOT NULL,
+    NormasDeContrucao bit NULL
+)
+GO
+
+CREATE PROCEDURE SIVPP_Servicos_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_Servicos_View WHERE Id = @Id;
+SELECT * FROM SIVPP_ServicosDocumentosInspecao WHERE SIVPP_ServicosId = @Id ORDER BY Norma
+GO
+
+CREATE TABLE SIVPP_DocumentosInspecao_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome nvarchar(50) NOT NULL,
+    Descricao nvarchar(255) NULL,
+    TipoServico varchar(10) NULL
+)
+GO
+
+CREATE TABLE SIVPP_GruposProdutos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome nvarchar(50) NOT NULL,
+    T10 int NOT NULL,
+    T10A15 int NOT NULL,
+    T15A20 int NOT NULL,
+    T20 int NOT NULL,
+    UtilizaLacre bit NULL,
+    ExigeDescontaminacao bit NULL
+)
+GO
+
+CREATE TABLE SIVPP_Equipamentos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoId uniqueidentifier NOT NULL,
+    NumeroOs nvarchar(20) NULL,
+    NumeroEquipamento varchar(20) NULL,
+    EquipamentoInspecao varchar(20) NULL,
+    TipoEquipamento nvarchar(100) NULL,
+    Fabricante nvarchar(100) NULL,
+    DataConstrucao datetime NULL,
+    Ano int NULL,
+    Mes varchar(3) NULL,
+    Placa varchar(8) NULL,
+    Renavam varchar(11) NULL,
+    Chassi varchar(21) NULL,
+    ChassiRemarcado bit NULL,
+    ChassiTipoRemarcacao int NULL,
+    VerificaCarro0 bit NULL,
+    CodigoNiev varchar(20) NULL,
+    Cronotacografo varchar(30) NULL,
+    AplicadorRevestimento nvarchar(100) NULL,
+    QtdInspecao int NULL,
+    Calotas decimal(9, 2) NULL,
+    Costados decimal(9, 2) NULL,
+    QuebraOndas decimal(9, 2) NULL,
+    EspessuraMinimaNaoAplicavel bit NULL,
+    EspessuraMinima decimal(9, 2) NULL,
+    LocalizarMedidasEspessura bit NULL
+)
+GO
+
+CREATE TABLE SIVPP_Veiculos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoId uniqueidentifier NOT NULL,
+    Placa varchar(8) NULL,
+    Renavam varchar(11) NULL,
+    Chassi varchar(21) NULL,
+    ChassiRemarcado bit NULL,
+    ChassiTipoRemarcacao int NULL,
+    EspecieTipoVeiculo nvarchar(100) NULL,
+    EspecieTipoCarricaria nvarchar(100) NULL,
+    CarrocariaDescricao nvarchar(100) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    CorDescricao nvarchar(50) NULL,
+    CombustivelDescricao nvarchar(50) NULL,
+    AnoFabricacao int NULL,
+    AnoModelo int NULL,
+    Potencia varchar(10) NULL,
+    Cilindradas varchar(10) NULL,
+    Tara float NULL,
+    Pbt float NULL,
+    Cmt float NULL,
+    CapacidadePassageiro float NULL,
+    CapacidadeCarga float NULL,
+    NumeroEixos int NULL,
+    NumeroEixosAuxiliar varchar(10) NULL,
+    TipoMontagem nvarchar(50) NULL,
+    Cronotacografo varchar(30) NULL,
+    NotaFiscalVeiculoNumero varchar(20) NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CpfCnpj varchar(18) NULL,
+    Municipio nvarchar(100) NULL,
+    UF varchar(2) NULL
+)
+GO
+
+CREATE TABLE SIVPP_Inspecoes_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdemServicoId uniqueidentifier NOT NULL,
+    SIVPP_OrdemServicoItemId uniqueidentifier NOT NULL,
+    NumeroCIPP int NULL,
+    Situacao varchar(2) NOT NULL,
+    Aprovado bit NULL,
+    AberturaDataHora datetime NOT NULL,
+    ConclusaoDataHora datetime NULL,
+    DocumentoEmitidoWS bit NULL,
+    DocumentoEmitidoDataHora datetime NULL,
+    LaudoNumero int NULL,
+    LaudoDigitoVerificador int NULL,
+    MotivoCancelamento nvarchar(255) NULL,
+    PendenteCancelamentoWS bit NULL
+)
+GO
+
+CREATE TABLE SIVPP_CIV_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_InspecaoId uniqueidentifier NULL,
+    SIVPP_OrdensServicoId uniqueidentifier NOT NULL,
+    SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
+    Principal_ContatosProprietarioId uniqueidentifier NULL,
+    NumeroCIV varchar(20) NULL,
+    DataInspecao datetime NULL,
+    DataEmissao datetime NULL,
+    DataVencimento datetime NULL,
+    FrotaNumero varchar(20) NULL,
+    DocumentoReferenciaNome nvarchar(100) NULL,
+    Observacao nvarchar(1000) NULL,
+    InspetorNome nvarchar(100) NULL,
+    ResponsavelTecnicoNome nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE SIVPP_DadosRncCiv_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
+    CivNumero varchar(20) NULL,
+    DataEmissao datetime NULL,
+    Item varchar(20) NULL,
+    Descricao nvarchar(500) NULL,
+    DescricaoAdicional nvarchar(500) NULL,
+    Disposicao nvarchar(255) NULL,
+    ItemDisposicao nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_DadosRncCipp_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
+    Numero varchar(20) NULL,
+    CippNumero varchar(20) NULL,
+    DataEmissao datetime NULL,
+    VeiculoPlaca varchar(9) NULL,
+    VeiculoPlacaAguardando bit NULL,
+    EspessuraMinimaLocalizacao nvarchar(255) NULL,
+    LocalMedidasNoRelatorio bit NULL,
+    InspecaoLocalidadeData nvarchar(100) NULL,
+    InspecaoRepresentanteNome nvarchar(100) NULL,
+    ReinspecaoLocalidadeData nvarchar(100) NULL,
+    ReinspecaoRepresentanteNome nvarchar(100) NULL,
+    Observacao nvarchar(1000) NULL,
+    InspetorNome nvarchar(100) NULL,
+    InspetorCpf varchar(14) NULL,
+    InspetorCrea varchar(20) NULL,
+    InspetorCarimbo nvarchar(255) NULL,
+    InspetorEmail nvarchar(255) NULL,
+    ResponsavelTecnicoNome nvarchar(100) NULL,
+    ResponsavelTecnicoCpf varchar(14) NULL,
+    ResponsavelTecnicoCrea varchar(20) NULL,
+    ResponsavelTecnicoCarimbo nvarchar(255) NULL,
+    ResponsavelTecnicoEmail nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_DadosRncCippNaoConformidades (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_DadosRncCippId uniqueidentifier NOT NULL,
+    Item varchar(20) NOT NULL,
+    Descricao nvarchar(500) NULL,
+    DescricaoAdicional nvarchar(500) NULL,
+    DescricaoDescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    DocumentoInspecao nvarchar(50) NULL
+)
+GO
+
+CREATE PROCEDURE SIVPP_DadosRncCipp_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_DadosRncCipp_View WHERE Id = @Id;
+SELECT * FROM SIVPP_DadosRncCippNaoConformidades WHERE SIVPP_DadosRncCippId = @Id ORDER BY Item
+GO
+
+CREATE TABLE SIVPP_CIPPSegundaVia_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
+    CIPPNumeroAntigo varchar(20) NULL,
+    CIPPNumeroNovo varchar(20) NULL,
+    DataEmissao datetime NULL
+)
+GO
+
+CREATE TABLE SIVPP_ResponsaveisInspecao (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL,
+    CPF varchar(14) NULL,
+    Crea varchar(20) NULL,
+    Carimbo nvarchar(255) NULL,
+    Email nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE SIVPP_ControleCIPP (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasId uniqueidentifier NOT NULL,
+    Numero int NOT NULL,
+    Estado varchar(2) NOT NULL,
+    Motivo nvarchar(255) NULL,
+    SIVPP_ResponsaveisInspecaoId uniqueidentifier NULL
+)
+GO
+
+CREATE VIEW SIVPP_ControleCIPP_View AS
+SELECT Id, Principal_EmpresasId, Numero, Estado, Motivo, SIVPP_ResponsaveisInspecaoId FROM SIVPP_ControleCIPP
+GO
+
+CREATE PROCEDURE SIVPP_ControleCIPP_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_ControleCIPP WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ControleCIPP_Update @Id uniqueidentifier, @Estado varchar(2), @Motivo nvarchar(255), @SIVPP_ResponsaveisInspecaoId uniqueidentifier AS
+UPDATE SIVPP_ControleCIPP SET Estado = @Estado, Motivo = @Motivo, SIVPP_ResponsaveisInspecaoId = @SIVPP_ResponsaveisInspecaoId WHERE Id = @Id
+GO
+
+CREATE TABLE SIVPP_ControleFilme (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasId uniqueidentifier NOT NULL,
+    Numero varchar(20) NOT NULL,
+    Poses int NOT NULL,
+    Estado varchar(2) NOT NULL,
+    Motivo nvarchar(255) NULL,
+    SIVPP_ResponsaveisInspecaoId uniqueidentifier NULL
+)
+GO
+
+CREATE VIEW SIVPP_ControleFilme_View AS
+SELECT Id, Principal_EmpresasId, Numero, Poses, Estado, Motivo, SIVPP_ResponsaveisInspecaoId FROM SIVPP_ControleFilme
+GO
+
+CREATE PROCEDURE SIVPP_ControleFilme_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_ControleFilme WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ControleFilme_Update @Id uniqueidentifier, @Estado varchar(2), @Motivo nvarchar(255), @SIVPP_ResponsaveisInspecaoId uniqueidentifier AS
+UPDATE SIVPP_ControleFilme SET Estado = @Estado, Motivo = @Motivo, SIVPP_ResponsaveisInspecaoId = @SIVPP_ResponsaveisInspecaoId WHERE Id = @Id
+GO
+
+CREATE TABLE SIVPP_ControleLacre (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasId uniqueidentifier NOT NULL,
+    Numero varchar(20) NOT NULL,
+    Estado varchar(2) NOT NULL,
+    Motivo nvarchar(255) NULL,
+    SIVPP_ResponsaveisInspecaoId uniqueidentifier NULL
+)
+GO
+
+CREATE VIEW SIVPP_ControleLacre_View AS
+SELECT Id, Principal_EmpresasId, Numero, Estado, Motivo, SIVPP_ResponsaveisInspecaoId FROM SIVPP_ControleLacre
+GO
+
+CREATE PROCEDURE SIVPP_ControleLacre_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_ControleLacre WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ControleLacre_Update @Id uniqueidentifier, @Estado varchar(2), @Motivo nvarchar(255), @SIVPP_ResponsaveisInspecaoId uniqueidentifier AS
+UPDATE SIVPP_ControleLacre SET Estado = @Estado, Motivo = @Motivo, SIVPP_ResponsaveisInspecaoId = @SIVPP_ResponsaveisInspecaoId WHERE Id = @Id
+GO
+
+CREATE TABLE SIVPP_ControleNumeroEquipamento (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Numero varchar(20) NOT NULL,
+    SIVPP_ResponsaveisInspecaoId uniqueidentifier NULL
+)
+GO
+
+CREATE VIEW SIVPP_ControleNumeroEquipamento_View AS
+SELECT Id, Numero, SIVPP_ResponsaveisInspecaoId FROM SIVPP_ControleNumeroEquipamento
+GO
+
+CREATE PROCEDURE SIVPP_ControleNumeroEquipamento_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_ControleNumeroEquipamento WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ControleNumeroEquipamento_Update @Id uniqueidentifier, @SIVPP_ResponsaveisInspecaoId uniqueidentifier AS
+UPDATE SIVPP_ControleNumeroEquipamento SET SIVPP_ResponsaveisInspecaoId = @SIVPP_ResponsaveisInspecaoId WHERE Id = @Id
+GO
+
+CREATE TABLE SIVPP_CIPP (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresasLlId uniqueidentifier NOT NULL,
+    SIVPP_InspecaoId uniqueidentifier NULL,
+    SIVPP_OrdensServicoId uniqueidentifier NOT NULL,
+    SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
+    Principal_ContatosProprietarioId uniqueidentifier NULL,
+    NumeroCIPP varchar(20) NULL,
+    NumeroCIPPAnterior varchar(20) NULL,
+    SIVPP_EquipamentosId uniqueidentifier NULL,
+    EquipamentoNumero varchar(20) NULL,
+    SIVPP_ResponsaveisInspecaoRTId uniqueidentifier NULL,
+    SIVPP_ResponsaveisInspecaoInsId uniqueidentifier NULL,
+    DataInspecao datetime NULL,
+    DataProximaInspecao datetime NULL,
+    NumeroRNC varchar(20) NULL,
+    NumeroLacre varchar(20) NULL,
+    FrotaNumero varchar(20) NULL,
+    NumeroFilme varchar(20) NULL,
+    Poses int NULL,
+    CertificadoDescontaminacaoNumero varchar(50) NULL,
+    CertificadoDescontaminacaoDataEmissao datetime NULL,
+    DescontaminadorNome varchar(255) NULL,
+    NumeroCIV varchar(20) NULL,
+    Observacao varchar(1000) NULL,
+    DataVencimento datetime NULL,
+    Normas varchar(50) NULL,
+    Grupos varchar(50) NULL,
+    PrimeiraInspecao bit NULL,
+    IsentoCIV bit NULL,
+    MotivoTrocaValidade varchar(100) NULL,
+    CriadoVersaoPonta varchar(10) NULL
+)
+GO
+
+CREATE UNIQUE INDEX IX_SIVPP_CIPP_Numero ON SIVPP_CIPP (Principal_EmpresasLlId, NumeroCIPP) WHERE NumeroCIPP <> ''
+GO
+
+CREATE TABLE SIVPP_CIPPGruposProdutosPerigosos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_CIPPId uniqueidentifier NOT NULL,
+    Grupo varchar(50) NOT NULL,
+    Ordem int NOT NULL,
+    CONSTRAINT FK_SIVPP_CIPPGruposProdutosPerigosos_SIVPP_CIPP FOREIGN KEY (SIVPP_CIPPId) REFERENCES SIVPP_CIPP (Id) ON DELETE CASCADE
+)
+GO
+
+CREATE TABLE SIVPP_FotosManual (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_CIPPId uniqueidentifier NULL,
+    SIVPP_CIVId uniqueidentifier NULL,
+    Ordem int NOT NULL,
+    Imagem varbinary(max) NULL,
+    CONSTRAINT FK_SIVPP_FotosManual_SIVPP_CIPP FOREIGN KEY (SIVPP_CIPPId) REFERENCES SIVPP_CIPP (Id)
+)
+GO
+
+CREATE VIEW SIVPP_CIPP_View AS
+SELECT c.*,
+    p.NomeRazaoSocial AS Proprietario,
+    i.Nome AS InspetorNome, i.Carimbo AS InspetorCarimbo, i.Email AS InspetorEmail, i.CPF AS InspetorCPF, i.Crea AS InspetorCrea,
+    r.Nome AS ResponsavelTecnicoNome, r.Carimbo AS ResponsavelTecnicoCarimbo, r.Email AS ResponsavelInspecaoEmail, r.CPF AS ResponsavelTecnicoCPF, r.Crea AS ResponsavelTecnicoCrea
+FROM SIVPP_CIPP c
+LEFT JOIN Principal_Contatos p ON p.Id = c.Principal_ContatosProprietarioId
+LEFT JOIN SIVPP_ResponsaveisInspecao i ON i.Id = c.SIVPP_ResponsaveisInspecaoInsId
+LEFT JOIN SIVPP_ResponsaveisInspecao r ON r.Id = c.SIVPP_ResponsaveisInspecaoRTId
+GO
+
+CREATE PROCEDURE SIVPP_CIPP_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_CIPP WHERE Id = @Id;
+SELECT * FROM SIVPP_CIPPGruposProdutosPerigosos WHERE SIVPP_CIPPId = @Id ORDER BY Ordem
+GO
+
+CREATE PROCEDURE SIVPP_CIPP_Add @Id uniqueidentifier, @Principal_EmpresasLlId uniqueidentifier, @SIVPP_InspecaoId uniqueidentifier, @SIVPP_OrdensServicoId uniqueidentifier,
+    @SIVPP_OrdensServicoItensId uniqueidentifier, @Principal_ContatosProprietarioId uniqueidentifier, @NumeroCIPP varchar(20), @NumeroCIPPAnterior varchar(20),
+    @SIVPP_EquipamentosId uniqueidentifier, @EquipamentoNumero varchar(20), @SIVPP_ResponsaveisInspecaoRTId uniqueidentifier, @SIVPP_ResponsaveisInspecaoInsId uniqueidentifier,
+    @DataInspecao datetime, @DataProximaInspecao datetime, @NumeroRNC varchar(20), @NumeroLacre varchar(20), @FrotaNumero varchar(20), @NumeroFilme varchar(20), @Poses int,
+    @CertificadoDescontaminacaoNumero varchar(50), @CertificadoDescontaminacaoDataEmissao datetime, @DescontaminadorNome varchar(255), @NumeroCIV varchar(20),
+    @Observacao varchar(1000), @DataVencimento datetime, @Normas varchar(50), @Grupos varchar(50), @PrimeiraInspecao bit, @IsentoCIV bit,
+    @MotivoTrocaValidade varchar(100), @CriadoVersaoPonta varchar(10) AS
+INSERT INTO SIVPP_CIPP (Id, Principal_EmpresasLlId, SIVPP_InspecaoId, SIVPP_OrdensServicoId, SIVPP_OrdensServicoItensId, Principal_ContatosProprietarioId, NumeroCIPP,
+    NumeroCIPPAnterior, SIVPP_EquipamentosId, EquipamentoNumero, SIVPP_ResponsaveisInspecaoRTId, SIVPP_ResponsaveisInspecaoInsId, DataInspecao, DataProximaInspecao,
+    NumeroRNC, NumeroLacre, FrotaNumero, NumeroFilme, Poses, CertificadoDescontaminacaoNumero, CertificadoDescontaminacaoDataEmissao, DescontaminadorNome, NumeroCIV,
+    Observacao, DataVencimento, Normas, Grupos, PrimeiraInspecao, IsentoCIV, MotivoTrocaValidade, CriadoVersaoPonta)
+VALUES (@Id, @Principal_EmpresasLlId, @SIVPP_InspecaoId, @SIVPP_OrdensServicoId, @SIVPP_OrdensServicoItensId, @Principal_ContatosProprietarioId, @NumeroCIPP,
+    @NumeroCIPPAnterior, @SIVPP_EquipamentosId, @EquipamentoNumero, @SIVPP_ResponsaveisInspecaoRTId, @SIVPP_ResponsaveisInspecaoInsId, @DataInspecao, @DataProximaInspecao,
+    @NumeroRNC, @NumeroLacre, @FrotaNumero, @NumeroFilme, @Poses, @CertificadoDescontaminacaoNumero, @CertificadoDescontaminacaoDataEmissao, @DescontaminadorNome, @NumeroCIV,
+    @Observacao, @DataVencimento, @Normas, @Grupos, @PrimeiraInspecao, @IsentoCIV, @MotivoTrocaValidade, @CriadoVersaoPonta)
+GO
+
+CREATE PROCEDURE SIVPP_CIPP_Update @Id uniqueidentifier, @Principal_EmpresasLlId uniqueidentifier, @SIVPP_InspecaoId uniqueidentifier, @SIVPP_OrdensServicoId uniqueidentifier,
+    @SIVPP_OrdensServicoItensId uniqueidentifier, @Principal_ContatosProprietarioId uniqueidentifier, @NumeroCIPP varchar(20), @NumeroCIPPAnterior varchar(20),
+    @SIVPP_EquipamentosId uniqueidentifier, @EquipamentoNumero varchar(20), @SIVPP_ResponsaveisInspecaoRTId uniqueidentifier, @SIVPP_ResponsaveisInspecaoInsId uniqueidentifier,
+    @DataInspecao datetime, @DataProximaInspecao datetime, @NumeroRNC varchar(20), @NumeroLacre varchar(20), @FrotaNumero varchar(20), @NumeroFilme varchar(20), @Poses int,
+    @CertificadoDescontaminacaoNumero varchar(50), @CertificadoDescontaminacaoDataEmissao datetime, @DescontaminadorNome varchar(255), @NumeroCIV varchar(20),
+    @Observacao varchar(1000), @DataVencimento datetime, @Normas varchar(50), @Grupos varchar(50), @PrimeiraInspecao bit, @IsentoCIV bit,
+    @MotivoTrocaValidade varchar(100) AS
+UPDATE SIVPP_CIPP SET Principal_EmpresasLlId = @Principal_EmpresasLlId, SIVPP_InspecaoId = @SIVPP_InspecaoId, SIVPP_OrdensServicoId = @SIVPP_OrdensServicoId,
+    SIVPP_OrdensServicoItensId = @SIVPP_OrdensServicoItensId, Principal_ContatosProprietarioId = @Principal_ContatosProprietarioId, NumeroCIPP = @NumeroCIPP,
+    NumeroCIPPAnterior = @NumeroCIPPAnterior, SIVPP_EquipamentosId = @SIVPP_EquipamentosId, EquipamentoNumero = @EquipamentoNumero,
+    SIVPP_ResponsaveisInspecaoRTId = @SIVPP_ResponsaveisInspecaoRTId, SIVPP_ResponsaveisInspecaoInsId = @SIVPP_ResponsaveisInspecaoInsId, DataInspecao = @DataInspecao,
+    DataProximaInspecao = @DataProximaInspecao, NumeroRNC = @NumeroRNC, NumeroLacre = @NumeroLacre, FrotaNumero = @FrotaNumero, NumeroFilme = @NumeroFilme, Poses = @Poses,
+    CertificadoDescontaminacaoNumero = @CertificadoDescontaminacaoNumero, CertificadoDescontaminacaoDataEmissao = @CertificadoDescontaminacaoDataEmissao,
+    DescontaminadorNome = @DescontaminadorNome, NumeroCIV = @NumeroCIV, Observacao = @Observacao, DataVencimento = @DataVencimento, Normas = @Normas, Grupos = @Grupos,
+    PrimeiraInspecao = @PrimeiraInspecao, IsentoCIV = @IsentoCIV, MotivoTrocaValidade = @MotivoTrocaValidade
+WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_CIPP_Delete @Id uniqueidentifier AS
+DELETE FROM SIVPP_CIPP WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_CIPPGruposProdutosPerigosos_Add @Id uniqueidentifier, @SIVPP_CIPPId uniqueidentifier, @Grupo varchar(50), @Ordem int AS
+INSERT INTO SIVPP_CIPPGruposProdutosPerigosos (Id, SIVPP_CIPPId, Grupo, Ordem) VALUES (@Id, @SIVPP_CIPPId, @Grupo, @Ordem)
+GO
+
+CREATE PROCEDURE SIVPP_CIPPGruposProdutosPerigosos_Update @Id uniqueidentifier, @SIVPP_CIPPId uniqueidentifier, @Grupo varchar(50), @Ordem int AS
+UPDATE SIVPP_CIPPGruposProdutosPerigosos SET SIVPP_CIPPId = @SIVPP_CIPPId, Grupo = @Grupo, Ordem = @Ordem WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_CIPPGruposProdutosPerigosos_Delete @Id uniqueidentifier AS
+DELETE FROM SIVPP_CIPPGruposProdutosPerigosos WHERE Id = @Id
+GO
+
+CREATE TABLE SIVPP_ParametrosFotos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    Principal_EmpresaId uniqueidentifier NOT NULL,
+    TamanhoFoto int NOT NULL,
+    AlturaFoto int NOT NULL,
+    LarguraFoto int NOT NULL,
+    FotoPadraoCIV varchar(3) NOT NULL,
+    ValidarVideos bit NOT NULL,
+    PastaCopiaVideos nvarchar(255) NULL,
+    CopiarVideos bit NOT NULL,
+    TamanhoMinimoVideo int NOT NULL,
+    FormatoPastaDiaria varchar(12) NULL,
+    FormatoVideo varchar(5) NOT NULL,
+    TamanhoMaximoPastaVideos varchar(20) NULL,
+    PorcentagemOcupacaoMaximaVideosAlerta varchar(20) NULL
+)
+GO
+
+CREATE VIEW SIVPP_ParametrosFotos_View AS
+SELECT f.Id, f.Principal_EmpresaId, f.FotoPadraoCIV, p.PastaFotos
+FROM SIVPP_ParametrosFotos f
+LEFT JOIN SIVPP_Parametros_View p ON p.Principal_EmpresasId = f.Principal_EmpresaId
+GO
+
+CREATE PROCEDURE SIVPP_ParametrosFotos_Get @Id uniqueidentifier AS
+SELECT * FROM SIVPP_ParametrosFotos WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ParametrosFotos_Add @Id uniqueidentifier, @Principal_EmpresaId uniqueidentifier, @TamanhoFoto int, @AlturaFoto int, @LarguraFoto int,
+    @FotoPadraoCIV varchar(3), @ValidarVideos bit, @PastaCopiaVideos nvarchar(255), @CopiarVideos bit, @TamanhoMinimoVideo int, @FormatoPastaDiaria varchar(12),
+    @FormatoVideo varchar(5), @TamanhoMaximoPastaVideos varchar(20), @PorcentagemOcupacaoMaximaVideosAlerta varchar(20) AS
+INSERT INTO SIVPP_ParametrosFotos (Id, Principal_EmpresaId, TamanhoFoto, AlturaFoto, LarguraFoto, FotoPadraoCIV, ValidarVideos, PastaCopiaVideos, CopiarVideos,
+    TamanhoMinimoVideo, FormatoPastaDiaria, FormatoVideo, TamanhoMaximoPastaVideos, PorcentagemOcupacaoMaximaVideosAlerta)
+VALUES (@Id, @Principal_EmpresaId, @TamanhoFoto, @AlturaFoto, @LarguraFoto, @FotoPadraoCIV, @ValidarVideos, @PastaCopiaVideos, @CopiarVideos,
+    @TamanhoMinimoVideo, @FormatoPastaDiaria, @FormatoVideo, @TamanhoMaximoPastaVideos, @PorcentagemOcupacaoMaximaVideosAlerta)
+GO
+
+CREATE PROCEDURE SIVPP_ParametrosFotos_Update @Id uniqueidentifier, @Principal_EmpresaId uniqueidentifier, @TamanhoFoto int, @AlturaFoto int, @LarguraFoto int,
+    @FotoPadraoCIV varchar(3), @ValidarVideos bit, @PastaCopiaVideos nvarchar(255), @CopiarVideos bit, @TamanhoMinimoVideo int, @FormatoPastaDiaria varchar(12),
+    @FormatoVideo varchar(5), @TamanhoMaximoPastaVideos varchar(20), @PorcentagemOcupacaoMaximaVideosAlerta varchar(20) AS
+UPDATE SIVPP_ParametrosFotos SET Principal_EmpresaId = @Principal_EmpresaId, TamanhoFoto = @TamanhoFoto, AlturaFoto = @AlturaFoto, LarguraFoto = @LarguraFoto,
+    FotoPadraoCIV = @FotoPadraoCIV, ValidarVideos = @ValidarVideos, PastaCopiaVideos = @PastaCopiaVideos, CopiarVideos = @CopiarVideos,
+    TamanhoMinimoVideo = @TamanhoMinimoVideo, FormatoPastaDiaria = @FormatoPastaDiaria, FormatoVideo = @FormatoVideo,
+    TamanhoMaximoPastaVideos = @TamanhoMaximoPastaVideos, PorcentagemOcupacaoMaximaVideosAlerta = @PorcentagemOcupacaoMaximaVideosAlerta
+WHERE Id = @Id
+GO
+
+CREATE PROCEDURE SIVPP_ParametrosFotos_Delete @Id uniqueidentifier AS
+DELETE FROM SIVPP_ParametrosFotos WHERE Id = @Id
+GO
+
+CREATE TABLE ParametrosMailSenderRSW (
+    Ativado bit NOT NULL,
+    Sabado bit NOT NULL,
+    DiariaSemanalmente bit NOT NULL,
+    Horario datetime NOT NULL,
+    DiaSemana tinyint NOT NULL,
+    Remetente nvarchar(255) NULL,
+    Destinatario nvarchar(255) NULL,
+    ServidorSMTP nvarchar(255) NULL,
+    Usuario nvarchar(100) NULL,
+    Senha nvarchar(255) NULL
+)
+GO
+
+CREATE PROCEDURE GetParametrosMailSenderRSW AS
+SELECT TOP 1 * FROM ParametrosMailSenderRSW
+GO
+
+CREATE PROCEDURE AddParametrosMailSenderRSW @Ativado bit, @Sabado bit, @DiariaSemanalmente bit, @Horario datetime, @DiaSemana tinyint, @Remetente nvarchar(255),
+    @Destinatario nvarchar(255), @ServidorSMTP nvarchar(255), @Usuario nvarchar(100), @Senha nvarchar(255) AS
+INSERT INTO ParametrosMailSenderRSW (Ativado, Sabado, DiariaSemanalmente, Horario, DiaSemana, Remetente, Destinatario, ServidorSMTP, Usuario, Senha)
+VALUES (@Ativado, @Sabado, @DiariaSemanalmente, @Horario, @DiaSemana, @Remetente, @Destinatario, @ServidorSMTP, @Usuario, @Senha)
+GO
+
+CREATE PROCEDURE UpdateParametrosMailSenderRSW @Ativado bit, @Sabado bit, @DiariaSemanalmente bit, @Horario datetime, @DiaSemana tinyint, @Remetente nvarchar(255),
+    @Destinatario nvarchar(255), @ServidorSMTP nvarchar(255), @Usuario nvarchar(100), @Senha nvarchar(255) AS
+UPDATE ParametrosMailSenderRSW SET Ativado = @Ativado, Sabado = @Sabado, DiariaSemanalmente = @DiariaSemanalmente, Horario = @Horario, DiaSemana = @DiaSemana,
+    Remetente = @Remetente, Destinatario = @Destinatario, ServidorSMTP = @ServidorSMTP, Usuario = @Usuario, Senha = @Senha
+GO

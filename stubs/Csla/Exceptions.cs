@@ -27,4 +27,28 @@ namespace Csla
         {
         }
     }
+
+    /// <summary>
+    /// Raised when the database refuses a change by one of its rules; the message says which.
+    /// </summary>
+    [Serializable()]
+    public class DatabaseValidationException : Exception
+    {
+        public DatabaseValidationException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Raised when the row asked for is not in the database.
+    /// </summary>
+    [Serializable()]
+    public class RowNotFoundException : Exception
+    {
+        public RowNotFoundException()
+            : base("O registro não foi encontrado.")
+        {
+        }
+    }
 }

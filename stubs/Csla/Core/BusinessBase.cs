@@ -144,6 +144,13 @@ namespace Csla.Core
                 handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        /// <summary>
+        /// Accepts the edits made so far; the stand-in keeps no undo copies, so the edits stand as made.
+        /// </summary>
+        public void ApplyEdit()
+        {
+        }
+
         public virtual void Delete()
         {
             if (_isChild)

@@ -1680,7 +1680,7 @@ namespace SIVPP.Library.CIPP
 
         private void ObterEquipamento()
         {
-            EquipamentoViewListInfo resultado = EquipamentoViewListInfo.GetByOrdemServicoId(_sIVPP_OrdensServicoItensId);
+            EquipamentoViewListInfo resultado = EquipamentoViewListInfo.GetByOrdemServicoId(_sIVPP_OrdensServicoId);
             if (resultado.Count > 0)
             {
                 _equipamentoChild = resultado[0];

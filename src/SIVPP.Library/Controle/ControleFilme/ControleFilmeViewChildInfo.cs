@@ -1,0 +1,84 @@
+using System;
+using Csla;
+using Csla.Data;
+
+namespace SIVPP.Library.Controle.ControleFilme
+{
+    [Serializable()]
+    public class ControleFilmeViewChildInfo : ReadOnlyBase<ControleFilmeViewChildInfo>
+    {
+        #region Propriedades
+
+        private Guid _id = Guid.Empty;
+        [System.ComponentModel.DataObjectField(true, false)]
+        public Guid Id
+        {
+            get { return _id; }
+        }
+
+        private Guid _principal_EmpresasId = Guid.Empty;
+        public Guid Principal_EmpresasId
+        {
+            get { return _principal_EmpresasId; }
+        }
+
+        private string _numero = string.Empty;
+        public string Numero
+        {
+            get { return _numero; }
+        }
+
+        private int _poses = 0;
+        public int Poses
+        {
+            get { return _poses; }
+        }
+
+        private string _estado = string.Empty;
+        public string Estado
+        {
+            get { return _estado; }
+        }
+
+        protected override object GetIdValue()
+        {
+            return _id;
+        }
+
+        #endregion
+
+        #region Factory Methods
+
+        internal static ControleFilmeViewChildInfo Get(SafeDataReader dr)
+        {
+            return new ControleFilmeViewChildInfo(dr);
+        }
+
+        private ControleFilmeViewChildInfo(SafeDataReader dr)
+        {
+            FetchObject(dr);
+        }
+
+        #endregion
+
+        #region Data Access
+
+        private void FetchObject(SafeDataReader dr)
+        {
+            try
+            {
+                _id = dr.GetGuid("Id");
+                _principal_EmpresasId = dr.GetGuid("Principal_EmpresasId");
+                _numero = dr.GetString("Numero");
+                _poses = dr.GetInt32("Poses");
+                _estado = dr.GetString("Estado");
+            }
+            catch (Exception ex)
+            {
+                throw new DataReaderException(ex);
+            }
+        }
+
+        #endregion
+    }
+}

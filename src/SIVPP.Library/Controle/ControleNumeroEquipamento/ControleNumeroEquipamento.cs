@@ -1,0 +1,122 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Csla;
+using Csla.Data;
+
+namespace SIVPP.Library.Controle.ControleNumeroEquipamento
+{
+    [Serializable()]
+    public class ControleNumeroEquipamento : BusinessBase<ControleNumeroEquipamento>
+    {
+        #region Business Methods
+
+        private Guid _id = Guid.Empty;
+        [System.ComponentModel.DataObjectField(true, false)]
+        public Guid Id
+        {
+            get { return _id; }
+        }
+
+        private Guid _sIVPP_ResponsaveisInspecaoId = Guid.Empty;
+        public Guid SIVPP_ResponsaveisInspecaoId
+        {
+            get { return _sIVPP_ResponsaveisInspecaoId; }
+            set
+            {
+                if (!_sIVPP_ResponsaveisInspecaoId.Equals(value))
+                {
+                    _sIVPP_ResponsaveisInspecaoId = value;
+                    PropertyHasChanged("SIVPP_ResponsaveisInspecaoId");
+                }
+            }
+        }
+
+        protected override object GetIdValue()
+        {
+            return _id;
+        }
+
+        #endregion
+
+        #region Factory Methods
+
+        private ControleNumeroEquipamento()
+        { /* require use of factory methods */ }
+
+        public static ControleNumeroEquipamento Get(Guid id)
+        {
+            return DataPortal.Fetch<ControleNumeroEquipamento>(new Criteria(id));
+        }
+
+        [Serializable()]
+        private class Criteria
+        {
+            public Guid Id;
+
+            public Criteria(Guid id)
+            {
+                Id = id;
+            }
+        }
+
+        #endregion
+
+        #region Data Access
+
+        private void DataPortal_Fetch(Criteria criteria)
+        {
+            using (SqlConnection cn = new SqlConnection(Database.SivppConnection))
+            {
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandType = CommandType.StoredProcedure;
+                    cm.CommandText = "SIVPP_ControleNumeroEquipamento_Get";
+                    cm.Parameters.AddWithValue("@Id", criteria.Id);
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        if (!dr.Read())
+                            throw new RowNotFoundException();
+                        _id = dr.GetGuid("Id");
+                        _sIVPP_ResponsaveisInspecaoId = dr.GetGuid("SIVPP_ResponsaveisInspecaoId");
+                    }
+                }
+            }
+        }
+
+        protected override void DataPortal_Update()
+        {
+            using (SqlConnection cn = new SqlConnection(Database.SivppConnection))
+            {
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandType = CommandType.StoredProcedure;
+                    cm.CommandText = "SIVPP_ControleNumeroEquipamento_Update";
+                    cm.Parameters.AddWithValue("@Id", _id);
+                    cm.Parameters.AddWithValue("@SIVPP_ResponsaveisInspecaoId", _sIVPP_ResponsaveisInspecaoId);
+                    cm.ExecuteNonQuery();
+                }
+            }
+        }
+
+        #endregion
+    }
+}
