@@ -1,0 +1,107 @@
+using System;
+using OtimizaCoreSF;
+using SIVPP.Library.ParametrosFotos;
+using SIVPP.Library.Security;
+using Xunit;
+
+namespace SIVRelatorios.Library.Tests
+{
+    public class ParametrosFotoLocalTests : TesteComBanco
+    {
+        private readonly Guid _empresa = Guid.NewGuid();
+
+        public ParametrosFotoLocalTests()
+        {
+            ParametrosFotoLocal.Instance = null;
+            ParametrosFotoLocal.EmpresaId = _empresa;
+        }
+
+        private static object Consultar(string sql)
+        {
+            using (System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(Database.Connection))
+            {
+                cn.Open();
+                using (System.Data.SqlClient.SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandText = sql;
+                    return cm.ExecuteScalar();
+                }
+            }
+        }
+
+        [Fact]
+        public void NovoSalvoAlteradoEExcluidoPelosTry()
+        {
+            ParametrosFotoLocal parametros;
+            Assert.True(ParametrosFotoLocal.TryNew(_empresa, out parametros).Sucesso);
+            parametros.FotoPadraoCIV = "DIA";
+            parametros.FormatoVideo = "mp4";
+            Assert.True(ParametrosFotoLocal.TrySave(ref parametros).Sucesso);
+
+            ParametrosFotoLocal lido;
+            Assert.True(ParametrosFotoLocal.TryGet(parametros.Id, out lido).Sucesso);
+            Assert.Equal("DIA", lido.FotoPadraoCIV);
+            Assert.Equal(_empresa, lido.Principal_EmpresaId);
+            lido.TamanhoFoto = 120;
+            Mensagem alteracao = ParametrosFotoLocal.TrySave(ref lido);
+
+            Assert.True(alteracao.Sucesso, alteracao.ToString());
+            Assert.Equal(120, Consultar("SELECT TamanhoFoto FROM SIVPP_ParametrosFotos"));
+            Assert.Equal(1, Consultar("SELECT COUNT(*) FROM SIVPP_ParametrosFotos"));
+            Assert.True(ParametrosFotoLocal.TryDelete(parametros.Id).Sucesso);
+            Assert.Equal(0, Consultar("SELECT COUNT(*) FROM SIVPP_ParametrosFotos"));
+        }
+
+        [Theory]
+        [InlineData(20, false, "A foto não pode ser menor que 30kb")]
+        [InlineData(301, false, "A foto não pode ser maior que 300kb")]
+        [InlineData(30, true, "A pasta de destino dos vídeos deve ser informada!")]
+        public void TrySaveDevolveAsRegrasQuebradas(int tamanho, bool copiarVideos, string regra)
+        {
+            ParametrosFotoLocal parametros = ParametrosFotoLocal.New(_empresa);
+            parametros.FotoPadraoCIV = "DIA";
+            parametros.FormatoVideo = "mp4";
+            parametros.TamanhoFoto = tamanho;
+            parametros.CopiarVideos = copiarVideos;
+
+            Mensagem msg = ParametrosFotoLocal.TrySave(ref parametros);
+
+            Assert.Equal("O objeto não é válido: " + regra, msg.ToString());
+            Assert.Equal(0, Consultar("SELECT COUNT(*) FROM SIVPP_ParametrosFotos"));
+        }
+
+        [Fact]
+        public void TryDevolvemAFalhaDoBanco()
+        {
+            ParametrosFotoLocal nulo = null;
+            Assert.StartsWith("Argumento nulo", ParametrosFotoLocal.TrySave(ref nulo).ToString());
+            SIVPP.Library.Database.SivppConnection = "Data Source=127.0.0.1,1;Connect Timeout=1;User ID=x;Password=x";
+
+            ParametrosFotoLocal lido;
+            Mensagem msg = ParametrosFotoLocal.TryGet(Guid.NewGuid(), out lido);
+
+            Assert.False(msg.Sucesso);
+            Assert.StartsWith("Não foi possível obter o objeto: Não foi possível conectar ao banco de dados", msg.ToString());
+            Assert.Null(lido);
+            Assert.StartsWith("Não foi possível excluir o objeto", ParametrosFotoLocal.TryDelete(Guid.NewGuid()).ToString());
+        }
+
+        [Fact]
+        public void InstanciaDaEmpresaERenovacao()
+        {
+            Csla.ApplicationContext.User = new SivppPrincipal(new SivppIdentity("ana", _empresa), new string[0]);
+            ParametrosFotoLocal nova = ParametrosFotoLocal.Instance;
+            Assert.True(nova.IsNew);
+            Assert.Equal(_empresa, nova.Principal_EmpresaId);
+
+            nova.FotoPadraoCIV = "TRA";
+            nova.FormatoVideo = "avi";
+            nova.Save();
+            ParametrosFotoLocal.RenovarInstancia();
+
+            Assert.False(ParametrosFotoLocal.Instance.IsNew);
+            Assert.Equal("TRA", ParametrosFotoLocal.Instance.FotoPadraoCIV);
+            Assert.Same(ParametrosFotoLocal.Instance, ParametrosFotoLocal.Instance);
+        }
+    }
+}
