@@ -22,6 +22,8 @@ using SIVPP.Library.ProcessoFotografico;
 using SIVPP.Library.Servico;
 using SIVPP.Library.Usuario;
 using SIVPP.Library.Veiculo;
+using Otimiza;
+using OtimizaCsla.Data;
 
 namespace SIVPP.Library.Reports
 {

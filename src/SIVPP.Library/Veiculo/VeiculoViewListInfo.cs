@@ -1,0 +1,87 @@
+using System;
+using System.Data;
+using System.Data.SqlClient;
+using Csla;
+using Csla.Data;
+using OtimizaCsla;
+
+namespace SIVPP.Library.Veiculo
+{
+    [Serializable()]
+    public class VeiculoViewListInfo : ReadOnlyListBase<VeiculoViewListInfo, VeiculoViewChildInfo>
+    {
+        #region Factory Methods
+
+        public static VeiculoViewListInfo GetByOrdemServicoId(Guid ordemServicoId)
+        {
+            return Get(FilterParser.Format("SIVPP_OrdensServicoId = '{0}'", ordemServicoId));
+        }
+
+        private static VeiculoViewListInfo Get(string filter)
+        {
+            return Get(filter, string.Empty);
+        }
+
+        private static VeiculoViewListInfo Get(string filter, string sortOrder)
+        {
+            return DataPortal.Fetch<VeiculoViewListInfo>(new FilterCriteria(filter, sortOrder));
+        }
+
+        private VeiculoViewListInfo()
+        { /* require use of factory methods */ }
+
+        #endregion
+
+        #region Data Access
+
+        [Serializable()]
+        private class FilterCriteria
+        {
+            public string Filter = string.Empty;
+            public string SortOrder = string.Empty;
+
+            public FilterCriteria(string filter, string sortOrder)
+            {
+                Filter = filter;
+                SortOrder = sortOrder;
+            }
+        }
+
+        private void DataPortal_Fetch(FilterCriteria criteria)
+        {
+            RaiseListChangedEvents = false;
+            IsReadOnly = false;
+            using (SqlConnection cn = new SqlConnection(Database.SivppConnection))
+            {
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
+                using (SqlCommand cm = cn.CreateCommand())
+                {
+                    cm.CommandType = CommandType.Text;
+                    cm.CommandText = "SELECT * FROM dbo.SIVPP_Veiculos_View WITH (NOLOCK)";
+                    if (criteria.Filter != string.Empty)
+                        cm.CommandText += " WHERE " + criteria.Filter;
+                    if (criteria.SortOrder != string.Empty)
+                        cm.CommandText += " ORDER BY " + criteria.SortOrder;
+
+                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
+                    {
+                        while (dr.Read())
+                            Add(VeiculoViewChildInfo.Get(dr));
+                    }
+                }
+            }
+            IsReadOnly = true;
+            RaiseListChangedEvents = true;
+        }
+
+        #endregion
+    }
+}
