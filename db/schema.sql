@@ -943,6 +943,23 @@ CREATE PROCEDURE SIVPP_CIPPGruposProdutosPerigosos_Delete @Id uniqueidentifier A
 DELETE FROM SIVPP_CIPPGruposProdutosPerigosos WHERE Id = @Id
 GO
 
+-- SIVPP_Fotos_View copied unchanged from issue 11's section (FotoViewListInfo, which CivLocal and CippLocal read); one copy goes when both land.
+CREATE TABLE SIVPP_Fotos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_InspecaoId uniqueidentifier NULL,
+    SIVPP_IncluidoUsuarioId uniqueidentifier NULL,
+    LocalizacaoCodigo varchar(10) NULL,
+    ImagemNome nvarchar(255) NULL,
+    Hash nvarchar(100) NULL,
+    IncluidoDataHora datetime NULL,
+    AlteracaoExibicaoRelatorioDataHora datetime NULL,
+    Corrigida bit NOT NULL,
+    Enviada bit NOT NULL,
+    SubPasta nvarchar(255) NULL,
+    NomeArquivo nvarchar(255) NULL
+)
+GO
+
 CREATE TABLE SIVPP_ParametrosFotos (
     Id uniqueidentifier NOT NULL PRIMARY KEY,
     Principal_EmpresaId uniqueidentifier NOT NULL,

@@ -81,5 +81,16 @@ namespace SIVRelatorios.Library.Tests
             Inserir("SIVPP_ResponsaveisInspecao", new { Id = Inspetor, Nome = "JOÃO INSPETOR", CPF = "11122233344", Crea = "ES-1", Carimbo = "INSP" });
             Inserir("SIVPP_ResponsaveisInspecao", new { Id = Responsavel, Nome = "MARIA ENGENHEIRA", CPF = "55566677788", Crea = "ES-2", Carimbo = "RT" });
         }
+
+        /// <summary>
+        /// The company's photo parameters (standard CIV photo: front, "DIA") and photo folder.
+        /// </summary>
+        protected void ComParametrosFotos(string pastaFotos)
+        {
+            Inserir("SIVPP_ParametrosFotos", new { Id = Guid.NewGuid(), Principal_EmpresaId = Empresa, TamanhoFoto = 30, AlturaFoto = 480, LarguraFoto = 640,
+                FotoPadraoCIV = "DIA", ValidarVideos = false, CopiarVideos = false, TamanhoMinimoVideo = 0, FormatoVideo = "mp4" });
+            Consultar(string.Format("UPDATE SIVPP_Parametros_View SET PastaFotos = '{0}'", pastaFotos));
+            SIVPP.Library.ParametrosFotos.ParametrosFotoLocal.Instance = null;
+        }
     }
 }

@@ -15,6 +15,7 @@ using SIVPP.Library.Inspecoes;
 using SIVPP.Library.Listas;
 using SIVPP.Library.OrdemServico;
 using SIVPP.Library.OrdemServico.OrdemServicoItem;
+using SIVPP.Library.Parametros;
 using SIVPP.Library.ParametrosFotos;
 using SIVPP.Library.ProcessoFotografico;
 using SIVPP.Library.Servico;
@@ -565,7 +566,7 @@ namespace SIVRelatorios.Library.Views.ServicosVeiculo.CippGerador
                                         DocumentoInspecaoListValueViewListInfo.GetDocumentoInspecaoByNome(norma.Norma);
                                     if (documentoInspecaoValueViewListInfo.Count > 0)
                                     {
-                                        if (ordem.TipoServico.Equals(TipoServicoInmetroEnum.Cipp.ToString()))
+                                        if (ordem.TipoServico.Equals(TipoServicoInmetroEnum.CIPP.ToString()))
                                         {
                                             if (string.IsNullOrEmpty(_osServicoCIPP))
                                             {
