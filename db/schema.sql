@@ -718,7 +718,6 @@ CREATE TABLE SIVPP_CIPPSegundaVia_View (
     Id uniqueidentifier NOT NULL PRIMARY KEY,
     SIVPP_OrdensServicoItensId uniqueidentifier NOT NULL,
     CIPPNumeroAntigo varchar(20) NULL,
-    CIPPNumeroNovo varchar(20) NULL,
     DataEmissao datetime NULL
 )
 GO

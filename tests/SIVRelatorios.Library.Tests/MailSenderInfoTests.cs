@@ -1,24 +1,10 @@
 using System;
-using System.Data.SqlClient;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
 {
-    public class MailSenderInfoTests : TesteComBanco
+    public class MailSenderInfoTests : TesteSivpp
     {
-        private static object Consultar(string sql)
-        {
-            using (SqlConnection cn = new SqlConnection(Database.Connection))
-            {
-                cn.Open();
-                using (SqlCommand cm = cn.CreateCommand())
-                {
-                    cm.CommandText = sql;
-                    return cm.ExecuteScalar();
-                }
-            }
-        }
-
         [Fact]
         public void ParametrosDoEnvioGravadosComASenhaCriptografada()
         {

@@ -6,34 +6,19 @@ using Xunit;
 
 namespace SIVRelatorios.Library.Tests
 {
-    public class ParametrosFotoLocalTests : TesteComBanco
+    public class ParametrosFotoLocalTests : TesteSivpp
     {
-        private readonly Guid _empresa = Guid.NewGuid();
-
         public ParametrosFotoLocalTests()
         {
             ParametrosFotoLocal.Instance = null;
-            ParametrosFotoLocal.EmpresaId = _empresa;
-        }
-
-        private static object Consultar(string sql)
-        {
-            using (System.Data.SqlClient.SqlConnection cn = new System.Data.SqlClient.SqlConnection(Database.Connection))
-            {
-                cn.Open();
-                using (System.Data.SqlClient.SqlCommand cm = cn.CreateCommand())
-                {
-                    cm.CommandText = sql;
-                    return cm.ExecuteScalar();
-                }
-            }
+            ParametrosFotoLocal.EmpresaId = Empresa;
         }
 
         [Fact]
         public void NovoSalvoAlteradoEExcluidoPelosTry()
         {
             ParametrosFotoLocal parametros;
-            Assert.True(ParametrosFotoLocal.TryNew(_empresa, out parametros).Sucesso);
+            Assert.True(ParametrosFotoLocal.TryNew(Empresa, out parametros).Sucesso);
             parametros.FotoPadraoCIV = "DIA";
             parametros.FormatoVideo = "mp4";
             Assert.True(ParametrosFotoLocal.TrySave(ref parametros).Sucesso);
@@ -41,7 +26,7 @@ namespace SIVRelatorios.Library.Tests
             ParametrosFotoLocal lido;
             Assert.True(ParametrosFotoLocal.TryGet(parametros.Id, out lido).Sucesso);
             Assert.Equal("DIA", lido.FotoPadraoCIV);
-            Assert.Equal(_empresa, lido.Principal_EmpresaId);
+            Assert.Equal(Empresa, lido.Principal_EmpresaId);
             lido.TamanhoFoto = 120;
             Mensagem alteracao = ParametrosFotoLocal.TrySave(ref lido);
 
@@ -58,7 +43,7 @@ namespace SIVRelatorios.Library.Tests
         [InlineData(30, true, "A pasta de destino dos vídeos deve ser informada!")]
         public void TrySaveDevolveAsRegrasQuebradas(int tamanho, bool copiarVideos, string regra)
         {
-            ParametrosFotoLocal parametros = ParametrosFotoLocal.New(_empresa);
+            ParametrosFotoLocal parametros = ParametrosFotoLocal.New(Empresa);
             parametros.FotoPadraoCIV = "DIA";
             parametros.FormatoVideo = "mp4";
             parametros.TamanhoFoto = tamanho;
@@ -75,7 +60,7 @@ namespace SIVRelatorios.Library.Tests
         {
             ParametrosFotoLocal nulo = null;
             Assert.StartsWith("Argumento nulo", ParametrosFotoLocal.TrySave(ref nulo).ToString());
-            SIVPP.Library.Database.SivppConnection = "Data Source=127.0.0.1,1;Connect Timeout=1;User ID=x;Password=x";
+            SIVPP.Library.Database.SivppConnection = "Data Source=localhost,1;Connect Timeout=1;User ID=x;Password=x";
 
             ParametrosFotoLocal lido;
             Mensagem msg = ParametrosFotoLocal.TryGet(Guid.NewGuid(), out lido);
@@ -89,10 +74,10 @@ namespace SIVRelatorios.Library.Tests
         [Fact]
         public void InstanciaDaEmpresaERenovacao()
         {
-            Csla.ApplicationContext.User = new SivppPrincipal(new SivppIdentity("ana", _empresa), new string[0]);
+            Csla.ApplicationContext.User = new SivppPrincipal(new SivppIdentity("ana", Empresa), new string[0]);
             ParametrosFotoLocal nova = ParametrosFotoLocal.Instance;
             Assert.True(nova.IsNew);
-            Assert.Equal(_empresa, nova.Principal_EmpresaId);
+            Assert.Equal(Empresa, nova.Principal_EmpresaId);
 
             nova.FotoPadraoCIV = "TRA";
             nova.FormatoVideo = "avi";
@@ -102,6 +87,7 @@ namespace SIVRelatorios.Library.Tests
             Assert.False(ParametrosFotoLocal.Instance.IsNew);
             Assert.Equal("TRA", ParametrosFotoLocal.Instance.FotoPadraoCIV);
             Assert.Same(ParametrosFotoLocal.Instance, ParametrosFotoLocal.Instance);
+            Csla.ApplicationContext.User = null;
         }
     }
 }

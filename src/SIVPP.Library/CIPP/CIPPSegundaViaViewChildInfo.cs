@@ -16,28 +16,10 @@ namespace SIVPP.Library.CIPP
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoItensId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoItensId
-        {
-            get { return _sIVPP_OrdensServicoItensId; }
-        }
-
         private string _cIPPNumeroAntigo = string.Empty;
         public string CIPPNumeroAntigo
         {
             get { return _cIPPNumeroAntigo; }
-        }
-
-        private string _cIPPNumeroNovo = string.Empty;
-        public string CIPPNumeroNovo
-        {
-            get { return _cIPPNumeroNovo; }
-        }
-
-        private SmartDate _dataEmissao = new SmartDate(true);
-        public DateTime DataEmissao
-        {
-            get { return _dataEmissao.Date; }
         }
 
         protected override object GetIdValue()
@@ -68,10 +50,7 @@ namespace SIVPP.Library.CIPP
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoItensId = dr.GetGuid("SIVPP_OrdensServicoItensId");
                 _cIPPNumeroAntigo = dr.GetString("CIPPNumeroAntigo");
-                _cIPPNumeroNovo = dr.GetString("CIPPNumeroNovo");
-                _dataEmissao = dr.GetSmartDate("DataEmissao", true);
             }
             catch (Exception ex)
             {

@@ -17,11 +17,6 @@ namespace SIVPP.Library.CIPP
             return Get(FilterParser.Format("SIVPP_OrdensServicoItensId = '{0}'", ordemServicoItemId), "DataEmissao DESC");
         }
 
-        private static CIPPSegundaViaViewListInfo Get(string filter)
-        {
-            return Get(filter, string.Empty);
-        }
-
         private static CIPPSegundaViaViewListInfo Get(string filter, string sortOrder)
         {
             return DataPortal.Fetch<CIPPSegundaViaViewListInfo>(new FilterCriteria(filter, sortOrder));

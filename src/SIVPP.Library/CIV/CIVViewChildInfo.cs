@@ -16,18 +16,6 @@ namespace SIVPP.Library.CIV
             get { return _id; }
         }
 
-        private Guid _sIVPP_InspecaoId = Guid.Empty;
-        public Guid SIVPP_InspecaoId
-        {
-            get { return _sIVPP_InspecaoId; }
-        }
-
-        private Guid _sIVPP_OrdensServicoId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoId
-        {
-            get { return _sIVPP_OrdensServicoId; }
-        }
-
         private Guid _sIVPP_OrdensServicoItensId = Guid.Empty;
         public Guid SIVPP_OrdensServicoItensId
         {
@@ -137,8 +125,6 @@ namespace SIVPP.Library.CIV
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_InspecaoId = dr.GetGuid("SIVPP_InspecaoId");
-                _sIVPP_OrdensServicoId = dr.GetGuid("SIVPP_OrdensServicoId");
                 _sIVPP_OrdensServicoItensId = dr.GetGuid("SIVPP_OrdensServicoItensId");
                 _principal_ContatosProprietarioId = dr.GetGuid("Principal_ContatosProprietarioId");
                 _numeroCIV = dr.GetString("NumeroCIV");

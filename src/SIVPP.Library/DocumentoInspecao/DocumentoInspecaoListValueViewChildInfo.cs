@@ -16,22 +16,10 @@ namespace SIVPP.Library.DocumentoInspecao
             get { return _id; }
         }
 
-        private string _nome = string.Empty;
-        public string Nome
-        {
-            get { return _nome; }
-        }
-
         private string _descricao = string.Empty;
         public string Descricao
         {
             get { return _descricao; }
-        }
-
-        private string _tipoServico = string.Empty;
-        public string TipoServico
-        {
-            get { return _tipoServico; }
         }
 
         protected override object GetIdValue()
@@ -62,9 +50,7 @@ namespace SIVPP.Library.DocumentoInspecao
             try
             {
                 _id = dr.GetGuid("Id");
-                _nome = dr.GetString("Nome");
                 _descricao = dr.GetString("Descricao");
-                _tipoServico = dr.GetString("TipoServico");
             }
             catch (Exception ex)
             {

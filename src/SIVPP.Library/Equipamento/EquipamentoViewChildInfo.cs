@@ -16,12 +16,6 @@ namespace SIVPP.Library.Equipamento
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoId
-        {
-            get { return _sIVPP_OrdensServicoId; }
-        }
-
         private string _numeroOs = string.Empty;
         public string NumeroOs
         {
@@ -155,10 +149,6 @@ namespace SIVPP.Library.Equipamento
         }
 
         private decimal _espessuraMinima = 0;
-        public decimal EspessuraMinima
-        {
-            get { return _espessuraMinima; }
-        }
 
         public string EspessuraMinimaString
         {
@@ -199,7 +189,6 @@ namespace SIVPP.Library.Equipamento
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoId = dr.GetGuid("SIVPP_OrdensServicoId");
                 _numeroOs = dr.GetString("NumeroOs");
                 _numeroEquipamento = dr.GetString("NumeroEquipamento");
                 _equipamentoInspecao = dr.GetString("EquipamentoInspecao");

@@ -16,12 +16,6 @@ namespace SIVPP.Library.GrupoProduto
             get { return _id; }
         }
 
-        private string _nome = string.Empty;
-        public string Nome
-        {
-            get { return _nome; }
-        }
-
         private int _t10 = 0;
         public int T10
         {
@@ -86,7 +80,6 @@ namespace SIVPP.Library.GrupoProduto
             try
             {
                 _id = dr.GetGuid("Id");
-                _nome = dr.GetString("Nome");
                 _t10 = dr.GetInt32("T10");
                 _t10A15 = dr.GetInt32("T10A15");
                 _t15A20 = dr.GetInt32("T15A20");

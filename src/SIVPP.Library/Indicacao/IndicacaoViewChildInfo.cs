@@ -167,10 +167,6 @@ namespace SIVPP.Library.Indicacao
         }
 
         private bool _ativo = false;
-        public bool Ativo
-        {
-            get { return _ativo; }
-        }
 
         public string SituacaoString
         {

@@ -17,22 +17,10 @@ namespace SIVPP.Library.Inspecoes
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdemServicoId = Guid.Empty;
-        public Guid SIVPP_OrdemServicoId
-        {
-            get { return _sIVPP_OrdemServicoId; }
-        }
-
         private Guid _sIVPP_OrdemServicoItemId = Guid.Empty;
         public Guid SIVPP_OrdemServicoItemId
         {
             get { return _sIVPP_OrdemServicoItemId; }
-        }
-
-        private int _numeroCIPP = 0;
-        public int NumeroCIPP
-        {
-            get { return _numeroCIPP; }
         }
 
         private SituacaoInspecaoEnum _situacao = SituacaoInspecaoEnum.AguardandoInspecao;
@@ -123,9 +111,7 @@ namespace SIVPP.Library.Inspecoes
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdemServicoId = dr.GetGuid("SIVPP_OrdemServicoId");
                 _sIVPP_OrdemServicoItemId = dr.GetGuid("SIVPP_OrdemServicoItemId");
-                _numeroCIPP = dr.GetInt32("NumeroCIPP");
                 _situacao = SituacaoInspecaoListValue.GetEnum(dr.GetString("Situacao"));
                 _aprovado = dr.GetBoolean("Aprovado");
                 _aberturaDataHora = dr.GetDateTime("AberturaDataHora");

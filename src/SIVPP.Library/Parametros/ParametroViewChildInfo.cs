@@ -16,12 +16,6 @@ namespace SIVPP.Library.Parametros
             get { return _id; }
         }
 
-        private Guid _principal_EmpresasId = Guid.Empty;
-        public Guid Principal_EmpresasId
-        {
-            get { return _principal_EmpresasId; }
-        }
-
         private string _numeroRNCTipo = string.Empty;
         public string NumeroRNCTipo
         {
@@ -98,7 +92,6 @@ namespace SIVPP.Library.Parametros
             try
             {
                 _id = dr.GetGuid("Id");
-                _principal_EmpresasId = dr.GetGuid("Principal_EmpresasId");
                 _numeroRNCTipo = dr.GetString("NumeroRNCTipo");
                 _usarNumeroOSInspecao = dr.GetBoolean("UsarNumeroOSInspecao");
                 _contratoOrdemServico = dr.GetString("ContratoOrdemServico");

@@ -16,18 +16,6 @@ namespace SIVPP.Library.ParametrosFotos
             get { return _id; }
         }
 
-        private Guid _principal_EmpresaId = Guid.Empty;
-        public Guid Principal_EmpresaId
-        {
-            get { return _principal_EmpresaId; }
-        }
-
-        private string _fotoPadraoCIV = string.Empty;
-        public string FotoPadraoCIV
-        {
-            get { return _fotoPadraoCIV; }
-        }
-
         private string _pastaFotos = string.Empty;
         public string PastaFotos
         {
@@ -62,8 +50,6 @@ namespace SIVPP.Library.ParametrosFotos
             try
             {
                 _id = dr.GetGuid("Id");
-                _principal_EmpresaId = dr.GetGuid("Principal_EmpresaId");
-                _fotoPadraoCIV = dr.GetString("FotoPadraoCIV");
                 _pastaFotos = dr.GetString("PastaFotos");
             }
             catch (Exception ex)

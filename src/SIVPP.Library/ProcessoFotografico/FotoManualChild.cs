@@ -16,12 +16,6 @@ namespace SIVPP.Library.ProcessoFotografico
             get { return _id; }
         }
 
-        private int _ordem = 0;
-        public int Ordem
-        {
-            get { return _ordem; }
-        }
-
         private byte[] _imagem = null;
         public byte[] Imagem
         {
@@ -56,7 +50,6 @@ namespace SIVPP.Library.ProcessoFotografico
             try
             {
                 _id = dr.GetGuid("Id");
-                _ordem = dr.GetInt32("Ordem");
                 _imagem = (byte[])dr.GetValue("Imagem");
             }
             catch (Exception ex)

@@ -22,11 +22,6 @@ namespace SIVPP.Library.ProcessoFotografico
             return Get(FilterParser.Format("SIVPP_CIPPId = '{0}'", id), "Ordem");
         }
 
-        private static FotoManualList Get(string filter)
-        {
-            return Get(filter, string.Empty);
-        }
-
         private static FotoManualList Get(string filter, string sortOrder)
         {
             return DataPortal.Fetch<FotoManualList>(new FilterCriteria(filter, sortOrder));

@@ -16,12 +16,6 @@ namespace SIVPP.Library.Veiculo
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoId
-        {
-            get { return _sIVPP_OrdensServicoId; }
-        }
-
         private string _placa = string.Empty;
         public string Placa
         {
@@ -224,7 +218,6 @@ namespace SIVPP.Library.Veiculo
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoId = dr.GetGuid("SIVPP_OrdensServicoId");
                 _placa = dr.GetString("Placa");
                 _renavam = dr.GetString("Renavam");
                 _chassi = dr.GetString("Chassi");

@@ -16,22 +16,10 @@ namespace SIVPP.Library.Controle.ControleCIPP
             get { return _id; }
         }
 
-        private Guid _principal_EmpresasId = Guid.Empty;
-        public Guid Principal_EmpresasId
-        {
-            get { return _principal_EmpresasId; }
-        }
-
         private int _numero = 0;
         public int Numero
         {
             get { return _numero; }
-        }
-
-        private string _estado = string.Empty;
-        public string Estado
-        {
-            get { return _estado; }
         }
 
         protected override object GetIdValue()
@@ -62,9 +50,7 @@ namespace SIVPP.Library.Controle.ControleCIPP
             try
             {
                 _id = dr.GetGuid("Id");
-                _principal_EmpresasId = dr.GetGuid("Principal_EmpresasId");
                 _numero = dr.GetInt32("Numero");
-                _estado = dr.GetString("Estado");
             }
             catch (Exception ex)
             {

@@ -16,30 +16,6 @@ namespace SIVPP.Library.Controle.ControleFilme
             get { return _id; }
         }
 
-        private Guid _principal_EmpresasId = Guid.Empty;
-        public Guid Principal_EmpresasId
-        {
-            get { return _principal_EmpresasId; }
-        }
-
-        private string _numero = string.Empty;
-        public string Numero
-        {
-            get { return _numero; }
-        }
-
-        private int _poses = 0;
-        public int Poses
-        {
-            get { return _poses; }
-        }
-
-        private string _estado = string.Empty;
-        public string Estado
-        {
-            get { return _estado; }
-        }
-
         protected override object GetIdValue()
         {
             return _id;
@@ -68,10 +44,6 @@ namespace SIVPP.Library.Controle.ControleFilme
             try
             {
                 _id = dr.GetGuid("Id");
-                _principal_EmpresasId = dr.GetGuid("Principal_EmpresasId");
-                _numero = dr.GetString("Numero");
-                _poses = dr.GetInt32("Poses");
-                _estado = dr.GetString("Estado");
             }
             catch (Exception ex)
             {

@@ -16,24 +16,6 @@ namespace SIVPP.Library.Controle.ControleLacre
             get { return _id; }
         }
 
-        private Guid _principal_EmpresasId = Guid.Empty;
-        public Guid Principal_EmpresasId
-        {
-            get { return _principal_EmpresasId; }
-        }
-
-        private string _numero = string.Empty;
-        public string Numero
-        {
-            get { return _numero; }
-        }
-
-        private string _estado = string.Empty;
-        public string Estado
-        {
-            get { return _estado; }
-        }
-
         protected override object GetIdValue()
         {
             return _id;
@@ -62,9 +44,6 @@ namespace SIVPP.Library.Controle.ControleLacre
             try
             {
                 _id = dr.GetGuid("Id");
-                _principal_EmpresasId = dr.GetGuid("Principal_EmpresasId");
-                _numero = dr.GetString("Numero");
-                _estado = dr.GetString("Estado");
             }
             catch (Exception ex)
             {

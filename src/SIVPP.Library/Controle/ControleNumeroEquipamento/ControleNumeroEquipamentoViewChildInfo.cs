@@ -16,12 +16,6 @@ namespace SIVPP.Library.Controle.ControleNumeroEquipamento
             get { return _id; }
         }
 
-        private string _numero = string.Empty;
-        public string Numero
-        {
-            get { return _numero; }
-        }
-
         protected override object GetIdValue()
         {
             return _id;
@@ -50,7 +44,6 @@ namespace SIVPP.Library.Controle.ControleNumeroEquipamento
             try
             {
                 _id = dr.GetGuid("Id");
-                _numero = dr.GetString("Numero");
             }
             catch (Exception ex)
             {

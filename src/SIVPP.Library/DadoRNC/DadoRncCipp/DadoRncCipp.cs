@@ -18,12 +18,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCipp
             get { return _id; }
         }
 
-        private string _numero = string.Empty;
-        public string Numero
-        {
-            get { return _numero; }
-        }
-
         private DadoRncCippNaoConformidadeList _dadosNaoConforme;
         public DadoRncCippNaoConformidadeList DadosNaoConforme
         {
@@ -87,7 +81,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCipp
                         try
                         {
                         _id = dr.GetGuid("Id");
-                        _numero = dr.GetString("Numero");
                         }
                         catch (Exception ex)
                         {

@@ -16,12 +16,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCipp
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoItensId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoItensId
-        {
-            get { return _sIVPP_OrdensServicoItensId; }
-        }
-
         private string _numero = string.Empty;
         public string Numero
         {
@@ -197,7 +191,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCipp
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoItensId = dr.GetGuid("SIVPP_OrdensServicoItensId");
                 _numero = dr.GetString("Numero");
                 _cippNumero = dr.GetString("CippNumero");
                 _dataEmissao = dr.GetSmartDate("DataEmissao", true);

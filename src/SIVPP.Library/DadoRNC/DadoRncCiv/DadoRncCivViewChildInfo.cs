@@ -16,12 +16,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCiv
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoItensId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoItensId
-        {
-            get { return _sIVPP_OrdensServicoItensId; }
-        }
-
         private string _civNumero = string.Empty;
         public string CivNumero
         {
@@ -97,7 +91,6 @@ namespace SIVPP.Library.DadoRNC.DadoRncCiv
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoItensId = dr.GetGuid("SIVPP_OrdensServicoItensId");
                 _civNumero = dr.GetString("CivNumero");
                 _dataEmissao = dr.GetSmartDate("DataEmissao", true);
                 _item = dr.GetString("Item");

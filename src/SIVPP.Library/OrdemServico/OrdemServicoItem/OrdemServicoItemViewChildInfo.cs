@@ -17,22 +17,10 @@ namespace SIVPP.Library.OrdemServico.OrdemServicoItem
             get { return _id; }
         }
 
-        private Guid _sIVPP_OrdensServicoId = Guid.Empty;
-        public Guid SIVPP_OrdensServicoId
-        {
-            get { return _sIVPP_OrdensServicoId; }
-        }
-
         private Guid _sIVPP_ServicosId = Guid.Empty;
         public Guid SIVPP_ServicosId
         {
             get { return _sIVPP_ServicosId; }
-        }
-
-        private int _ordem = 0;
-        public int Ordem
-        {
-            get { return _ordem; }
         }
 
         private string _tipoServico = string.Empty;
@@ -123,9 +111,7 @@ namespace SIVPP.Library.OrdemServico.OrdemServicoItem
             try
             {
                 _id = dr.GetGuid("Id");
-                _sIVPP_OrdensServicoId = dr.GetGuid("SIVPP_OrdensServicoId");
                 _sIVPP_ServicosId = dr.GetGuid("SIVPP_ServicosId");
-                _ordem = dr.GetInt32("Ordem");
                 _tipoServico = dr.GetString("TipoServico");
                 _nomeServico = dr.GetString("NomeServico");
                 _situacao = (StatusOrdemServicoItemEnum)dr.GetByte("Situacao");
