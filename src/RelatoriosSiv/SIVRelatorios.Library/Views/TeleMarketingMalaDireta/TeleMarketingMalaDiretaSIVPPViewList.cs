@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using Csla;
 using Csla.Data;
-using SIVRelatorios.Library.Laudos;
+using LaudoCIVCIPP = SIVRelatorios.Library.Laudos.LaudoCIVCIPP;
 
 namespace SIVRelatorios.Library.Views.TeleMarketingMalaDireta
 {
