@@ -114,3 +114,408 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Serviços: por proprietário, realizados, por veículo, por contato, telemarketing, listas ==
+
+CREATE TABLE Principal_Contatos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    NomeRazaoSocial nvarchar(255) NOT NULL,
+    CpfCnpj varchar(18) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    Municipio nvarchar(100) NULL,
+    UF varchar(2) NULL,
+    Cep nvarchar(9) NULL,
+    Telefone1DDD nvarchar(3) NULL,
+    Telefone1 nvarchar(15) NULL,
+    Email nvarchar(255) NULL,
+    EntradaDataHora datetime NULL,
+    DataNascimento datetime NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosProprietario_View (
+    NumeroOrdemServico int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    PortariaNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupoNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL,
+    Nome_RazaoSocial nvarchar(255) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Status tinyint NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicoProprietario_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    DescricaoServico nvarchar(255) NULL,
+    Nome_RazaoSocial nvarchar(255) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    StatusServico varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosRealizados_View (
+    NumeroOrdemServico int NOT NULL,
+    ServicoAberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvId int NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    PortariaInmetro nvarchar(100) NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    StatusServico tinyint NOT NULL,
+    ValorServico money NOT NULL,
+    ValorBrutoServico money NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    NotaFiscalServicoNumero int NULL,
+    SerieNotaFiscal varchar(5) NULL,
+    ValorLiquidoNotaFiscal money NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosRealizados_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    ServicoAberturaDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Servico nvarchar(255) NULL,
+    StatusServico varchar(2) NOT NULL,
+    ValorLiquido money NOT NULL,
+    ValorBruto money NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    NotaFiscalServicoNumero int NULL,
+    SerieNotaFiscal varchar(5) NULL,
+    ValorLiquidoNotaFiscal money NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosPorVeiculo_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Renavam varchar(11) NULL,
+    RenavamSerpro varchar(11) NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    PortariaNome nvarchar(100) NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    ServicoStatus tinyint NOT NULL,
+    ValorServico money NOT NULL,
+    ValorBrutoServico money NOT NULL,
+    InspecaoId int NULL,
+    StatusInspecao tinyint NULL,
+    SituacaoVeiculo tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL,
+    CsvAssinadoSerpro bit NULL,
+    CsvPdfArquivoNome nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosVeiculos_View (
+    NumeroOrdemServico int NOT NULL,
+    OrdemServicoID uniqueidentifier NOT NULL,
+    EmpresaId uniqueidentifier NULL,
+    AberturaDataHora datetime NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Renavam varchar(11) NULL,
+    Equipamento nvarchar(100) NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NULL,
+    StatusServico varchar(2) NOT NULL,
+    ValorServico money NOT NULL,
+    ValorBrutoServico money NOT NULL,
+    InspecaoId uniqueidentifier NULL,
+    StatusInspecao varchar(2) NULL,
+    Aprovado bit NULL,
+    NumeroCIV nvarchar(20) NULL,
+    NumeroCIPP nvarchar(20) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSivWinViewServicosPorVeiculo (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    ServicoStatus tinyint NOT NULL,
+    ValorServico money NOT NULL,
+    InspecaoId int NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    SituacaoVeiculo tinyint NOT NULL
+)
+GO
+
+CREATE TABLE SIVPP_Fotos_View (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    SIVPP_InspecaoId uniqueidentifier NULL,
+    SIVPP_IncluidoUsuarioId uniqueidentifier NULL,
+    LocalizacaoCodigo varchar(10) NULL,
+    ImagemNome nvarchar(255) NULL,
+    Hash nvarchar(100) NULL,
+    IncluidoDataHora datetime NULL,
+    AlteracaoExibicaoRelatorioDataHora datetime NULL,
+    Corrigida bit NOT NULL,
+    Enviada bit NOT NULL,
+    SubPasta nvarchar(255) NULL,
+    NomeArquivo nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosPorContato_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    ValorServico money NOT NULL,
+    ValorBrutoServico money NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    ProjetoRQAIdentificacao nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    Descricao nvarchar(255) NULL,
+    PlacaSerpro varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Renavam varchar(11) NULL,
+    EspecieVeiculo nvarchar(50) NULL,
+    TipoVeiculo nvarchar(50) NULL,
+    Potencia int NULL,
+    Cilindradas int NULL,
+    Cor nvarchar(50) NULL,
+    Combustivel nvarchar(50) NULL,
+    CapacidadePassageiros int NULL,
+    CapacidadeCarga float NULL,
+    Tara float NULL,
+    Pbt float NULL,
+    Cmt float NULL,
+    AnoFabricacao int NULL,
+    AnoModelo int NULL,
+    NumeroEixos int NULL,
+    Carrocaria nvarchar(50) NULL,
+    Uf varchar(2) NULL,
+    Regulamento nvarchar(100) NULL,
+    ProprietarioId uniqueidentifier NULL,
+    ProprietarioCpfCnpj varchar(18) NULL,
+    ProprietarioRazaoSocial nvarchar(255) NULL,
+    ProprietarioNomeFantasia nvarchar(255) NULL,
+    ContratanteId uniqueidentifier NULL,
+    ContratanteCpfCnpj varchar(18) NULL,
+    ContratanteRazaoSocial nvarchar(255) NULL,
+    ContratanteNomeFantasia nvarchar(255) NULL,
+    CondutorId uniqueidentifier NULL,
+    CondutorCpfCnpj varchar(18) NULL,
+    CondutorRazaoSocial nvarchar(255) NULL,
+    CondutorNomeFantasia nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosPorContato_View (
+    NumeroSequencialOs int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    ValorLiquido money NOT NULL,
+    ValorBruto money NOT NULL,
+    Descricao nvarchar(255) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    Renavam varchar(11) NULL,
+    EspecieTipo nvarchar(50) NULL,
+    Potencia nvarchar(20) NULL,
+    Cilindradas nvarchar(20) NULL,
+    CorDescricao nvarchar(50) NULL,
+    CombustivelDescricao nvarchar(50) NULL,
+    CapacidadePassageiro float NULL,
+    CapacidadeCarga float NULL,
+    Tara float NULL,
+    Pbt float NULL,
+    Cmt float NULL,
+    AnoFabricacao int NULL,
+    AnoModelo int NULL,
+    NumeroEixos int NULL,
+    CarrocariaDescricao nvarchar(50) NULL,
+    UF varchar(2) NULL,
+    ProprietarioId uniqueidentifier NULL,
+    ProprietarioCpfCnpj varchar(18) NULL,
+    ProprietarioRazaoSocial nvarchar(255) NULL,
+    ProprietarioNomeFantasia nvarchar(255) NULL,
+    ContratanteId uniqueidentifier NULL,
+    ContratanteCpfCnpj varchar(18) NULL,
+    ContratanteRazaoSocial nvarchar(255) NULL,
+    ContratanteNomeFantasia nvarchar(255) NULL,
+    CondutorId uniqueidentifier NULL,
+    CondutorCpfCnpj varchar(18) NULL,
+    CondutorRazaoSocial nvarchar(255) NULL,
+    CondutorNomeFantasia nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_TeleMarketingMalaDireta_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCSVId int NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproId varchar(10) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    PortariaId int NULL,
+    Portaria nvarchar(100) NULL,
+    PortariaDescricao nvarchar(255) NULL,
+    TipoLaudoId int NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupoId int NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    StatusInspecao tinyint NOT NULL,
+    StatusServico tinyint NOT NULL,
+    ConcluidoDataHora datetime NULL,
+    InspecaoVencimentoData datetime NULL,
+    ClienteId uniqueidentifier NULL,
+    ProprietarioId uniqueidentifier NULL,
+    CondutorId uniqueidentifier NULL,
+    ContatoId uniqueidentifier NOT NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    Placa varchar(10) NULL,
+    PlacaSerpro varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ChassiSerpro varchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Cor nvarchar(50) NULL,
+    CorSerpro nvarchar(50) NULL,
+    UF varchar(2) NULL,
+    Municipio nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    CEP nvarchar(9) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    TelefoneDDD nvarchar(3) NULL,
+    Telefone nvarchar(15) NULL,
+    CelularDDD nvarchar(3) NULL,
+    Celular nvarchar(15) NULL,
+    Email nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_TelemarketingMalaDireta_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    ServicoId uniqueidentifier NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    DescricaoServico nvarchar(255) NULL,
+    Aprovado bit NOT NULL,
+    SituacaoOrdemServico varchar(2) NOT NULL,
+    ConclusaoDataHora datetime NULL,
+    DataVencimentoCIV datetime NULL,
+    DataVencimentoCIPP datetime NULL,
+    DataVencimentoOUTROS datetime NULL,
+    ContratanteId uniqueidentifier NULL,
+    ProprietarioId uniqueidentifier NULL,
+    CondutorId uniqueidentifier NULL,
+    ContatoId uniqueidentifier NOT NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    CorDescricao nvarchar(50) NULL,
+    UF varchar(2) NULL,
+    Municipio nvarchar(100) NULL,
+    Bairro nvarchar(100) NULL,
+    CEP nvarchar(9) NULL,
+    Logradouro nvarchar(255) NULL,
+    Numero nvarchar(20) NULL,
+    Complemento nvarchar(100) NULL,
+    Telefone1DDD nvarchar(3) NULL,
+    Telefone1 nvarchar(15) NULL,
+    Telefone2DDD nvarchar(3) NULL,
+    Telefone2 nvarchar(15) NULL,
+    Email nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_Servicos_View (
+    Id int NOT NULL PRIMARY KEY,
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    DataLimiteRetorno datetime NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    TipoCsvId int NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoId int NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupoId int NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    PortariaId int NULL,
+    Portaria nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_Servicos_View (
+    ServicoNumero nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    Status varchar(2) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NULL,
+    CanceladoMotivo nvarchar(255) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSivWinViewServicos (
+    Id int NOT NULL PRIMARY KEY,
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    DataLimiteRetorno datetime NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    TipoCsvId int NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoLaudoId int NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupoId int NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    PortariaId int NULL,
+    Portaria nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL
+)
+GO
