@@ -3,16 +3,16 @@ using System.Collections.Generic;
 
 namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 {
-    public class TotalizadorIndicacaoList : List<FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild>
+    public class TotalizadorIndicacaoList : List<Library.FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild>
     {
         #region [1. ATRIBUTOS DE CLASSE]
-        List<FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild> _itens = new List<TotalizadorIndicacaoChild>();
+        List<Library.FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild> _itens = new List<TotalizadorIndicacaoChild>();
         private decimal _valorTotal;
         private decimal _valorTotalBruto;
         #endregion [1. ATRIBUTOS DE CLASSE]
 
         #region [2. PROPRIEDADES DE LEITURA E ESCRITA]
-        public List<FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild> Itens
+        public List<Library.FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild> Itens
         {
             get { return _itens; }
         }
@@ -46,7 +46,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
         #region [5. CAMPOS PUBLICOS]
         public bool Contains(string nomeIndicador)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild item in this)
             {
                 if (item.Nome.Equals(nomeIndicador))
                 {
@@ -58,7 +58,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 
         public TotalizadorIndicacaoChild GetBy(string nomeIndicador)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorIndicacaoChild item in this)
             {
                 if (item.Nome.Equals(nomeIndicador))
                 {

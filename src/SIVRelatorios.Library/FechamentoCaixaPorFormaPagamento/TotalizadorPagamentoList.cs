@@ -47,7 +47,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 
         public bool Contains(string formaPagamento)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorPagamentoChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorPagamentoChild item in this)
             {
                 if (item.FormaPagamento.Equals(formaPagamento))
                 {
@@ -59,7 +59,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 
         public TotalizadorPagamentoChild GetBy(string formaPagamento)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorPagamentoChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorPagamentoChild item in this)
             {
                 if (item.FormaPagamento.Equals(formaPagamento))
                 {

@@ -48,7 +48,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
         #region [5. CAMPOS PUBLICOS]
         public bool Contains(string portaria)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorPortariaChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorPortariaChild item in this)
             {
                 if (item.Portaria.Equals(portaria))
                 {
@@ -60,7 +60,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 
         public TotalizadorPortariaChild GetBy(string portaria)
         {
-            foreach (FechamentoCaixaPorFormaPagamento.TotalizadorPortariaChild item in this)
+            foreach (Library.FechamentoCaixaPorFormaPagamento.TotalizadorPortariaChild item in this)
             {
                 if (item.Portaria.Equals(portaria))
                 {
