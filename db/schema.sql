@@ -114,3 +114,238 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Fechamento de caixa por forma de pagamento e por contato ==
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorFormaPagamento_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    LancamentoData datetime NULL,
+    LancamentoSequencia int NULL,
+    LancamentoExcluido bit NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorRecebimento decimal(18,2) NULL,
+    ValorDinheiroRecebimento decimal(18,2) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Indicacao nvarchar(255) NULL,
+    OrdemServicoEmitidoUsuarioNome nvarchar(100) NULL,
+    OrdemServicoEmitidoUsuarioLogin nvarchar(50) NULL,
+    Contratante nvarchar(255) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NotaFiscalNumero int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorFormaPagamento_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    LancamentoData datetime NULL,
+    LancamentoSequencia int NULL,
+    LancamentoExcluido bit NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Indicacao nvarchar(255) NULL,
+    OrdemServicoEmitidoUsuarioNome nvarchar(100) NULL,
+    Contratante nvarchar(255) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NotaFiscalNumero int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorContratante_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorProprietario_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorCondutor_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorIndicacao_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorContratante_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    Referencia nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorProprietario_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    Referencia nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorCondutor_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    Referencia nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorIndicacao_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    FormaPagamento nvarchar(50) NULL,
+    Referencia nvarchar(50) NULL,
+    ValorServico decimal(18,2) NULL,
+    ValorBrutoRecebimento decimal(18,2) NULL,
+    ValorLiquidoRecebimento decimal(18,2) NULL,
+    LancamentoExcluido bit NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    ContatoNome nvarchar(255) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO

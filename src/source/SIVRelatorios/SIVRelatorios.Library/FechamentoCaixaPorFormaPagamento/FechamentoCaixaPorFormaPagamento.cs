@@ -522,6 +522,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
                 {
                     fechamentoCaixaSivWin = SIVRelatorios.Library.Views.FechamentoCaixaPorFormaPagamento.FechamentoCaixaPorFormaPagamentoSivWinViewList.GetTodasPorPeriodoTipo(_dataInicial, _dataFinal.AddDays(1), sqlTipoRelatorio);
                 }
+                _fechamentoCaixaItens = fechamentoCaixaSivWin;
                 ObterItensPorFormaPagamentoSivWin(fechamentoCaixaSivWin);
             }
 
