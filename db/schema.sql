@@ -539,7 +539,7 @@ CREATE TABLE RelatoriosSiv_SivWin_CSVCancelados_View (
 )
 GO
 
--- == Fechamento de caixa por forma de pagamento e por contato ==
+-- == Fechamento de caixa ==
 
 CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorFormaPagamento_View (
     NumeroOrdemServico int NOT NULL,
@@ -771,5 +771,109 @@ CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorIndicacao_View (
     Descricao nvarchar(100) NULL,
     NumeroNFSE nvarchar(20) NULL,
     NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorServico_View (
+    NumeroOrdemServico int NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Situacao tinyint NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ValorBrutoServico decimal(18,2) NULL,
+    ValorLiquidoServico decimal(18,2) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoVeiculo nvarchar(50) NULL,
+    TipoVeiculoSerpro nvarchar(50) NULL,
+    Indicacao nvarchar(255) NULL,
+    OrdemServicoEmitidoUsuarioNome nvarchar(100) NULL,
+    OrdemServicoEmitidoUsuarioLogin nvarchar(50) NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorServico_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Situacao varchar(2) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ValorBrutoServico decimal(18,2) NULL,
+    ValorLiquidoServico decimal(18,2) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    TipoVeiculo nvarchar(50) NULL,
+    Indicacao nvarchar(255) NULL,
+    OrdemServicoEmitidoUsuarioNome nvarchar(100) NULL,
+    Descricao nvarchar(100) NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    NumeroNotaFiscal int NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_FechamentoCaixaPorNotaFiscal_View (
+    NumeroNotaFiscal int NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    DataEmissao datetime NULL,
+    DataVencimento datetime NULL,
+    NotaFiscalCancelada bit NULL,
+    ValorBrutoNotaFiscal decimal(18,2) NULL,
+    ValorLiquidoNotaFiscal decimal(18,2) NULL,
+    ISSRetido bit NULL,
+    ValorISS decimal(18,2) NULL,
+    RetencaoIR decimal(18,2) NULL,
+    RetencaoPIS decimal(18,2) NULL,
+    RetencaoCOFINS decimal(18,2) NULL,
+    RetencaoCS decimal(18,2) NULL,
+    CpfCnpj varchar(20) NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    NumeroOrdemServico int NULL,
+    DataAbertura datetime NULL,
+    TipoServico varchar(2) NULL,
+    Situacao tinyint NULL,
+    ValorLiquidoServico decimal(18,2) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Portaria nvarchar(50) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(50) NULL,
+    TipoLaudoNome nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorNotaFiscal_View (
+    NumeroNotaFiscal int NULL,
+    NumeroNFSE nvarchar(20) NULL,
+    DataEmissao datetime NULL,
+    DataVencimento datetime NULL,
+    NotaFiscalCancelada bit NULL,
+    ValorBrutoNotaFiscal decimal(18,2) NULL,
+    ValorLiquidoNotaFiscal decimal(18,2) NULL,
+    ISSRetido bit NULL,
+    ValorISS decimal(18,2) NULL,
+    RetencaoIR decimal(18,2) NULL,
+    RetencaoPIS decimal(18,2) NULL,
+    RetencaoCOFINS decimal(18,2) NULL,
+    RetencaoCS decimal(18,2) NULL,
+    CpfCnpj varchar(20) NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    NumeroOrdemServico nvarchar(20) NULL,
+    DataAbertura datetime NULL,
+    TipoServico nvarchar(20) NULL,
+    Situacao varchar(2) NULL,
+    ValorBrutoServico decimal(18,2) NULL,
+    ValorLiquidoServico decimal(18,2) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    Descricao nvarchar(100) NULL
 )
 GO

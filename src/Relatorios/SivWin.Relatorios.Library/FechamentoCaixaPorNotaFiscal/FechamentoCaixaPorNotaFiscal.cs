@@ -351,7 +351,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorNotaFiscal
             ItensFechamentoCaixaPorNotaFiscal itemNota = null;
             foreach (FechamentoCaixaPorNotaFiscalSivWinViewChild servicoItem in servicosFechamentoCaixaPorNotaFiscalSivWin)
             {
-                if (itemNota == null || !itemNota.NumeroNotaFiscal.Equals(servicoItem.NumeroNotaFiscal))
+                if (itemNota == null || !itemNota.NumeroNotaFiscal.Equals(servicoItem.NumeroNotaFiscal.ToString()))
                 {
                     IEnumerable<FechamentoCaixaPorNotaFiscalSivWinViewChild> servicos = servicosFechamentoCaixaPorNotaFiscalSivWin.
                                                                                 Where(
@@ -391,7 +391,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorNotaFiscal
             ItensFechamentoCaixaPorNotaFiscal itemNota = null;
             foreach (FechamentoCaixaPorNotaFiscalSIVPPViewChild servicoItem in servicosFechamentoCaixaPorNotaFiscalSIVPP)
             {
-                if (itemNota == null || !itemNota.NumeroNotaFiscal.Equals(servicoItem.NumeroNotaFiscal))
+                if (itemNota == null || !itemNota.NumeroNotaFiscal.Equals(servicoItem.NumeroNotaFiscal.ToString()))
                 {
                     IEnumerable<FechamentoCaixaPorNotaFiscalSIVPPViewChild> servicos = servicosFechamentoCaixaPorNotaFiscalSIVPP.
                                                                                 Where(

@@ -265,6 +265,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorServico
 
                 FechamentoCaixaPorServicoSivWinViewList servicosFechamentoCaixaPorServicoSvIWin =
                     FechamentoCaixaPorServicoSivWinViewList.GetPorPeriodoTipo(_dataInicial, _dataFinal.AddDays(1), sql);
+                _fechamentoCaixaPorServicoItens = servicosFechamentoCaixaPorServicoSvIWin;
                 ObterItensPorServicoSivWin(servicosFechamentoCaixaPorServicoSvIWin);
 
 
