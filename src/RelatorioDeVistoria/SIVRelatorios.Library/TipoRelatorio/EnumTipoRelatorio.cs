@@ -2,6 +2,6 @@ namespace SIVRelatorios.Library.TipoRelatorio
 {
     public enum EnumTipoRelatorio
     {
-        LaudoGeral, Denatran, LaudoOnline, Todos
+        Todos, Denatran, LaudoGeral, LaudoOnline
     }
 }

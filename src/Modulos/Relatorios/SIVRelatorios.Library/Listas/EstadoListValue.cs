@@ -32,10 +32,10 @@ namespace SIVRelatorios.Library.Listas
 			IsReadOnly = false;
 			Add(new NameValuePair("ND", valorInicial));
 			Add(new NameValuePair("Alagoas", "Alagoas"));
+			Add(new NameValuePair("EspiritoSanto", "Espírito Santo"));
 			Add(new NameValuePair("RiodeJaneiro", "Rio de Janeiro"));
 			Add(new NameValuePair("SantaCatarina", "Santa Catarina"));
 			Add(new NameValuePair("SaoPaulo", "São Paulo"));
-			Add(new NameValuePair("EspiritoSanto", "Espírito Santo"));
 			Add(new NameValuePair("Parana", "Paraná"));
 			Add(new NameValuePair("Outros", "Outros"));
 
@@ -45,12 +45,12 @@ namespace SIVRelatorios.Library.Listas
 
 		public static string GetCodigo(EstadoEnum tipoEnum)
 		{
-			return Get().Items[(int) tipoEnum].Key;
+			return Get().Items[(int) tipoEnum + 1].Key;
 		}
 
 		public static string GetValor(EstadoEnum tipoEnum)
 		{
-			return Get().Items[(int) tipoEnum].Value;
+			return Get().Items[(int) tipoEnum + 1].Value;
 		}
 
 		public static string GetValor(string codigo)
@@ -67,10 +67,10 @@ namespace SIVRelatorios.Library.Listas
 		public static EstadoEnum GetEnum(string codigo)
 		{
 			EstadoListValue lista = Get();
-			for (int i = 0; i < lista.Count; i++)
+			for (int i = 1; i < lista.Count; i++)
 			{
 				if (lista.Items[i].Key == codigo)
-					return (EstadoEnum)Enum.ToObject(typeof(EstadoEnum), i);
+					return (EstadoEnum)Enum.ToObject(typeof(EstadoEnum), i - 1);
 			}
 			return EstadoEnum.Alagoas;
 		}

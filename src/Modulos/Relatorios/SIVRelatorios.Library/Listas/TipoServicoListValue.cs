@@ -42,6 +42,8 @@ namespace SIVRelatorios.Library.Listas
 
 			Add(new NameValuePair("CIV", "CIV"));
 			Add(new NameValuePair("CIPP", "CIPP"));
+			Add(new NameValuePair("CVC", "CVC"));
+			Add(new NameValuePair("CPSV", "CPSV"));
 			Add(new NameValuePair("DESCONTAMINACAO", "Descontaminacao"));
 			Add(new NameValuePair("TO", "Todos"));
 

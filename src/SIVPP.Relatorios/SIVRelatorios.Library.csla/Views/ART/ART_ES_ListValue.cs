@@ -60,9 +60,9 @@ namespace SIVRelatorios.Library.Views.ART
 
             Add(new NameValuePair("TODOS", "TODOS"));
             Add(new NameValuePair("SegurançaVeicular", "SEGURANÇA VEICULAR"));
-            Add(new NameValuePair("DER", "DER"));
             Add(new NameValuePair("CIV", "CIV"));
             Add(new NameValuePair("CIPP", "CIPP"));
+            Add(new NameValuePair("DER", "DER"));
             Add(new NameValuePair("SISCSV", "SISCSV"));
 
             IsReadOnly = true;
