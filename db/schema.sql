@@ -114,3 +114,81 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Listas de valores dos filtros ==
+
+CREATE TABLE SivWin_TabelaTipoCsv (
+    TipoCSVId int NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaTipoCsvSerpro (
+    Id varchar(20) NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaPortarias (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(255) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaLaudoGrupos (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaLaudoSubGrupos (
+    Id int NOT NULL PRIMARY KEY,
+    TipoLaudoId int NOT NULL,
+    Descricao nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SisLit_Projetos (
+    NomeIdentificacaoRapida nvarchar(50) NOT NULL PRIMARY KEY,
+    NomeProjeto nvarchar(255) NOT NULL
+)
+GO
+
+CREATE TABLE SIVPP_Servicos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NOT NULL
+)
+GO
+
+CREATE PROCEDURE GetTabelaTipoCsvListValue AS
+SELECT TipoCSVId, Nome FROM SivWin_TabelaTipoCsv ORDER BY Nome
+GO
+
+CREATE PROCEDURE GetTabelaTipoCIListValue AS
+SELECT TipoCSVId, Nome FROM SivWin_TabelaTipoCsv WHERE Nome <> 'ANTT' AND Nome <> 'MERCOSUL' ORDER BY Nome
+GO
+
+CREATE PROCEDURE SivWin_TabelaTipoCsvSerpro_GetListValue AS
+SELECT Id, Nome FROM SivWin_TabelaTipoCsvSerpro ORDER BY Nome
+GO
+
+CREATE PROCEDURE GetTabelaPortariasListValue AS
+SELECT Id, Descricao FROM SivWin_TabelaPortarias ORDER BY Descricao
+GO
+
+CREATE PROCEDURE GetTabelaLaudoGruposListValue AS
+SELECT Id, Descricao FROM SivWin_TabelaLaudoGrupos ORDER BY Descricao
+GO
+
+CREATE PROCEDURE GetTabelaLaudoSubGrupoListValue @TipoLaudoId int = 0 AS
+SELECT Id, Descricao FROM SivWin_TabelaLaudoSubGrupos WHERE @TipoLaudoId = 0 OR TipoLaudoId = @TipoLaudoId ORDER BY Descricao
+GO
+
+CREATE PROCEDURE SISLIT_GetProjetosValue AS
+SELECT NomeIdentificacaoRapida, NomeProjeto FROM SisLit_Projetos ORDER BY NomeProjeto
+GO
+
+CREATE PROCEDURE RelatoriosSiv_SIVPP_Servicos_GetListValue @TipoServico nvarchar(20) = NULL AS
+SELECT Id, Descricao FROM SIVPP_Servicos WHERE @TipoServico IS NULL OR TipoServico = @TipoServico ORDER BY Descricao
+GO
