@@ -98,7 +98,7 @@ namespace SIVRelatorios.Library.NaoConformidades
             get { return _tipoCsvTipoLaudoProjetoTipoServico; }
         }
 
-        public ItensNaoConformidade(Views.NaoConformidadeCIVViewChild itemNaoConformidadeCIV, int sequencial)
+        public ItensNaoConformidade(Views::NaoConformidadeCIVViewChild itemNaoConformidadeCIV, int sequencial)
         {
             _item = itemNaoConformidadeCIV.Item;
             _naoConformidade = itemNaoConformidadeCIV.NaoConformidade;
@@ -127,7 +127,7 @@ namespace SIVRelatorios.Library.NaoConformidades
            _tipoCsvTipoLaudoProjetoTipoServico = itemNaoConformidadeCIV.TipoCsvTipoLaudoProjetoTipoServico;
         }
 
-        public ItensNaoConformidade(Views.NaoConformidadeCIPPViewChild itemNaoConformidadeCIPP, int sequencial)
+        public ItensNaoConformidade(Views::NaoConformidadeCIPPViewChild itemNaoConformidadeCIPP, int sequencial)
         {
             _item = itemNaoConformidadeCIPP.Item;
             _naoConformidade = itemNaoConformidadeCIPP.NaoConformidade;
@@ -156,7 +156,7 @@ namespace SIVRelatorios.Library.NaoConformidades
             _tipoCsvTipoLaudoProjetoTipoServico = itemNaoConformidadeCIPP.TipoCsvTipoLaudoProjetoTipoServico;
         }
 
-        public ItensNaoConformidade(Views.NaoConformidadeSivWinViewChild itemNaoConformidadeSivWin, int sequencial)
+        public ItensNaoConformidade(Views::NaoConformidadeSivWinViewChild itemNaoConformidadeSivWin, int sequencial)
         {
             _item = itemNaoConformidadeSivWin.Item;
             _naoConformidade = itemNaoConformidadeSivWin.NaoConformidade;

@@ -121,7 +121,7 @@ namespace SIVRelatorios.Library.NaoConformidades
             {
                 if (tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.Inmetro) || tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.CIV) || tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.TODOS))
                 {
-                    Views.NaoConformidadeCIVViewList _naoConformidadeCIVViewList = Views.NaoConformidadeCIVViewList.GetPorPeriodo(_dataInicial, _dataFinal.AddDays(1));
+                    Views::NaoConformidadeCIVViewList _naoConformidadeCIVViewList = Views::NaoConformidadeCIVViewList.GetPorPeriodo(_dataInicial, _dataFinal.AddDays(1));
                     ObterItensNaoConformidadeCIV(_naoConformidadeCIVViewList);
                 }
             }
@@ -130,7 +130,7 @@ namespace SIVRelatorios.Library.NaoConformidades
             {
                 if (tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.Inmetro) || tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.CIPP) || tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.TODOS))
                 {
-                    Views.NaoConformidadeCIPPViewList _naoConformidadeCIPPViewList = Views.NaoConformidadeCIPPViewList.GetPorPeriodo(_dataInicial, _dataFinal.AddDays(1));
+                    Views::NaoConformidadeCIPPViewList _naoConformidadeCIPPViewList = Views::NaoConformidadeCIPPViewList.GetPorPeriodo(_dataInicial, _dataFinal.AddDays(1));
                     ObterItensNaoConformidadeCIPP(_naoConformidadeCIPPViewList);
                 }
             }
@@ -138,7 +138,7 @@ namespace SIVRelatorios.Library.NaoConformidades
             if(!tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.CIV) && !tipoRelatorioSivWinSIVPP.Equals(EnumTipoRelatorioSivWinSIVPP.CIPP))
             {
                 string filtro = MontarFiltroSivWin(tipoRelatorioSivWinSIVPP);
-                Views.NaoConformidadeSivWinViewList _naoConformidadeSivWinViewList = Views.NaoConformidadeSivWinViewList.Get(_dataInicial, _dataFinal.AddDays(1), filtro);
+                Views::NaoConformidadeSivWinViewList _naoConformidadeSivWinViewList = Views::NaoConformidadeSivWinViewList.Get(_dataInicial, _dataFinal.AddDays(1), filtro);
                 ObterItensNaoConformidadeSivWin(_naoConformidadeSivWinViewList);
             }
 
@@ -183,9 +183,9 @@ namespace SIVRelatorios.Library.NaoConformidades
             return filtro;
         }
         
-        private void ObterItensNaoConformidadeCIV(Views.NaoConformidadeCIVViewList _naoConformidadeCIVItem)
+        private void ObterItensNaoConformidadeCIV(Views::NaoConformidadeCIVViewList _naoConformidadeCIVItem)
         {
-            foreach (Views.NaoConformidadeCIVViewChild naoConformidadeCIV in _naoConformidadeCIVItem)
+            foreach (Views::NaoConformidadeCIVViewChild naoConformidadeCIV in _naoConformidadeCIVItem)
             {
                 ItensNaoConformidade itemNaoConformidade = new ItensNaoConformidade(naoConformidadeCIV, _sequencial++);
                 this._itensNaoConformidade.Add(itemNaoConformidade);
@@ -196,9 +196,9 @@ namespace SIVRelatorios.Library.NaoConformidades
             }
         }
 
-        private void ObterItensNaoConformidadeCIPP(Views.NaoConformidadeCIPPViewList _naoConformidadeCIPPItem)
+        private void ObterItensNaoConformidadeCIPP(Views::NaoConformidadeCIPPViewList _naoConformidadeCIPPItem)
         {
-            foreach (Views.NaoConformidadeCIPPViewChild naoConformidadeCIPP in _naoConformidadeCIPPItem)
+            foreach (Views::NaoConformidadeCIPPViewChild naoConformidadeCIPP in _naoConformidadeCIPPItem)
             {
                 ItensNaoConformidade itemNaoConformidade = new ItensNaoConformidade(naoConformidadeCIPP, _sequencial++);
                 this._itensNaoConformidade.Add(itemNaoConformidade);
@@ -209,9 +209,9 @@ namespace SIVRelatorios.Library.NaoConformidades
             }
         }
 
-        private void ObterItensNaoConformidadeSivWin(Views.NaoConformidadeSivWinViewList _naoConformidadeSivWinItem)
+        private void ObterItensNaoConformidadeSivWin(Views::NaoConformidadeSivWinViewList _naoConformidadeSivWinItem)
         {
-            foreach (Views.NaoConformidadeSivWinViewChild naoConformidadeSivWin in _naoConformidadeSivWinItem)
+            foreach (Views::NaoConformidadeSivWinViewChild naoConformidadeSivWin in _naoConformidadeSivWinItem)
             {
                 ItensNaoConformidade itemNaoConformidade = new ItensNaoConformidade(naoConformidadeSivWin, _sequencial++);
                 this._itensNaoConformidade.Add(itemNaoConformidade);
