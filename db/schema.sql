@@ -114,3 +114,142 @@ CREATE TABLE RelatoriosSiv_SIVPP_Top10Indicacoes_View (
     Municipio nvarchar(100) NULL
 )
 GO
+
+-- == Não conformidades ==
+
+CREATE TABLE RelatoriosSiv_SivWin_NaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_RNCCIV_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Escopo nvarchar(255) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_RNCCIPP_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Escopo nvarchar(255) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ItensNaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    ServicoAberturaDataHora datetime NOT NULL,
+    ServicoTipo varchar(2) NOT NULL,
+    ServicoStatus tinyint NOT NULL,
+    InspecaoId int NOT NULL,
+    InspecaoAberturaDataHora datetime NULL,
+    InspecaoStatus tinyint NOT NULL,
+    SituacaoVeiculo tinyint NOT NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NaoConformidadeCodigo nvarchar(20) NULL,
+    NaoConformidadeDescricao nvarchar(255) NULL,
+    DefeitoCodigo nvarchar(20) NULL,
+    DefeitoDescricao nvarchar(255) NULL,
+    ElementoDescricao nvarchar(255) NULL,
+    ElementoDescricaoSerpro nvarchar(255) NULL,
+    GrupoDescricao nvarchar(255) NULL,
+    GrupoDescricaoSerpro nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    DescricaoAdicionalSerpro nvarchar(255) NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosNaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    StatusServico tinyint NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    SituacaoVeiculo tinyint NOT NULL,
+    DataLimiteRetorno datetime NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    PortariaId int NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    PortariaDescricao nvarchar(255) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    NomeProjeto nvarchar(255) NULL,
+    EspecieVeiculo nvarchar(100) NULL,
+    EspecieVeiculoSerpro nvarchar(100) NULL,
+    TipoVeiculo nvarchar(100) NULL,
+    TipoVeiculoSerpro nvarchar(100) NULL,
+    NomeInspetor nvarchar(100) NULL,
+    NomeResponsavelTecnico nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosNaoConformidade_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    EspecieTipoVeiculo nvarchar(100) NULL,
+    SituacaoServico varchar(2) NOT NULL,
+    SIVPP_UsuarioConclusaoId uniqueidentifier NULL,
+    InspecaoSituacao varchar(2) NULL,
+    Aprovado bit NULL,
+    NomeInspetorCIV nvarchar(100) NULL,
+    NomeInspetorCIPP nvarchar(100) NULL,
+    NomeInspetorDescontaminacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosItensNaoConformidade_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    StatusInspecoes tinyint NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NaoConformidadeDescricao nvarchar(255) NULL,
+    DefeitoDescricao nvarchar(255) NULL,
+    ElementoDescricao nvarchar(255) NULL,
+    ElementoDescricaoSerpro nvarchar(255) NULL,
+    GrupoDescricao nvarchar(255) NULL,
+    GrupoDescricaoSerpro nvarchar(255) NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL
+)
+GO
