@@ -253,3 +253,41 @@ CREATE TABLE RelatoriosSiv_SivWin_ServicosItensNaoConformidade_View (
     NumeroCsvSerpro varchar(20) NULL
 )
 GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPP_NaoConforme_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ServicoTipo nvarchar(20) NOT NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    CheckListNome nvarchar(100) NULL,
+    NumeroCIPP nvarchar(20) NULL,
+    Aprovado bit NOT NULL,
+    Item nvarchar(20) NULL,
+    Descricao nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    ServicoSituacao varchar(2) NOT NULL,
+    InspecaoSituacao varchar(2) NOT NULL,
+    InspecaoId uniqueidentifier NULL,
+    InspecaoAberturaDataHora datetime NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIV_NaoConforme_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    ServicoTipo nvarchar(20) NOT NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    CheckListNome nvarchar(100) NULL,
+    NumeroCIV nvarchar(20) NULL,
+    Aprovado bit NOT NULL,
+    Item nvarchar(20) NULL,
+    Descricao nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    ServicoSituacao varchar(2) NOT NULL,
+    InspecaoSituacao varchar(2) NOT NULL,
+    InspecaoId uniqueidentifier NULL,
+    InspecaoAberturaDataHora datetime NULL
+)
+GO
