@@ -368,3 +368,83 @@ GO
 CREATE PROCEDURE RelatoriosSiv_SIVPP_Servicos_GetListValue @TipoServico nvarchar(20) = NULL AS
 SELECT Id, Descricao FROM SIVPP_Servicos WHERE @TipoServico IS NULL OR TipoServico = @TipoServico ORDER BY Descricao
 GO
+
+CREATE TABLE RelatoriosSiv_SivWin_CiPorEngenheiro_View (
+    CsvEmitidoDataHora datetime NULL,
+    NumeroCI int NOT NULL,
+    NumeroOrdemServico int NOT NULL,
+    CsvNumero varchar(20) NULL,
+    NumeroCsvSerpro varchar(20) NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    InspecaoConfirmadoNome nvarchar(100) NULL,
+    InspecaoConfirmadoCpf varchar(14) NULL,
+    InspecaoEmissaoDataHora datetime NOT NULL,
+    InspecaoStatus tinyint NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    ServicoTipo varchar(2) NOT NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIVPorEngenheiro_View (
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    CIVDataEmissao datetime NULL,
+    NumeroCIV nvarchar(20) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    IspecaoSituacao varchar(2) NOT NULL,
+    IspecaoAprovado bit NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    TipoServico nvarchar(20) NULL,
+    ResponsavelInspecaoCpf varchar(14) NULL,
+    ResponsavelInspecaoNome nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_CIPPPorEngenheiro_View (
+    InspecaoConclusaoDataHora datetime NOT NULL,
+    NumeroCIPP nvarchar(20) NULL,
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    Placa varchar(10) NULL,
+    Chassi varchar(30) NULL,
+    IspecaoSituacao varchar(2) NOT NULL,
+    IspecaoAprovado bit NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    TipoServico nvarchar(20) NULL,
+    ResponsavelInspecaoCpf varchar(14) NULL,
+    ResponsavelInspecaoNome nvarchar(100) NULL
+)
+GO
+
+-- == Informativo geral ==
+
+CREATE TABLE RelatoriosSiv_SivWin_Servicos_View (
+    Id int NOT NULL,
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    DataLimiteRetorno datetime NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    TipoCsvId int NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoId int NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupoId int NULL,
+    SubGrupoDescricao nvarchar(100) NULL,
+    PortariaId int NULL,
+    Portaria nvarchar(255) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_Servicos_View (
+    ServicoNumero nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    Status varchar(2) NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NULL,
+    CanceladoMotivo nvarchar(255) NULL
+)
+GO

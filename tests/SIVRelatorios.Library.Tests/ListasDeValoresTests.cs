@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Csla;
+using SIVRelatorios.Library.CertificadoInspecaoPorEngenheiro;
+using SIVRelatorios.Library.Enums;
 using SIVRelatorios.Library.Laudos.LaudoSerpro;
 using SIVRelatorios.Library.Laudos.LaudoSisLit;
 using SIVRelatorios.Library.Laudos.LaudosCI;
@@ -92,6 +94,42 @@ namespace SIVRelatorios.Library.Tests
 
             Assert.Equal(new[] { "0=TODOS", tanque + "=TANQUE" }, Pares(LaudoServicoTipoListValue.Get("TODOS", "CIPP")));
             Assert.Equal(new[] { "0=TODOS", tanque + "=TANQUE", veiculo + "=VEÍCULO" }, Pares(LaudoServicoTipoListValue.Get("TODOS")));
+        }
+
+        private static void Ci(int numero, string data, string nome, string cpf, string tipo = "LD")
+        {
+            Executar(string.Format(
+                "INSERT INTO RelatoriosSiv_SivWin_CiPorEngenheiro_View (NumeroCI, NumeroOrdemServico, InspecaoConfirmadoNome, InspecaoConfirmadoCpf, InspecaoEmissaoDataHora, InspecaoStatus, ServicoTipo) " +
+                "VALUES ({0}, {0}, '{2}', '{3}', '{1}', 1, '{4}')", numero, data, nome, cpf, tipo));
+        }
+
+        [Fact]
+        public void EngenheirosDosCisDoPeriodoSemRepetir()
+        {
+            Ci(1, "2024-03-01T08:00:00", "BRUNO", "222");
+            Ci(2, "2024-03-31T23:00:00", "ANA", "111");
+            Ci(3, "2024-03-10T08:00:00", "BRUNO", "222");
+            Ci(4, "2024-03-10T08:00:00", "-", "000");
+            Ci(5, "2024-03-10T08:00:00", "", "");
+            Ci(6, "2024-03-10T08:00:00", "CARLA", "333", tipo: "LA");
+            Ci(7, "2024-04-01T00:00:00", "DANIEL", "444");
+
+            CIPorEngenheiroListValue lista = CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), EnumTipoCertificado.CI);
+
+            Assert.Equal(new[] { "TODOS=TODOS", "222=BRUNO", "111=ANA" }, Pares(lista));
+        }
+
+        [Fact]
+        public void EngenheirosDoCivEDoCippVemDeSuasVisoes()
+        {
+            Executar("INSERT INTO RelatoriosSiv_SIVPP_CIVPorEngenheiro_View (InspecaoConclusaoDataHora, NumeroCIV, NumeroOrdemServico, IspecaoSituacao, ResponsavelInspecaoCpf, ResponsavelInspecaoNome) " +
+                "VALUES ('2024-03-05T08:00:00', '1', '1', 'FI', '111', 'ANA')");
+            Executar("INSERT INTO RelatoriosSiv_SIVPP_CIPPPorEngenheiro_View (InspecaoConclusaoDataHora, NumeroCIPP, NumeroOrdemServico, IspecaoSituacao, ResponsavelInspecaoCpf, ResponsavelInspecaoNome) " +
+                "VALUES ('2024-03-05T08:00:00', '1', '1', 'FI', '222', 'BRUNO')");
+            DateTime inicio = new DateTime(2024, 3, 1), fim = new DateTime(2024, 3, 31);
+
+            Assert.Equal(new[] { "TODOS=TODOS", "111=ANA" }, Pares(CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(inicio, fim, EnumTipoCertificado.CIV)));
+            Assert.Equal(new[] { "TODOS=TODOS", "222=BRUNO" }, Pares(CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(inicio, fim, EnumTipoCertificado.CIPP)));
         }
     }
 }
