@@ -549,6 +549,50 @@ CREATE TABLE RelatoriosSiv_SIVPP_CIPPPorEngenheiro_View (
 )
 GO
 
+CREATE TABLE RelatoriosSiv_SivWin_ServicosIndicacao_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    IndicacaoId uniqueidentifier NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CPF_CNPJ nvarchar(20) NULL,
+    ValorServico money NULL,
+    ValorServicoBruto money NULL,
+    CertificadoTipo nvarchar(10) NULL,
+    Placa nvarchar(10) NULL,
+    PlacaSerpro nvarchar(10) NULL,
+    Chassi nvarchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    PortariaId int NULL,
+    PortariaNome nvarchar(100) NULL,
+    SubGrupoNome nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosIndicacao_View (
+    NumeroOs nvarchar(20) NOT NULL,
+    DataAbertura datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    StatusServico varchar(2) NOT NULL,
+    IndicacaoId uniqueidentifier NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CPF_CNPJ nvarchar(20) NULL,
+    ValorLiquidoServico money NULL,
+    ValorBrutoServico money NULL,
+    Placa nvarchar(10) NULL,
+    Chassi nvarchar(30) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    DescricaoServico nvarchar(255) NULL
+)
+GO
+
 -- == Informativo geral ==
 
 CREATE TABLE RelatoriosSiv_SivWin_Servicos_View (

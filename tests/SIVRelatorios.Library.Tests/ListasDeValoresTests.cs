@@ -10,6 +10,7 @@ using SIVRelatorios.Library.Laudos.LaudosCI;
 using SIVRelatorios.Library.Laudos.LaudosDenatran;
 using SIVRelatorios.Library.Laudos.LaudosGeral;
 using SIVRelatorios.Library.Laudos.LaudosSIVPP;
+using SIVRelatorios.Library.Views.InspecoesIndicacao;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
@@ -130,6 +131,54 @@ namespace SIVRelatorios.Library.Tests
 
             Assert.Equal(new[] { "TODOS=TODOS", "111=ANA" }, Pares(CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(inicio, fim, EnumTipoCertificado.CIV)));
             Assert.Equal(new[] { "TODOS=TODOS", "222=BRUNO" }, Pares(CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(inicio, fim, EnumTipoCertificado.CIPP)));
+        }
+
+        private static readonly Guid Acme = Guid.NewGuid(), Beta = Guid.NewGuid(), Gama = Guid.NewGuid();
+
+        private static void IndicacaoSivWin(int numero, string data, Guid id, string nome, string tipo = "LD")
+        {
+            Executar(string.Format(
+                "INSERT INTO RelatoriosSiv_SivWin_ServicosIndicacao_View (ServicoNumero, AberturaDataHora, TipoServico, Status, IndicacaoId, NomeRazaoSocial, TipoCsvNome) " +
+                "VALUES ({0}, '{1}', '{4}', 1, '{2}', '{3}', 'PASSAGEIRO')", numero, data, id, nome, tipo));
+        }
+
+        private static void IndicacaoSivPP(string numero, string data, Guid id, string nome, string tipo = "CIPP")
+        {
+            Executar(string.Format(
+                "INSERT INTO RelatoriosSiv_SIVPP_ServicosIndicacao_View (NumeroOs, DataAbertura, TipoServico, StatusServico, IndicacaoId, NomeRazaoSocial) " +
+                "VALUES ('{0}', '{1}', '{4}', 'FI', '{2}', '{3}')", numero, data, id, nome, tipo));
+        }
+
+        [Fact]
+        public void IndicacoesDoPeriodoSemRepetir()
+        {
+            IndicacaoSivWin(1, "2024-03-01T08:00:00", Beta, "BETA");
+            IndicacaoSivWin(2, "2024-03-31T22:00:00", Acme, "ACME");
+            IndicacaoSivWin(3, "2024-03-05T08:00:00", Beta, "BETA");
+            IndicacaoSivWin(4, "2024-03-05T08:00:00", Guid.Empty, "-");
+            IndicacaoSivWin(5, "2024-04-01T08:00:00", Gama, "GAMA");
+            IndicacaoSivPP("6", "2024-03-05T08:00:00", Gama, "GAMA");
+
+            IndicacaoListValue lista = IndicacaoListValue.GetIndicacaoListValue(new DateTime(2024, 3, 1), new DateTime(2024, 3, 31), EnumTipoRelatorioSivWinSIVPP.TODOS);
+
+            Assert.Equal(new[] { "TODOS=TODOS", Beta + "=BETA", Acme + "=ACME" }, Pares(lista));
+        }
+
+        [Fact]
+        public void IndicacoesDoSivppSoComIntegracaoENosTiposQueOTem()
+        {
+            ComIntegracaoSIVPP();
+            IndicacaoSivWin(1, "2024-03-01T08:00:00", Acme, "ACME", tipo: "LD");
+            IndicacaoSivWin(2, "2024-03-01T08:00:00", Beta, "BETA", tipo: "LG");
+            IndicacaoSivPP("1", "2024-03-02T08:00:00", Acme, "BETA", tipo: "OUTROS");
+            IndicacaoSivPP("2", "2024-03-02T08:00:00", Gama, "GAMA", tipo: "OUTROS");
+            IndicacaoSivPP("3", "2024-03-02T08:00:00", Beta, "DELTA", tipo: "CIPP");
+            DateTime inicio = new DateTime(2024, 3, 1), fim = new DateTime(2024, 3, 31);
+
+            Assert.Equal(new[] { "TODOS=TODOS", Beta + "=BETA", Gama + "=GAMA" },
+                Pares(IndicacaoListValue.GetIndicacaoListValue(inicio, fim, EnumTipoRelatorioSivWinSIVPP.LaudoGeral)));
+            Assert.Equal(new[] { "TODOS=TODOS", Acme + "=ACME" },
+                Pares(IndicacaoListValue.GetIndicacaoListValue(inicio, fim, EnumTipoRelatorioSivWinSIVPP.Denatran)));
         }
     }
 }
