@@ -246,6 +246,8 @@ CREATE TABLE RelatoriosSiv_SIVPP_ART_PR_View (
     TelefoneDDDContratante nvarchar(3) NULL,
     TelefoneContratante nvarchar(15) NULL,
     ValorServico decimal(18, 2) NULL
+)
+GO
 
 -- == Não conformidades ==
 
@@ -422,6 +424,7 @@ CREATE TABLE RelatoriosSiv_SIVPP_CIV_NaoConforme_View (
     InspecaoId uniqueidentifier NULL,
     InspecaoAberturaDataHora datetime NULL
 )
+GO
 
 -- == Listas de valores dos filtros ==
 
