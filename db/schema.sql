@@ -1273,6 +1273,269 @@ CREATE TABLE RelatoriosSiv_SIVPP_FechamentoCaixaPorNotaFiscal_View (
 )
 GO
 
+-- == Não conformidades ==
+
+CREATE TABLE RelatoriosSiv_SivWin_NaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_RNCCIV_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Escopo nvarchar(255) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_RNCCIPP_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    DataEmissao datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    Escopo nvarchar(255) NULL,
+    Item nvarchar(20) NULL,
+    NaoConformidade nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    Disposicao nvarchar(255) NULL,
+    NomeInspetor nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ItensNaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    ServicoAberturaDataHora datetime NOT NULL,
+    ServicoTipo varchar(2) NOT NULL,
+    ServicoStatus tinyint NOT NULL,
+    InspecaoId int NOT NULL,
+    InspecaoAberturaDataHora datetime NULL,
+    InspecaoStatus tinyint NOT NULL,
+    SituacaoVeiculo tinyint NOT NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NaoConformidadeCodigo nvarchar(20) NULL,
+    NaoConformidadeDescricao nvarchar(255) NULL,
+    DefeitoCodigo nvarchar(20) NULL,
+    DefeitoDescricao nvarchar(255) NULL,
+    ElementoDescricao nvarchar(255) NULL,
+    ElementoDescricaoSerpro nvarchar(255) NULL,
+    GrupoDescricao nvarchar(255) NULL,
+    GrupoDescricaoSerpro nvarchar(255) NULL,
+    DescricaoAdicional nvarchar(255) NULL,
+    DescricaoAdicionalSerpro nvarchar(255) NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosNaoConformidade_View (
+    NumeroOrdemServico int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    StatusServico tinyint NOT NULL,
+    StatusInspecao tinyint NOT NULL,
+    SituacaoVeiculo tinyint NOT NULL,
+    DataLimiteRetorno datetime NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    PortariaId int NULL,
+    PortariaInmetro nvarchar(50) NULL,
+    PortariaDescricao nvarchar(255) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    SubGrupo nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL,
+    NomeProjeto nvarchar(255) NULL,
+    EspecieVeiculo nvarchar(100) NULL,
+    EspecieVeiculoSerpro nvarchar(100) NULL,
+    TipoVeiculo nvarchar(100) NULL,
+    TipoVeiculoSerpro nvarchar(100) NULL,
+    NomeInspetor nvarchar(100) NULL,
+    NomeResponsavelTecnico nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosNaoConformidade_View (
+    NumeroOrdemServico nvarchar(20) NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico nvarchar(20) NULL,
+    ServicoDescricao nvarchar(255) NULL,
+    EspecieTipoVeiculo nvarchar(100) NULL,
+    SituacaoServico varchar(2) NOT NULL,
+    SIVPP_UsuarioConclusaoId uniqueidentifier NULL,
+    InspecaoSituacao varchar(2) NULL,
+    Aprovado bit NULL,
+    NomeInspetorCIV nvarchar(100) NULL,
+    NomeInspetorCIPP nvarchar(100) NULL,
+    NomeInspetorDescontaminacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosItensNaoConformidade_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    StatusInspecoes tinyint NOT NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    CertificadoTipo varchar(10) NULL,
+    NaoConformidadeDescricao nvarchar(255) NULL,
+    DefeitoDescricao nvarchar(255) NULL,
+    ElementoDescricao nvarchar(255) NULL,
+    ElementoDescricaoSerpro nvarchar(255) NULL,
+    GrupoDescricao nvarchar(255) NULL,
+    GrupoDescricaoSerpro nvarchar(255) NULL,
+    DenatranCsvNumero int NULL,
+    DenatranCsvDigitoVerificador tinyint NULL,
+    NumeroCsvSerpro varchar(20) NULL
+)
+GO
+
+-- == Listas de valores dos filtros ==
+
+CREATE TABLE SivWin_TabelaTipoCsv (
+    TipoCSVId int NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaTipoCsvSerpro (
+    Id varchar(20) NOT NULL PRIMARY KEY,
+    Nome nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaPortarias (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(255) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaLaudoGrupos (
+    Id int NOT NULL PRIMARY KEY,
+    Descricao nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SivWin_TabelaLaudoSubGrupos (
+    Id int NOT NULL PRIMARY KEY,
+    TipoLaudoId int NOT NULL,
+    Descricao nvarchar(100) NOT NULL
+)
+GO
+
+CREATE TABLE SisLit_Projetos (
+    NomeIdentificacaoRapida nvarchar(50) NOT NULL PRIMARY KEY,
+    NomeProjeto nvarchar(255) NOT NULL
+)
+GO
+
+CREATE TABLE SIVPP_Servicos (
+    Id uniqueidentifier NOT NULL PRIMARY KEY,
+    TipoServico nvarchar(20) NOT NULL,
+    Descricao nvarchar(255) NOT NULL
+)
+GO
+
+CREATE PROCEDURE GetTabelaTipoCsvListValue AS
+SELECT TipoCSVId, Nome FROM SivWin_TabelaTipoCsv ORDER BY Nome
+GO
+
+CREATE PROCEDURE GetTabelaTipoCIListValue AS
+SELECT TipoCSVId, Nome FROM SivWin_TabelaTipoCsv WHERE Nome <> 'ANTT' AND Nome <> 'MERCOSUL' ORDER BY Nome
+GO
+
+CREATE PROCEDURE SivWin_TabelaTipoCsvSerpro_GetListValue AS
+SELECT Id, Nome FROM SivWin_TabelaTipoCsvSerpro ORDER BY Nome
+GO
+
+CREATE PROCEDURE GetTabelaPortariasListValue AS
+SELECT Id, Descricao FROM SivWin_TabelaPortarias ORDER BY Descricao
+GO
+
+CREATE PROCEDURE GetTabelaLaudoGruposListValue AS
+SELECT Id, Descricao FROM SivWin_TabelaLaudoGrupos ORDER BY Descricao
+GO
+
+CREATE PROCEDURE GetTabelaLaudoSubGrupoListValue @TipoLaudoId int = 0 AS
+SELECT Id, Descricao FROM SivWin_TabelaLaudoSubGrupos WHERE @TipoLaudoId = 0 OR TipoLaudoId = @TipoLaudoId ORDER BY Descricao
+GO
+
+CREATE PROCEDURE SISLIT_GetProjetosValue AS
+SELECT NomeIdentificacaoRapida, NomeProjeto FROM SisLit_Projetos ORDER BY NomeProjeto
+GO
+
+CREATE PROCEDURE RelatoriosSiv_SIVPP_Servicos_GetListValue @TipoServico nvarchar(20) = NULL AS
+SELECT Id, Descricao FROM SIVPP_Servicos WHERE @TipoServico IS NULL OR TipoServico = @TipoServico ORDER BY Descricao
+GO
+
+CREATE TABLE RelatoriosSiv_SivWin_ServicosIndicacao_View (
+    ServicoNumero int NOT NULL,
+    AberturaDataHora datetime NOT NULL,
+    TipoServico varchar(2) NOT NULL,
+    Status tinyint NOT NULL,
+    IndicacaoId uniqueidentifier NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CPF_CNPJ nvarchar(20) NULL,
+    ValorServico money NULL,
+    ValorServicoBruto money NULL,
+    CertificadoTipo nvarchar(10) NULL,
+    Placa nvarchar(10) NULL,
+    PlacaSerpro nvarchar(10) NULL,
+    Chassi nvarchar(30) NULL,
+    MarcaModelo nvarchar(100) NULL,
+    MarcaModeloSerpro nvarchar(100) NULL,
+    TipoCsvNome nvarchar(100) NULL,
+    TipoCsvSerproNome nvarchar(100) NULL,
+    TipoLaudoNome nvarchar(100) NULL,
+    PortariaId int NULL,
+    PortariaNome nvarchar(100) NULL,
+    SubGrupoNome nvarchar(100) NULL,
+    NomeProjeto nvarchar(100) NULL,
+    ProjetoSisLitIdentificacao nvarchar(100) NULL
+)
+GO
+
+CREATE TABLE RelatoriosSiv_SIVPP_ServicosIndicacao_View (
+    NumeroOs nvarchar(20) NOT NULL,
+    DataAbertura datetime NOT NULL,
+    TipoServico nvarchar(20) NOT NULL,
+    StatusServico varchar(2) NOT NULL,
+    IndicacaoId uniqueidentifier NULL,
+    NomeRazaoSocial nvarchar(255) NULL,
+    CPF_CNPJ nvarchar(20) NULL,
+    ValorLiquidoServico money NULL,
+    ValorBrutoServico money NULL,
+    Placa nvarchar(10) NULL,
+    Chassi nvarchar(30) NULL,
+    MarcaModeloVersao nvarchar(100) NULL,
+    DescricaoServico nvarchar(255) NULL
+)
+GO
+
+-- == Informativo geral ==
+
 -- == Documentos de serviço (OS, CIV, CIPP) e objetos editáveis (CIPP, parâmetros de fotos, e-mail) ==
 
 CREATE TABLE Principal_Historicos (
