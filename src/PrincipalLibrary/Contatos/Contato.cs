@@ -43,7 +43,11 @@ namespace PrincipalLibrary.Contatos
         public string Cep { get { return _cep; } }
 
         private string _telefone1DDD = string.Empty;
+        public string Telefone1DDD { get { return _telefone1DDD; } }
+
         private string _telefone1 = string.Empty;
+        public string Telefone1 { get { return _telefone1; } }
+
         public string TelefoneCompleto1
         {
             get
