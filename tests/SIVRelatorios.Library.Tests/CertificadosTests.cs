@@ -102,9 +102,9 @@ namespace SIVRelatorios.Library.Tests
         public void CertificadosDoEngenheiroEEngenheirosDoPeriodo()
         {
             Executar("INSERT INTO RelatoriosSiv_SivWin_CiPorEngenheiro_View (NumeroCI, NumeroOrdemServico, InspecaoConfirmadoCpf, InspecaoConfirmadoNome, InspecaoEmissaoDataHora, InspecaoStatus, ServicoTipo) VALUES " +
-                "(1, 1, '111', 'ANA', '2024-03-10T10:00:00', 3, 'LD'), (2, 2, '111', 'ANA', '2024-03-05T10:00:00', 0, 'LD'), " +
-                "(3, 3, '111', 'ANA', '2024-03-06T10:00:00', 1, 'LD'), (4, 4, '222', 'BIA', '2024-03-07T10:00:00', 3, 'LD'), " +
-                "(5, 5, '111', 'ANA', '2024-03-07T10:00:00', 3, 'LA'), (6, 6, '333', 'CAIO', '2024-04-07T10:00:00', 3, 'LD')");
+                "(1, 1, '111', 'ANA', '2024-03-10T10:00:00', 4, 'LD'), (2, 2, '111', 'ANA', '2024-03-05T10:00:00', 0, 'LD'), " +
+                "(3, 3, '111', 'ANA', '2024-03-06T10:00:00', 1, 'LD'), (4, 4, '222', 'BIA', '2024-03-07T10:00:00', 4, 'LD'), " +
+                "(5, 5, '111', 'ANA', '2024-03-07T10:00:00', 4, 'LA'), (6, 6, '333', 'CAIO', '2024-04-07T10:00:00', 4, 'LD')");
 
             CertificadoInspecaoPorEngenheiro ana = CertificadoInspecaoPorEngenheiro.Get(Inicio, Fim, "111", "ANA", EnumTipoCertificado.CI);
             CertificadoInspecaoPorEngenheiro todos = CertificadoInspecaoPorEngenheiro.Get(Inicio, Fim, "TODOS", "TODOS", EnumTipoCertificado.CI);
