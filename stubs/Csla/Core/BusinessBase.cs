@@ -1,6 +1,5 @@
 // Stand-in for CSLA .NET, written from how src/ calls it.
 using System;
-using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Csla.Validation;
 
@@ -10,7 +9,7 @@ namespace Csla.Core
     /// Editable business object: keeps its new/dirty/deleted state and runs its validation rules.
     /// </summary>
     [Serializable()]
-    public abstract class BusinessBase : INotifyPropertyChanged
+    public abstract class BusinessBase
     {
         private bool _isNew = true;
         private bool _isDirty = true;
@@ -18,9 +17,6 @@ namespace Csla.Core
         private bool _isChild;
         [NonSerialized()]
         private ValidationRules _validationRules;
-
-        [field: NonSerialized()]
-        public event PropertyChangedEventHandler PropertyChanged;
 
         protected BusinessBase()
         {
@@ -128,20 +124,12 @@ namespace Csla.Core
         }
 
         /// <summary>
-        /// Marks the object dirty, checks the rules of the property and tells the listeners.
+        /// Marks the object dirty and checks the rules of the property.
         /// </summary>
         protected void PropertyHasChanged([CallerMemberName] string propertyName = "")
         {
             ValidationRules.CheckRules(propertyName);
             MarkDirty();
-            OnPropertyChanged(propertyName);
-        }
-
-        protected virtual void OnPropertyChanged(string propertyName)
-        {
-            PropertyChangedEventHandler handler = PropertyChanged;
-            if (handler != null)
-                handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
         /// <summary>

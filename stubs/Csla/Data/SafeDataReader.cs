@@ -16,11 +16,6 @@ namespace Csla.Data
             _dataReader = dataReader;
         }
 
-        public IDataReader DataReader
-        {
-            get { return _dataReader; }
-        }
-
         public bool Read()
         {
             return _dataReader.Read();
