@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using SIVRelatorios.Library.Enums;
+using SIVRelatorios.Library.InspecoesPorEscopo;
 using SIVRelatorios.Library.Views.InspecoesPorEscopo;
 using SIVRelatorios.Library.Views.InspecoesRealizadasPorEscopo;
 using Xunit;
@@ -17,6 +19,53 @@ namespace SIVRelatorios.Library.Tests
                 "INSERT INTO RelatoriosSiv_SivWin_InspecoesRealizadasPorEscopo_View (InspecaoId, ServicoNumero, StatusInspecoes, AberturaDataHora, ConcluidoDataHora, TipoServico, " +
                 "NumeroCI, Escopo, EscopoSerpro, TipoCsvSerproNome, NumeroCsvSerpro) VALUES ({0}, {1}, 1, '{2}', '{3}', '{4}', {5}, '{6}', '{7}', 'CARGA', '123456789012024')",
                 id, servico, abertura, conclusao, tipo, numeroCI, escopo, escopoSerpro));
+        }
+
+        private static void Escopo(string data, int status, string portaria, string csv, string tipo = "LD")
+        {
+            Executar(string.Format(
+                "INSERT INTO RelatoriosSIVWinViewInspecoesPorEscopo (AberturaDataHora, TipoServico, StatusInspecao, PortariaDescricao, TipoCsvNome) VALUES ('{0}', '{1}', {2}, '{3}', '{4}')",
+                data, tipo, status, portaria, csv));
+        }
+
+        [Fact]
+        public void AgrupaPorPortariaETipoDeCsvComPercentuais()
+        {
+            ComUnidadeOrganizacional("ITL VITÓRIA");
+            Escopo("2024-03-02T08:00:00", 1, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-03T08:00:00", 1, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-04T08:00:00", 2, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-31T23:00:00", 3, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-05T08:00:00", 4, "PORTARIA 01", "CARGA");
+            Escopo("2024-03-06T08:00:00", 1, "GUINCHO", "LAUDO", tipo: "LG");
+            Escopo("2024-03-06T08:00:00", 1, "PORTARIA 01", "CARGA", tipo: "LA");
+            Escopo("2024-04-01T00:00:00", 1, "PORTARIA 01", "CARGA");
+
+            InspecaoPorEscopo relatorio = InspecaoPorEscopo.Get(Inicio, new DateTime(2024, 3, 31), 0, EnumTipoRelatorio.Todos);
+
+            Assert.Equal("ITL VITÓRIA", relatorio.NomeItl);
+            Assert.Equal(6, relatorio.TotalInspecoes);
+            Assert.Equal(new[] { "PORTARIA 49", "PORTARIA 01", "GUINCHO" }, relatorio.ItensAgrupados.Select(i => i.PortariaLaudoDescricao));
+            InspecaoPorEscopoChildInfo passageiro = relatorio.ItensAgrupados[0];
+            Assert.Equal(new[] { 2, 1, 1, 0, 4 }, new[] { passageiro.Aprovadas, passageiro.Reprovadas, passageiro.Canceladas, passageiro.Vencidas, passageiro.Total });
+            Assert.Equal(new[] { 50m, 25m, 25m, 0m }, new[] { passageiro.PercentualAprovadas, passageiro.PercentualReprovadas, passageiro.PercentualCanceladas, passageiro.PercentualVencidas });
+            Assert.Equal(100m, relatorio.ItensAgrupados[1].PercentualVencidas);
+        }
+
+        [Fact]
+        public void SituacaoETipoFiltramEPeriodoVazioNaoAgrupa()
+        {
+            Escopo("2024-03-02T08:00:00", 1, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-04T08:00:00", 2, "PORTARIA 49", "PASSAGEIRO");
+            Escopo("2024-03-06T08:00:00", 2, "GUINCHO", "LAUDO", tipo: "LG");
+
+            InspecaoPorEscopo reprovadas = InspecaoPorEscopo.Get(Inicio, new DateTime(2024, 3, 31), 2, EnumTipoRelatorio.Denatran);
+            InspecaoPorEscopo vazio = InspecaoPorEscopo.Get(new DateTime(2024, 5, 1), new DateTime(2024, 5, 31), 0, EnumTipoRelatorio.Todos);
+
+            Assert.Equal(1, reprovadas.TotalInspecoes);
+            Assert.Equal(100m, reprovadas.ItensAgrupados.Single().PercentualReprovadas);
+            Assert.Equal(0, vazio.TotalInspecoes);
+            Assert.Empty(vazio.ItensAgrupados);
         }
 
         [Fact]
