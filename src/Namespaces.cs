@@ -16,9 +16,7 @@ namespace SIV.Library.Enums { }
 namespace SIV.Library.Extensions { }
 namespace SIV.Library.Global { }
 namespace SIV.Library.GrupoUnidadesOrganizacionais { }
-namespace SIV.Library.Inspecoes { }
 namespace SIV.Library.Krypton.Persistencia { }
-namespace SIV.Library.Listas.TipoServico { }
 namespace SIV.Library.Managers { }
 namespace SIV.Library.Querys { }
 namespace SIV.Library.Relatorios { }
