@@ -1454,7 +1454,9 @@ GO
 CREATE TABLE SIVPP_Servicos (
     Id uniqueidentifier NOT NULL PRIMARY KEY,
     TipoServico nvarchar(20) NOT NULL,
-    Descricao nvarchar(255) NOT NULL
+    Descricao nvarchar(255) NOT NULL,
+    Procedimentos nvarchar(255) NULL,
+    InstrucoesTrabalho nvarchar(255) NULL
 )
 GO
 
@@ -1780,13 +1782,8 @@ CREATE TABLE SIVPP_OrdensServicoItens_View (
 )
 GO
 
-CREATE TABLE SIVPP_Servicos_View (
-    Id uniqueidentifier NOT NULL PRIMARY KEY,
-    Descricao nvarchar(255) NOT NULL,
-    TipoServico varchar(10) NULL,
-    Procedimentos nvarchar(255) NULL,
-    InstrucoesTrabalho nvarchar(255) NULL
-)
+CREATE VIEW SIVPP_Servicos_View AS
+SELECT Id, Descricao, TipoServico, Procedimentos, InstrucoesTrabalho FROM SIVPP_Servicos
 GO
 
 CREATE TABLE SIVPP_ServicosDocumentosInspecao (

@@ -17,7 +17,7 @@ namespace SIVRelatorios.Library.Tests
             Guid itemCiv = Guid.NewGuid(), servicoCiv = Guid.NewGuid(), inspecaoCiv = Guid.NewGuid(), civ = Guid.NewGuid();
             Inserir("SIVPP_OrdensServicoItens_View", new { Id = itemCiv, SIVPP_OrdensServicoId = Os, SIVPP_ServicosId = servicoCiv, Ordem = 0, TipoServico = "CIV",
                 NomeServico = "INSPEÇÃO CIV", Situacao = (byte)1, Valor = 150m });
-            Inserir("SIVPP_Servicos_View", new { Id = servicoCiv, Descricao = "INSPEÇÃO VEICULAR", TipoServico = "CIV", Procedimentos = "PO-07", InstrucoesTrabalho = "IT-09" });
+            Inserir("SIVPP_Servicos", new { Id = servicoCiv, Descricao = "INSPEÇÃO VEICULAR", TipoServico = "CIV", Procedimentos = "PO-07", InstrucoesTrabalho = "IT-09" });
             Inserir("SIVPP_DocumentosInspecao_View", new { Id = Guid.NewGuid(), Nome = "RTQ 32", TipoServico = "CIV", Descricao = "RTQ 32 - VEÍCULOS RODOVIÁRIOS" });
             Inserir("SIVPP_Inspecoes_View", new { Id = inspecaoCiv, SIVPP_OrdemServicoId = Os, SIVPP_OrdemServicoItemId = itemCiv, Situacao = "AP",
                 AberturaDataHora = new DateTime(2024, 3, 11, 9, 0, 0) });

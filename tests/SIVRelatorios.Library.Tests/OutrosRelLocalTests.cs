@@ -21,7 +21,7 @@ namespace SIVRelatorios.Library.Tests
                 NomeServico = "INSPEÇÃO CIV", Situacao = (byte)1, Inspecao = false, Valor = 150.5m, ValorDesconto = 0m, ValorLiquido = 150.5m });
             Inserir("SIVPP_OrdensServicoItens_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoId = Os, Ordem = 3, TipoServico = "OUTROS",
                 NomeServico = "LAVAGEM", Situacao = (byte)2, Inspecao = true, Valor = 99m, ValorDesconto = 0m, ValorLiquido = 99m });
-            Inserir("SIVPP_Servicos_View", new { Id = servicoCiv, Descricao = "INSPEÇÃO VEICULAR", TipoServico = "CIV", Procedimentos = "PO-02,PO-03", InstrucoesTrabalho = "IT-05" });
+            Inserir("SIVPP_Servicos", new { Id = servicoCiv, Descricao = "INSPEÇÃO VEICULAR", TipoServico = "CIV", Procedimentos = "PO-02,PO-03", InstrucoesTrabalho = "IT-05" });
             Inserir("SIVPP_ServicosDocumentosInspecao", new { Id = Guid.NewGuid(), SIVPP_ServicosId = servicoCiv, Norma = "RTQ 32" });
             Inserir("SIVPP_DocumentosInspecao_View", new { Id = Guid.NewGuid(), Nome = "NBR 7503", Descricao = "FICHA DE EMERGÊNCIA" });
             Inserir("SIVPP_DocumentosInspecao_View", new { Id = Guid.NewGuid(), Nome = "RTQ 5", Descricao = "INSPEÇÃO DE TANQUES" });

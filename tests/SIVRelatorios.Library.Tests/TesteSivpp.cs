@@ -72,7 +72,7 @@ namespace SIVRelatorios.Library.Tests
                 DataAbertura = new DateTime(2024, 3, 10, 8, 0, 0), Principal_ContatosProprietarioId = Proprietario, NotaFiscal = 0 });
             Inserir("SIVPP_OrdensServicoItens_View", new { Id = ItemCipp, SIVPP_OrdensServicoId = Os, SIVPP_ServicosId = ServicoCipp, Ordem = 1,
                 TipoServico = "CIPP", NomeServico = "INSPEÇÃO CIPP", Situacao = (byte)1, Inspecao = true, ValidadeMes = 12, Valor = 300m, ValorDesconto = 30m, ValorLiquido = 270m });
-            Inserir("SIVPP_Servicos_View", new { Id = ServicoCipp, Descricao = "INSPEÇÃO DE TANQUE", TipoServico = "CIPP", Procedimentos = "PO-01,PO-02", InstrucoesTrabalho = "IT-05" });
+            Inserir("SIVPP_Servicos", new { Id = ServicoCipp, Descricao = "INSPEÇÃO DE TANQUE", TipoServico = "CIPP", Procedimentos = "PO-01,PO-02", InstrucoesTrabalho = "IT-05" });
             Inserir("SIVPP_ServicosDocumentosInspecao", new { Id = Guid.NewGuid(), SIVPP_ServicosId = ServicoCipp, Norma = "NBR 7503", NormasDeContrucao = false });
             Inserir("SIVPP_ServicosDocumentosInspecao", new { Id = Guid.NewGuid(), SIVPP_ServicosId = ServicoCipp, Norma = "RTQ 5", NormasDeContrucao = false });
             Inserir("SIVPP_Equipamentos_View", new { Id = Equipamento, SIVPP_OrdensServicoId = Os, NumeroEquipamento = "EQ-77", EquipamentoInspecao = "EQ-77",

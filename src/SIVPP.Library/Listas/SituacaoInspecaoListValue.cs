@@ -27,11 +27,6 @@ namespace SIVPP.Library.Listas
 			return _instance;
 		}
 
-		public static string GetCodigo(SituacaoInspecaoEnum situacao)
-		{
-			return Get()[(int)situacao].Key;
-		}
-
 		public static string GetValor(SituacaoInspecaoEnum situacao)
 		{
 			return Get()[(int)situacao].Value;

@@ -27,11 +27,6 @@ namespace SIVPP.Library.Listas
 			return _instance;
 		}
 
-		public static string GetCodigo(StatusOrdemServicoEnum status)
-		{
-			return Get()[(int)status].Key;
-		}
-
 		public static string GetValor(StatusOrdemServicoEnum status)
 		{
 			return Get()[(int)status].Value;

@@ -6,7 +6,6 @@ namespace SIVPP.Library.Listas
     public enum TipoServicoInmetroEnum
     {
         CIV,
-        CIPP,
-        OUTROS
+        CIPP
     }
 }

@@ -98,10 +98,10 @@ namespace SIVPP.Library.Servico
                             throw new RowNotFoundException();
                         try
                         {
-                        _id = dr.GetGuid("Id");
-                        _descricao = dr.GetString("Descricao");
-                        _procedimentos = dr.GetString("Procedimentos");
-                        _instrucoesTrabalho = dr.GetString("InstrucoesTrabalho");
+                            _id = dr.GetGuid("Id");
+                            _descricao = dr.GetString("Descricao");
+                            _procedimentos = dr.GetString("Procedimentos");
+                            _instrucoesTrabalho = dr.GetString("InstrucoesTrabalho");
                         }
                         catch (Exception ex)
                         {

@@ -116,8 +116,8 @@ namespace SIVPP.Library.Controle.ControleLacre
                         if (!dr.Read())
                             throw new RowNotFoundException();
                         _id = dr.GetGuid("Id");
-                _estado = StatusControleListValue.GetEnum(dr.GetString("Estado"));
-                _motivo = dr.GetString("Motivo");
+                        _estado = StatusControleListValue.GetEnum(dr.GetString("Estado"));
+                        _motivo = dr.GetString("Motivo");
                         _sIVPP_ResponsaveisInspecaoId = dr.GetGuid("SIVPP_ResponsaveisInspecaoId");
                     }
                 }

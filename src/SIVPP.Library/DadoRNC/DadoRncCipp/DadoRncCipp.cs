@@ -80,7 +80,7 @@ namespace SIVPP.Library.DadoRNC.DadoRncCipp
                             throw new RowNotFoundException();
                         try
                         {
-                        _id = dr.GetGuid("Id");
+                            _id = dr.GetGuid("Id");
                         }
                         catch (Exception ex)
                         {
