@@ -10,8 +10,8 @@ namespace SIVRelatorios.Library.Tests
 {
     public class ARTTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 5, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 5, 31);
+        private new static readonly DateTime Inicio = new DateTime(2024, 5, 1);
+        private new static readonly DateTime Fim = new DateTime(2024, 5, 31);
 
         private static void SivWin(int os, string tipo, string emissao, decimal valor, decimal valorNotaFiscal, int statusServico = 1, string cep = "")
         {
@@ -172,7 +172,7 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(1, ARTViewListInfo.GetCount("TipoServico = 'SR'"));
             Assert.Equal(2, ARTViewListInfo.GetCount(string.Empty));
             Assert.Equal(1, ART_ES_ViewListInfo.GetCount("TipoServico = 'LD'"));
-            Assert.Equal(0, ART_ES_SIVPP_ViewListInfo.GetCount("TipoServico = 'CIV'"));
+            Assert.Equal(1, ART_ES_SIVPP_ViewListInfo.GetCount("TipoServico = 'CIPP'"));
         }
     }
 }

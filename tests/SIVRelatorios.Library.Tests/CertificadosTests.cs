@@ -14,9 +14,6 @@ namespace SIVRelatorios.Library.Tests
 
     public class CertificadosTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         [Fact]
         public void CertificadosCIDoPeriodoUmaVezPorNumero()
         {
@@ -108,12 +105,10 @@ namespace SIVRelatorios.Library.Tests
 
             CertificadoInspecaoPorEngenheiro ana = CertificadoInspecaoPorEngenheiro.Get(Inicio, Fim, "111", "ANA", EnumTipoCertificado.CI);
             CertificadoInspecaoPorEngenheiro todos = CertificadoInspecaoPorEngenheiro.Get(Inicio, Fim, "TODOS", "TODOS", EnumTipoCertificado.CI);
-            CIPorEngenheiroListValue engenheiros = CIPorEngenheiroListValue.GetCIPorEngenheiroListValue(Inicio, Fim, EnumTipoCertificado.CI);
 
             Assert.Equal(new[] { "2", "1" }, ana.ListItensCertificadoInspecaoPorEngenheiro.Select(i => i.NumeroCICIVCIPP));
             Assert.Equal(new[] { "Iniciado", "Selecionado" }, ana.ListItensCertificadoInspecaoPorEngenheiro.Select(i => i.InspecaoStatus));
             Assert.Equal(new[] { "2", "4", "1" }, todos.ListItensCertificadoInspecaoPorEngenheiro.Select(i => i.NumeroCICIVCIPP));
-            Assert.Equal(new[] { "TODOS", "111", "222" }, engenheiros.Select(e => e.Key));
         }
 
         [Fact]

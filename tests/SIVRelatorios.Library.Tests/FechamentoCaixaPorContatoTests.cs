@@ -11,17 +11,9 @@ namespace SIVRelatorios.Library.Tests
 
     public class FechamentoCaixaPorContatoTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public FechamentoCaixaPorContatoTests()
         {
             ComUnidadeOrganizacional("ITL TESTE");
-        }
-
-        private static string Numero(decimal valor)
-        {
-            return valor.ToString(CultureInfo.InvariantCulture);
         }
 
         private static void SivWin(string view, int os, string data, string formaPagamento, decimal servico, decimal bruto, decimal liquido,

@@ -12,22 +12,9 @@ namespace SIVRelatorios.Library.Tests
 
     public class FechamentoCaixaPorFormaPagamentoTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public FechamentoCaixaPorFormaPagamentoTests()
         {
             ComUnidadeOrganizacional("ITL TESTE");
-        }
-
-        private static string Texto(string valor)
-        {
-            return valor == null ? "NULL" : "'" + valor + "'";
-        }
-
-        private static string Numero(decimal? valor)
-        {
-            return valor == null ? "NULL" : valor.Value.ToString(CultureInfo.InvariantCulture);
         }
 
         private static void SivWin(int os, string data, string formaPagamento, decimal servico, decimal? bruto, decimal? liquido,

@@ -10,17 +10,9 @@ namespace SIVRelatorios.Library.Tests
 
     public class FechamentoCaixaPorNotaFiscalTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public FechamentoCaixaPorNotaFiscalTests()
         {
             ComUnidadeOrganizacional("ITL TESTE");
-        }
-
-        private static string Texto(string valor)
-        {
-            return valor == null ? "NULL" : "'" + valor + "'";
         }
 
         private static void Nota(string view, int nota, string emissao, string vencimento, decimal liquidoNota, string contratante,

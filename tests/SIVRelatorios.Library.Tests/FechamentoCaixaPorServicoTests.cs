@@ -11,17 +11,9 @@ namespace SIVRelatorios.Library.Tests
 
     public class FechamentoCaixaPorServicoTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public FechamentoCaixaPorServicoTests()
         {
             ComUnidadeOrganizacional("ITL TESTE");
-        }
-
-        private static string Texto(string valor)
-        {
-            return valor == null ? "NULL" : "'" + valor + "'";
         }
 
         private static void SivWin(int os, string data, decimal bruto, decimal liquido, string tipo = "LD", int situacao = 1,

@@ -10,8 +10,6 @@ namespace SIVRelatorios.Library.Tests
 
     public class InspecoesIndicacaoTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
         private static readonly Guid Acme = Guid.NewGuid();
         private static readonly Guid Gama = Guid.NewGuid();
 

@@ -10,8 +10,8 @@ namespace SIVRelatorios.Library.Tests
 {
     public class InspecoesPorEscopoTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 4, 1);
+        private new static readonly DateTime Inicio = new DateTime(2024, 3, 1);
+        private new static readonly DateTime Fim = new DateTime(2024, 4, 1);
 
         private static void SivWin(int id, int servico, string abertura, string conclusao, string tipo, int numeroCI, string escopo, string escopoSerpro = "")
         {

@@ -11,9 +11,6 @@ namespace SIVRelatorios.Library.Tests
 
     public class InspecoesRealizadasPorPortariaTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         private static void Inspecao(int id, int servico, string abertura, string conclusao, int statusInspecao, string portaria, string csv,
             int numeroCI = 0, string tipo = "LD", int statusServico = 1)
         {

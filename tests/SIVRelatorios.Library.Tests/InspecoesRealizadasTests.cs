@@ -10,9 +10,6 @@ namespace SIVRelatorios.Library.Tests
 
     public class InspecoesRealizadasTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         private static void Inspecao(int servico, string abertura, string inicio, string fim, int statusInspecao, string inspetor,
             string portaria = "49/2010", string tipo = "LD", int status = 1, int situacao = 1)
         {

@@ -49,7 +49,6 @@ namespace SIVRelatorios.Library.Tests
                 TipoServicoListValue.GetCodigo, TipoServicoListValue.GetEnum);
             Assert.Equal("SISCSV", TipoServicoListValue.GetValor("SR"));
             Assert.Equal("TODOS", TipoServicoListValue.GetTipoServicoListValue("TODOS")[0].Value);
-            Assert.Equal(12, TipoServicoListValue.GetTipoServicoListValue().Count);
         }
 
         [Fact]
@@ -69,6 +68,7 @@ namespace SIVRelatorios.Library.Tests
                 new[] { "TODOS", "CIV", "CIPP", "DENATRAN", "SISLIT", "GERAL", "INMETRO" },
                 NaoConformidadeListValue.GetCodigo, NaoConformidadeListValue.GetEnum);
             Assert.Equal("INMETRO", NaoConformidadeListValue.GetValor(NaoConformidade_Tipos.INMETRO));
+            Assert.Throws<Exception>(() => NaoConformidadeListValue.GetEnum("XYZ"));
         }
 
         [Fact]

@@ -10,9 +10,6 @@ namespace SIVRelatorios.Library.Tests
 {
     public class OrdemServicoNaoConformidadeTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public OrdemServicoNaoConformidadeTests()
         {
             ComUnidadeOrganizacional("ITL SERRA");

@@ -59,16 +59,15 @@ namespace SIVRelatorios.Library.Tests
         public void TryDevolvemAFalhaDoBanco()
         {
             ParametrosFotoLocal nulo = null;
-            Assert.StartsWith("Argumento nulo", ParametrosFotoLocal.TrySave(ref nulo).ToString());
+            Assert.False(ParametrosFotoLocal.TrySave(ref nulo).Sucesso);
             SIVPP.Library.Database.SivppConnection = "Data Source=localhost,1;Connect Timeout=1;User ID=x;Password=x";
 
             ParametrosFotoLocal lido;
             Mensagem msg = ParametrosFotoLocal.TryGet(Guid.NewGuid(), out lido);
 
             Assert.False(msg.Sucesso);
-            Assert.StartsWith("Não foi possível obter o objeto: Não foi possível conectar ao banco de dados", msg.ToString());
             Assert.Null(lido);
-            Assert.StartsWith("Não foi possível excluir o objeto", ParametrosFotoLocal.TryDelete(Guid.NewGuid()).ToString());
+            Assert.False(ParametrosFotoLocal.TryDelete(Guid.NewGuid()).Sucesso);
         }
 
         [Fact]

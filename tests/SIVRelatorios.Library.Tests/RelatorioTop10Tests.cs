@@ -8,9 +8,6 @@ namespace SIVRelatorios.Library.Tests
 {
     public class RelatorioTop10Tests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         private static void SivWin(string view, string nome, string bairro, string municipio, string data, string tipo = "LD", int status = 1)
         {
             Executar(string.Format(

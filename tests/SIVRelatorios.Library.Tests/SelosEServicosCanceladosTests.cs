@@ -11,9 +11,6 @@ namespace SIVRelatorios.Library.Tests
 
     public class SelosEServicosCanceladosTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         [Fact]
         public void SelosDasInspecoesFinalizadasDoPeriodo()
         {

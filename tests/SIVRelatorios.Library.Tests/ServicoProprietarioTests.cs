@@ -8,9 +8,6 @@ namespace SIVRelatorios.Library.Tests
 {
     public class ServicoProprietarioTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public ServicoProprietarioTests()
         {
             ComUnidadeOrganizacional("ITL SERRA");

@@ -9,9 +9,6 @@ namespace SIVRelatorios.Library.Tests
 {
     public class ServicosItensNaoConformidadeTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
-
         public ServicosItensNaoConformidadeTests()
         {
             ComUnidadeOrganizacional("ITL SERRA");

@@ -8,8 +8,6 @@ namespace SIVRelatorios.Library.Tests
 {
     public class TeleMarketingMalaDiretaTests : TesteComBanco
     {
-        private static readonly DateTime Inicio = new DateTime(2024, 3, 1);
-        private static readonly DateTime Fim = new DateTime(2024, 3, 31);
         private static readonly Guid Servico = Guid.NewGuid();
 
         private static void SivWin(int numero, string tipo, string chassi, string nome, string concluido, string vencimento, string contato = "Proprietario", int statusServico = 1)

@@ -14,6 +14,9 @@ namespace SIVRelatorios.Library.Tests
     /// </summary>
     public abstract class TesteComBanco : IDisposable
     {
+        protected static readonly DateTime Inicio = new DateTime(2024, 3, 1);
+        protected static readonly DateTime Fim = new DateTime(2024, 3, 31);
+
         private readonly string _arquivo;
         private readonly StandInServer _servidor;
 
@@ -41,6 +44,22 @@ namespace SIVRelatorios.Library.Tests
                     cm.ExecuteNonQuery();
                 }
             }
+        }
+
+        /// <summary>
+        /// A text value as a T-SQL literal, NULL for null.
+        /// </summary>
+        protected static string Texto(string valor)
+        {
+            return valor == null ? "NULL" : "'" + valor + "'";
+        }
+
+        /// <summary>
+        /// A number as a T-SQL literal, NULL for null.
+        /// </summary>
+        protected static string Numero(decimal? valor)
+        {
+            return valor == null ? "NULL" : valor.Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
