@@ -54,7 +54,6 @@ namespace SqlServer
             {
                 try { engine.RunBatch(batch, new Scope(), NullSink.Instance); }
                 catch (TdsError e) { throw new InvalidOperationException($"{Path.GetFileName(path)}: {e.Message}\nBatch:\n{batch}", e); }
-                catch (ReturnSignal) { }
             }
             if (engine.InTransaction) engine.CommitTran(true);
         }

@@ -22,8 +22,6 @@ namespace SqlServer
         public bool IsName => Kind == TokKind.Word || Kind == TokKind.QuotedId;
 
         public static Tok W(string w) => new Tok { Kind = TokKind.Word, Text = w };
-        public static Tok S(string s) => new Tok { Kind = TokKind.Symbol, Text = s };
-        public static Tok Num(string s) => new Tok { Kind = TokKind.Number, Text = s };
 
         public string Sql()
         {
@@ -39,13 +37,10 @@ namespace SqlServer
         public override string ToString() => Sql();
     }
 
-    /// <summary>One parsed statement: a plain statement, a BEGIN..END block or an IF.</summary>
+    /// <summary>One parsed statement.</summary>
     internal sealed class Stmt
     {
-        public List<Tok> Toks;          // plain statement, or IF condition
-        public List<Stmt> Block;        // BEGIN ... END
-        public Stmt Then, Else;         // IF
-        public bool IsIf;
+        public List<Tok> Toks;
     }
 
     internal static class TSql
@@ -54,8 +49,8 @@ namespace SqlServer
         public const string SqliteDateFmt = "'%Y-%m-%dT%H:%M:%f'";
         public static readonly Regex DateLiteral = new Regex(@"^\d{4}-\d{2}-\d{2}([ T]\d{2}:\d{2}(:\d{2}(\.\d{1,7})?)?)?$", RegexOptions.Compiled);
         static readonly Regex GoLine = new Regex(@"^\s*GO\s*(\d+\s*)?;?\s*(--.*)?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
-        static readonly string[] Hints = { "NOLOCK", "READUNCOMMITTED", "READCOMMITTED", "ROWLOCK", "UPDLOCK", "HOLDLOCK", "NOWAIT", "READPAST", "TABLOCK", "TABLOCKX", "PAGLOCK", "XLOCK", "SERIALIZABLE", "REPEATABLEREAD", "NOEXPAND", "FORCESEEK" };
-        static readonly string[] StatementStarts = { "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "EXEC", "EXECUTE", "DECLARE", "IF", "WHILE", "BEGIN", "RETURN", "PRINT", "TRUNCATE", "DROP", "ALTER", "CREATE", "COMMIT", "ROLLBACK", "RAISERROR", "THROW", "USE", "GRANT", "DENY", "REVOKE", "SAVE", "DBCC", "CHECKPOINT", "MERGE" };
+        static readonly string[] Hints = { "NOLOCK" };
+        static readonly string[] StatementStarts = { "SELECT", "INSERT", "UPDATE", "DELETE", "BEGIN", "DROP", "CREATE", "COMMIT", "ROLLBACK" };
 
         // ---------------------------------------------------------------- tokenizer
         public static List<Tok> Tokenize(string s)
@@ -185,68 +180,19 @@ namespace SqlServer
         {
             while (p < t.Count && t[p].IsSym(";")) p++;
             if (p >= t.Count) return null;
-            var f = t[p];
-            if (f.Is("BEGIN") && !(p + 1 < t.Count && t[p + 1].IsAny("TRAN", "TRANSACTION", "DISTRIBUTED")))
-            {
-                p++;
-                var b = new Stmt { Block = new List<Stmt>() };
-                while (true)
-                {
-                    while (p < t.Count && t[p].IsSym(";")) p++;
-                    if (p >= t.Count || t[p].Is("END")) break;
-                    var s = ParseOne(t, ref p);
-                    if (s != null) b.Block.Add(s);
-                }
-                p++;
-                return b;
-            }
-            if (f.Is("IF"))
-            {
-                p++;
-                int start = p;
-                p = StatementEnd(t, p, true);
-                var s = new Stmt { IsIf = true, Toks = t.GetRange(start, p - start) };
-                s.Then = ParseOne(t, ref p);
-                while (p < t.Count && t[p].IsSym(";")) p++;
-                if (p < t.Count && t[p].Is("ELSE")) { p++; s.Else = ParseOne(t, ref p); }
-                return s;
-            }
-            if (f.Is("ELSE") || f.Is("END")) { p++; return null; }
             int s0 = p;
-            p = StatementEnd(t, p, false);
+            p = StatementEnd(t, p);
             return new Stmt { Toks = t.GetRange(s0, p - s0) };
         }
 
-        /// <summary>Index just past the statement starting at <paramref name="start"/> (or the IF condition).</summary>
-        static int StatementEnd(List<Tok> t, int start, bool condition)
+        /// <summary>Index just past the statement starting at <paramref name="start"/>.</summary>
+        static int StatementEnd(List<Tok> t, int start)
         {
             var first = t[start];
-            if (!condition && (first.Is("CREATE") || first.Is("ALTER")))
+            if (first.Is("CREATE"))
             {
                 int k = start + 1;
-                if (k + 1 < t.Count && t[k].Is("OR") && t[k + 1].Is("ALTER")) k += 2;
-                if (k < t.Count && t[k].IsAny("PROC", "PROCEDURE", "FUNCTION", "TRIGGER"))
-                {
-                    int depth = 0;
-                    for (int i = k; i < t.Count; i++)
-                        if (t[i].Is("AS") && depth == 0)
-                        {
-                            int j = i + 1;
-                            if (j < t.Count && t[j].Is("BEGIN"))
-                            {
-                                int d = 0;
-                                for (; j < t.Count; j++)
-                                {
-                                    if (t[j].Is("BEGIN") || t[j].Is("CASE")) d++;
-                                    else if (t[j].Is("END") && --d == 0) return j + 1;
-                                }
-                            }
-                            return t.Count;
-                        }
-                        else if (t[i].IsSym("(")) depth++;
-                        else if (t[i].IsSym(")")) depth--;
-                    return t.Count;
-                }
+                if (k < t.Count && t[k].IsAny("PROC", "PROCEDURE")) return t.Count;   // the body runs to the end of the batch
                 if (k < t.Count && t[k].Is("VIEW"))
                 {
                     int i = k;
@@ -254,9 +200,8 @@ namespace SqlServer
                     return i;
                 }
             }
-            int parens = 0, cases = 0;
-            bool setSeen = false, valuesSeen = false, selectSeen = first.Is("SELECT");
-            for (int i = start + (condition ? 0 : 1); i < t.Count; i++)
+            int parens = 0;
+            for (int i = start + 1; i < t.Count; i++)
             {
                 var k = t[i];
                 if (k.IsSym("(")) { parens++; continue; }
@@ -264,21 +209,7 @@ namespace SqlServer
                 if (parens > 0) continue;
                 if (k.IsSym(";")) return i;
                 if (k.Kind != TokKind.Word) continue;
-                if (k.Is("CASE")) { cases++; continue; }
-                if (k.Is("END")) { if (cases > 0) { cases--; continue; } return i; }
-                if (k.Is("ELSE")) { if (cases > 0) continue; return i; }
-                if (k.Is("VALUES")) valuesSeen = true;
-                if (i == start) continue;
-                var prev = t[i - 1];
-                if (prev.IsSym(".") || !k.IsAny(StatementStarts)) continue;
-                if (k.Is("SELECT"))
-                {
-                    if (prev.IsAny("UNION", "ALL", "EXCEPT", "INTERSECT") || first.Is("WITH")) continue;
-                    if (first.Is("INSERT") && !valuesSeen && !selectSeen) { selectSeen = true; continue; }
-                    return i;
-                }
-                if (k.Is("SET") && first.Is("UPDATE") && !setSeen) { setSeen = true; continue; }
-                if (first.Is("ALTER") && (prev.Is("ON") || k.IsAny("DROP", "ALTER", "SET"))) continue;   // ON DELETE SET NULL, ALTER COLUMN...
+                if (t[i - 1].IsSym(".") || !k.IsAny(StatementStarts)) continue;
                 return i;
             }
             return t.Count;
@@ -293,60 +224,15 @@ namespace SqlServer
             {
                 var t = src[i];
                 Tok next = i + 1 < src.Count ? src[i + 1] : null;
-                Tok prev = o.Count > 0 ? o[o.Count - 1] : null;
-                // schema prefixes: dbo.X, db.dbo.X, db..X
-                if (t.IsName && next != null && next.IsSym("."))
-                {
-                    if (t.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase))
-                    {
-                        if (o.Count >= 2 && o[o.Count - 1].IsSym(".") && o[o.Count - 2].IsName) o.RemoveRange(o.Count - 2, 2);
-                        i++; continue;
-                    }
-                    if (i + 2 < src.Count && src[i + 2].IsSym(".")) { i += 2; continue; }
-                }
+                // schema prefix: dbo.X
+                if (t.IsName && next != null && next.IsSym(".") && t.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)) { i++; continue; }
                 // table hints
                 if (t.Is("WITH") && next != null && next.IsSym("(") && IsHintGroup(src, i + 1, out int hintEnd)) { i = hintEnd; continue; }
-                if (t.IsSym("(") && prev != null && prev.IsName && IsHintGroup(src, i, out hintEnd)) { i = hintEnd; continue; }
-                if (t.Is("OPTION") && next != null && next.IsSym("(")) { i = Close(src, i + 1); continue; }
-                if (t.Kind == TokKind.Variable && t.Text.StartsWith("@@"))
-                {
-                    string v = t.Text.ToUpperInvariant();
-                    var rep = v == "@@IDENTITY" ? "CAST(last_insert_rowid() AS numeric(38,0))" : v == "@@ROWCOUNT" ? "changes()"
-                        : v == "@@TRANCOUNT" ? "standin_trancount()" : v == "@@VERSION" ? "'Microsoft SQL Server stand-in (SQLite)'"
-                        : v == "@@SPID" ? "51" : v == "@@ERROR" || v == "@@FETCH_STATUS" ? "0" : "NULL";
-                    Add(o, Tokenize(rep), t.Space); continue;
-                }
-                if (t.Kind == TokKind.Word && next != null && next.IsSym("("))
-                {
-                    string u = t.Text.ToUpperInvariant();
-                    bool noArgs = i + 2 < src.Count && src[i + 2].IsSym(")");
-                    string fn = u == "ISNULL" ? "IFNULL" : u == "LEN" || u == "DATALENGTH" ? "LENGTH" : u == "SUBSTRING" ? "SUBSTR" : u == "COUNT_BIG" ? "COUNT" : u == "NEWSEQUENTIALID" ? "newid" : null;
-                    if (fn != null) { o.Add(new Tok { Kind = TokKind.Word, Text = fn, Space = t.Space }); continue; }
-                    if (noArgs && (u == "GETDATE" || u == "SYSDATETIME" || u == "GETUTCDATE" || u == "SYSUTCDATETIME"))
-                    {
-                        Add(o, Tokenize("strftime(" + SqliteDateFmt + ",'now'" + (u.Contains("UTC") ? "" : ",'localtime'") + ")"), t.Space);
-                        i += 2; continue;
-                    }
-                    if (noArgs && u == "SCOPE_IDENTITY") { Add(o, Tokenize("CAST(last_insert_rowid() AS numeric(38,0))"), t.Space); i += 2; continue; }
-                    if ((u == "DATEADD" || u == "DATEDIFF") && i + 2 < src.Count && src[i + 2].IsName)
-                    {
-                        o.Add(t); o.Add(next); o.Add(new Tok { Kind = TokKind.String, Text = src[i + 2].Text.ToLowerInvariant(), Space = src[i + 2].Space });
-                        i += 2; continue;
-                    }
-                }
-                if (t.IsAny("CURRENT_TIMESTAMP")) { Add(o, Tokenize("strftime(" + SqliteDateFmt + ",'now','localtime')"), t.Space); continue; }
-                if (t.IsSym("+") && ((prev != null && prev.Kind == TokKind.String) || (next != null && next.Kind == TokKind.String)))
-                { o.Add(new Tok { Kind = TokKind.Symbol, Text = "||", Space = t.Space }); continue; }
                 o.Add(t);
             }
-            if (o.Count > 1 && o[0].Is("DELETE") && !o[1].Is("FROM") && o[1].IsName) o.Insert(1, Tok.W("FROM"));
-            if (o.Count > 1 && o[0].Is("INSERT") && !o[1].Is("INTO") && o[1].IsName) o.Insert(1, Tok.W("INTO"));
-            RewriteConvertCast(o);
             RewriteTop(o);
             return o;
         }
-
-        static void Add(List<Tok> o, List<Tok> toks, bool space) { if (toks.Count > 0) toks[0].Space = space; o.AddRange(toks); }
 
         /// <summary>Index of the parenthesis closing the one at <paramref name="open"/>.</summary>
         public static int Close(List<Tok> t, int open)
@@ -368,8 +254,6 @@ namespace SqlServer
             {
                 if (t[i].IsSym(",")) continue;
                 if (t[i].IsAny(Hints)) { any = true; continue; }
-                if (t[i].Is("INDEX") && i + 1 < end && t[i + 1].IsSym("(")) { i = Close(t, i + 1); continue; }
-                if (t[i].Is("INDEX") && i + 2 < end && t[i + 1].IsSym("=")) { i += 2; continue; }
                 return false;
             }
             return any;
@@ -394,67 +278,6 @@ namespace SqlServer
             return null;
         }
 
-        /// <summary>CONVERT(type, expr[, style]) -> CAST/strftime; CAST(x AS datetime) -> strftime; (max) sizes.</summary>
-        static void RewriteConvertCast(List<Tok> o)
-        {
-            for (int i = 0; i < o.Count; i++)
-            {
-                bool isConvert = o[i].Is("CONVERT") || o[i].Is("TRY_CONVERT");
-                bool isCast = o[i].Is("CAST") || o[i].Is("TRY_CAST");
-                if (!(isConvert || isCast) || i + 1 >= o.Count || !o[i + 1].IsSym("(")) continue;
-                int close = Close(o, i + 1);
-                var args = SplitArgs(o, i + 1, close);
-                List<Tok> type, expr; string style = null;
-                if (isConvert)
-                {
-                    if (args.Count < 2) continue;
-                    type = args[0]; expr = args[1];
-                    if (args.Count > 2 && args[2].Count == 1) style = args[2][0].Text;
-                }
-                else
-                {
-                    var inner = o.GetRange(i + 2, close - i - 2);
-                    int asAt = -1, d = 0;
-                    for (int k = 0; k < inner.Count; k++)
-                    {
-                        if (inner[k].IsSym("(")) d++; else if (inner[k].IsSym(")")) d--;
-                        else if (d == 0 && inner[k].Is("AS")) asAt = k;
-                    }
-                    if (asAt < 0) continue;
-                    expr = inner.GetRange(0, asAt); type = inner.GetRange(asAt + 1, inner.Count - asAt - 1);
-                }
-                string tn = type.Count > 0 ? type[0].Text.ToLowerInvariant() : "";
-                var rep = new List<Tok>();
-                string fmt = style != null && Styles.TryGetValue(style, out var f) ? f : null;
-                if (fmt != null && (tn.Contains("char") || tn == "text"))
-                {
-                    rep.AddRange(Tokenize("strftime('" + fmt + "',"));
-                    rep.AddRange(expr); rep.Add(Tok.S(")"));
-                    int len = type.Count >= 4 && type[1].IsSym("(") && type[2].Kind == TokKind.Number ? int.Parse(type[2].Text, CultureInfo.InvariantCulture) : 0;
-                    if (len > 0) { rep.InsertRange(0, Tokenize("substr(")); rep.AddRange(Tokenize(",1," + len + ")")); }
-                }
-                else if (tn == "datetime" || tn == "smalldatetime" || tn == "datetime2" || tn == "date" || tn == "datetimeoffset")
-                {
-                    rep.AddRange(Tokenize("strftime(" + (tn == "date" ? "'%Y-%m-%dT00:00:00.000'" : SqliteDateFmt) + ","));
-                    rep.AddRange(expr); rep.Add(Tok.S(")"));
-                }
-                else
-                {
-                    if (tn.Contains("binary") || tn == "image") type = new List<Tok> { Tok.W("BLOB") };
-                    rep.Add(Tok.W("CAST")); rep.Add(Tok.S("(")); rep.AddRange(expr); rep.Add(Tok.W("AS"));
-                    foreach (var k in type) rep.Add(k.Is("max") ? Tok.Num("2147483647") : k);
-                    rep.Add(Tok.S(")"));
-                }
-                rep[0].Space = o[i].Space;
-                o.RemoveRange(i, close - i + 1);
-                o.InsertRange(i, rep);
-            }
-        }
-
-        static readonly Dictionary<string, string> Styles = new Dictionary<string, string> {
-            ["103"] = "%d/%m/%Y", ["3"] = "%d/%m/%y", ["104"] = "%d.%m.%Y", ["101"] = "%m/%d/%Y", ["112"] = "%Y%m%d", ["23"] = "%Y-%m-%d", ["20"] = "%Y-%m-%d %H:%M:%S",
-            ["120"] = "%Y-%m-%d %H:%M:%S", ["21"] = "%Y-%m-%d %H:%M:%f", ["121"] = "%Y-%m-%d %H:%M:%f", ["8"] = "%H:%M:%S", ["108"] = "%H:%M:%S", ["126"] = "%Y-%m-%dT%H:%M:%f" };
-
         /// <summary>Arguments between the parenthesis at open and close, split on top-level commas.</summary>
         public static List<List<Tok>> SplitArgs(List<Tok> t, int open, int close)
         {
@@ -471,22 +294,18 @@ namespace SqlServer
             return res;
         }
 
-        /// <summary>SELECT [DISTINCT] TOP n / TOP (n) ... -> ... LIMIT n at the end of that SELECT.</summary>
+        /// <summary>SELECT TOP n ... -> ... LIMIT n at the end of that SELECT.</summary>
         static void RewriteTop(List<Tok> o)
         {
             for (int i = 1; i < o.Count; i++)
             {
                 if (!o[i].Is("TOP")) continue;
-                int sel = o[i - 1].Is("SELECT") ? i - 1 : (i >= 2 && o[i - 1].IsAny("DISTINCT", "ALL") && o[i - 2].Is("SELECT")) ? i - 2 : -1;
+                int sel = o[i - 1].Is("SELECT") ? i - 1 : -1;
                 if (sel < 0) continue;
                 int j = i + 1;
                 List<Tok> limit;
-                if (j < o.Count && o[j].IsSym("(")) { int c = Close(o, j); limit = o.GetRange(j, c - j + 1); j = c + 1; }
-                else if (j < o.Count) { limit = new List<Tok> { o[j] }; j++; }
+                if (j < o.Count) { limit = new List<Tok> { o[j] }; j++; }
                 else break;
-                bool percent = j < o.Count && o[j].Is("PERCENT");
-                if (percent) j++;
-                if (j + 1 < o.Count && o[j].Is("WITH") && o[j + 1].Is("TIES")) j += 2;
                 o.RemoveRange(i, j - i);
                 int d = 0, end = o.Count;
                 for (int k = sel + 1; k < o.Count; k++)
@@ -495,7 +314,6 @@ namespace SqlServer
                     else if (o[k].IsSym(")")) { if (d == 0) { end = k; break; } d--; }
                     else if (d == 0 && o[k].IsSym(";")) { end = k; break; }
                 }
-                if (percent) continue;
                 limit[0].Space = true;
                 var ins = new List<Tok> { Tok.W("LIMIT") };
                 ins.AddRange(limit);

@@ -115,14 +115,6 @@ namespace SqlServer
             }
         }
 
-        /// <summary>The declared type name this type stands for, e.g. "decimal(38,2)".</summary>
-        public string Decl() => Kind switch
-        {
-            Kind.Int => Size == 8 ? "bigint" : Size == 2 ? "smallint" : Size == 1 ? "tinyint" : "int",
-            Kind.Bit => "bit", Kind.Float => Size == 4 ? "real" : "float", Kind.Decimal => $"decimal({Prec},{Scale})", Kind.Money => "money",
-            Kind.DateTime => "datetime", Kind.Guid => "uniqueidentifier", Kind.NVarChar => Max ? "nvarchar(max)" : $"nvarchar({Size})", _ => "varbinary(max)"
-        };
-
         /// <summary>Picks the type of a result column: the declared/hinted one when every value converts, else one inferred from the values.
         /// Converts the column's values in place.</summary>
         public static ColType Choose(ColType hint, List<object[]> rows, int col)
@@ -302,28 +294,27 @@ namespace SqlServer
 
         // ------------------------------------------------------------------ parameters (RPC)
         /// <summary>Reads TYPE_INFO and a value of an RPC parameter; returns the value in its SQLite storage form.</summary>
-        public static object ReadParam(TdsReader r, out ColType type)
+        public static object ReadParam(TdsReader r)
         {
             byte t = r.U8();
-            type = Of(Kind.NVarChar, 4000);
             switch (t)
             {
                 case 0x1F: return null;
-                case 0x30: type = Of(Kind.Int, 1); return (long)r.U8();
-                case 0x34: type = Of(Kind.Int, 2); return (long)(short)r.U16();
-                case 0x38: type = Of(Kind.Int, 4); return (long)r.I32();
-                case 0x7F: type = Of(Kind.Int, 8); return r.I64();
-                case 0x32: type = Of(Kind.Bit, 1); return (long)(r.U8() != 0 ? 1 : 0);
-                case 0x3B: type = Of(Kind.Float, 4); return (double)BitConverter.Int32BitsToSingle(r.I32());
-                case 0x3E: type = Of(Kind.Float, 8); return BitConverter.Int64BitsToDouble(r.I64());
-                case 0x3C: type = Of(Kind.Money, 8); return Money(r, 8);
-                case 0x7A: type = Of(Kind.Money, 8); return Money(r, 4);
-                case 0x3D: type = Of(Kind.DateTime, 8); return DateTimeValue(r, 8);
-                case 0x3A: type = Of(Kind.DateTime, 8); return DateTimeValue(r, 4);
+                case 0x30: return (long)r.U8();
+                case 0x34: return (long)(short)r.U16();
+                case 0x38: return (long)r.I32();
+                case 0x7F: return r.I64();
+                case 0x32: return (long)(r.U8() != 0 ? 1 : 0);
+                case 0x3B: return (double)BitConverter.Int32BitsToSingle(r.I32());
+                case 0x3E: return BitConverter.Int64BitsToDouble(r.I64());
+                case 0x3C: return Money(r, 8);
+                case 0x7A: return Money(r, 4);
+                case 0x3D: return DateTimeValue(r, 8);
+                case 0x3A: return DateTimeValue(r, 4);
                 case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
                 {
-                    int max = r.U8(), len = r.U8();
-                    type = t == 0x26 ? Of(Kind.Int, max) : t == 0x68 ? Of(Kind.Bit, 1) : t == 0x6D ? Of(Kind.Float, max) : t == 0x6E ? Of(Kind.Money, 8) : t == 0x6F ? Of(Kind.DateTime, 8) : Of(Kind.Guid, 16);
+                    r.U8(); // max length
+                    int len = r.U8();
                     if (len == 0) return null;
                     switch (t)
                     {
@@ -337,8 +328,7 @@ namespace SqlServer
                 }
                 case 0x6A: case 0x6C: case 0x37: case 0x3F:
                 {
-                    r.U8(); byte prec = r.U8(), scale = r.U8();
-                    type = new ColType { Kind = Kind.Decimal, Prec = prec, Scale = scale };
+                    r.U8(); r.U8(); byte scale = r.U8();   // max length, precision, scale
                     int len = r.U8();
                     if (len == 0) return null;
                     bool pos = r.U8() != 0;
@@ -348,7 +338,6 @@ namespace SqlServer
                 }
                 case 0x28:
                 {
-                    type = Of(Kind.DateTime, 8);
                     int len = r.U8();
                     if (len == 0) return null;
                     return Fmt(DateTime.MinValue.AddDays(Int24(r)));
@@ -356,7 +345,6 @@ namespace SqlServer
                 case 0x29: case 0x2A: case 0x2B:
                 {
                     int scale = r.U8(), len = r.U8();
-                    type = t == 0x29 ? Of(Kind.NVarChar, 4000) : Of(Kind.DateTime, 8);
                     if (len == 0) return null;
                     int timeLen = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
                     var tb = new byte[8]; r.Bytes(timeLen).CopyTo(tb, 0);
@@ -372,7 +360,6 @@ namespace SqlServer
                     int max = r.U16();
                     bool text = t != 0xA5 && t != 0xAD, unicode = t == 0xE7 || t == 0xEF;
                     if (text) r.Bytes(5);
-                    type = text ? new ColType { Kind = Kind.NVarChar, Size = 4000, Max = max == 0xFFFF } : new ColType { Kind = Kind.VarBinary, Max = true };
                     byte[] data;
                     if (max == 0xFFFF) data = r.Plp();
                     else { int len = r.U16(); data = len == 0xFFFF ? null : r.Bytes(len); }
@@ -399,6 +386,6 @@ namespace SqlServer
             return Fmt(SqlEpoch.AddDays(d).AddTicks((long)Math.Round(ticks * (TimeSpan.TicksPerSecond / 300.0))));
         }
 
-        public static string Fmt(DateTime d) => d.ToString(TSql.DateFormat, CultureInfo.InvariantCulture);
+        static string Fmt(DateTime d) => d.ToString(TSql.DateFormat, CultureInfo.InvariantCulture);
     }
 }
