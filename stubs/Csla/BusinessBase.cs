@@ -17,8 +17,6 @@ namespace Csla
         /// </summary>
         public virtual T Save()
         {
-            if (IsChild)
-                throw new NotSupportedException("Um objeto filho não pode ser salvo diretamente.");
             if (!IsValid && !IsDeleted)
                 throw new ValidationException("O objeto não é válido e não pode ser salvo.");
             if (!IsDirty)

@@ -9,10 +9,7 @@ namespace Csla
     [Serializable()]
     public abstract class CommandBase
     {
-        protected virtual void DataPortal_Execute()
-        {
-            throw new NotSupportedException("DataPortal_Execute não implementado.");
-        }
+        protected abstract void DataPortal_Execute();
 
         internal void Execute()
         {

@@ -61,18 +61,9 @@ namespace Csla
         /// <summary>
         /// Inserts, updates or deletes an editable object as its state asks, and marks it saved.
         /// </summary>
-        public static T Update<T>(T obj)
+        internal static T Update<T>(T obj)
         {
-            Core.BusinessBase business = obj as Core.BusinessBase;
-            if (business == null)
-            {
-                CommandBase command = obj as CommandBase;
-                if (command == null)
-                    throw new NotSupportedException("Tipo não suportado pelo DataPortal: " + typeof(T).Name);
-                command.Execute();
-                return obj;
-            }
-
+            Core.BusinessBase business = (Core.BusinessBase)(object)obj;
             if (business.IsDeleted)
             {
                 if (!business.IsNew)

@@ -27,12 +27,6 @@ namespace Csla
             object id = GetIdValue();
             return id == null ? base.GetHashCode() : id.GetHashCode();
         }
-
-        public override string ToString()
-        {
-            object id = GetIdValue();
-            return id == null ? base.ToString() : id.ToString();
-        }
     }
 
     /// <summary>

@@ -21,11 +21,6 @@ namespace Csla
             _view = new List<T>(source);
         }
 
-        public int Count
-        {
-            get { return _view.Count; }
-        }
-
         public T this[int index]
         {
             get { return _view[index]; }

@@ -14,7 +14,6 @@ namespace Otimiza.Helpers { }
 namespace Otimiza.Resources { }
 namespace Otimiza.Utilities.Validate { }
 namespace Otimiza.Utility { }
-namespace Otimiza.Utils { }
 namespace Otimiza.Validacao { }
 namespace Otimiza.Windows { }
 namespace OtimizaCoreSF.BusinessLibrary { }

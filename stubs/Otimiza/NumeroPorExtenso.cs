@@ -62,7 +62,7 @@ namespace Otimiza
                 if (escala > 0)
                     parte = (parte + " " + Escalas[escala, grupo == 1 ? 0 : 1]).Trim();
                 if (texto.Length > 0)
-                    texto += UltimoGrupo(grupos, escala) && (grupo < 100 || grupo % 100 == 0) ? " e " : ", ";
+                    texto += UltimoGrupo(grupos, escala) && (grupo < 100 || grupo % 100 == 0) ? " e " : " ";
                 texto += parte;
             }
             return texto;

@@ -10,11 +10,6 @@ namespace FiscalLibrary.ContatosDadosFiscais
         #region Propriedades
 
         private Guid _id = Guid.Empty;
-        [System.ComponentModel.DataObjectField(true, false)]
-        public Guid Id
-        {
-            get { return _id; }
-        }
 
         private string _nome_RazaoSocial = string.Empty;
         public string Nome_RazaoSocial

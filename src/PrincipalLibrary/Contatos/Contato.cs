@@ -13,7 +13,6 @@ namespace PrincipalLibrary.Contatos
         #region Propriedades
 
         private Guid _id = Guid.Empty;
-        public Guid Id { get { return _id; } }
 
         private string _nomeRazaoSocial = string.Empty;
         public string NomeRazaoSocial { get { return _nomeRazaoSocial; } }

@@ -15,10 +15,6 @@ namespace PrincipalLibrary.UnidadesOrganizacionais
         #region Propriedades
 
         private Guid _id = Guid.Empty;
-        public Guid Id
-        {
-            get { return _id; }
-        }
 
         private string _nomeRazaoSocial = string.Empty;
         public string NomeRazaoSocial

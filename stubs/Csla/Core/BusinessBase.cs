@@ -14,7 +14,6 @@ namespace Csla.Core
         private bool _isNew = true;
         private bool _isDirty = true;
         private bool _isDeleted;
-        private bool _isChild;
         [NonSerialized()]
         private ValidationRules _validationRules;
 
@@ -57,11 +56,6 @@ namespace Csla.Core
             get { return _isDeleted; }
         }
 
-        public bool IsChild
-        {
-            get { return _isChild; }
-        }
-
         public virtual bool IsValid
         {
             get { return ValidationRules.IsValid; }
@@ -90,25 +84,20 @@ namespace Csla.Core
             MarkClean();
         }
 
-        protected void MarkDirty()
+        private void MarkDirty()
         {
             _isDirty = true;
         }
 
-        protected void MarkClean()
+        private void MarkClean()
         {
             _isDirty = false;
         }
 
-        protected void MarkDeleted()
+        private void MarkDeleted()
         {
             _isDeleted = true;
             MarkDirty();
-        }
-
-        protected void MarkAsChild()
-        {
-            _isChild = true;
         }
 
         internal void DeleteChild()
@@ -141,8 +130,6 @@ namespace Csla.Core
 
         public virtual void Delete()
         {
-            if (_isChild)
-                throw new NotSupportedException("Um objeto filho não pode ser apagado diretamente.");
             MarkDeleted();
         }
 
@@ -153,20 +140,19 @@ namespace Csla.Core
 
         protected virtual void DataPortal_Insert()
         {
-            throw new NotSupportedException("DataPortal_Insert não implementado.");
+            throw new NotSupportedException("DataPortal_Insert não suportado pelo objeto.");
         }
 
         protected virtual void DataPortal_Update()
         {
-            throw new NotSupportedException("DataPortal_Update não implementado.");
+            throw new NotSupportedException("DataPortal_Update não suportado pelo objeto.");
         }
 
         protected virtual void DataPortal_DeleteSelf()
         {
-            throw new NotSupportedException("DataPortal_DeleteSelf não implementado.");
+            throw new NotSupportedException("DataPortal_DeleteSelf não suportado pelo objeto.");
         }
 
-        internal void Create() { DataPortal_Create(); }
         internal void Insert() { DataPortal_Insert(); }
         internal void Update() { DataPortal_Update(); }
         internal void DeleteSelf() { DataPortal_DeleteSelf(); }

@@ -12,13 +12,6 @@ namespace Csla.Core
     {
         private bool _isReadOnly = true;
 
-        protected ReadOnlyBindingList()
-        {
-            AllowEdit = false;
-            AllowNew = false;
-            AllowRemove = false;
-        }
-
         public bool IsReadOnly
         {
             get { return _isReadOnly; }

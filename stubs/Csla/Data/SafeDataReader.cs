@@ -32,50 +32,45 @@ namespace Csla.Data
             return value is DBNull ? null : value;
         }
 
-        private object Value(string name)
-        {
-            return GetValue(name);
-        }
-
         public string GetString(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? string.Empty : Convert.ToString(value);
         }
 
         public int GetInt32(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? 0 : Convert.ToInt32(value);
         }
 
         public byte GetByte(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? (byte)0 : Convert.ToByte(value);
         }
 
         public decimal GetDecimal(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? 0m : Convert.ToDecimal(value);
         }
 
         public double GetDouble(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? 0d : Convert.ToDouble(value);
         }
 
         public bool GetBoolean(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? false : Convert.ToBoolean(value);
         }
 
         public Guid GetGuid(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             if (value == null)
                 return Guid.Empty;
             return value is Guid ? (Guid)value : new Guid(Convert.ToString(value));
@@ -83,7 +78,7 @@ namespace Csla.Data
 
         public DateTime GetDateTime(string name)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             return value == null ? DateTime.MinValue : Convert.ToDateTime(value);
         }
 
@@ -94,7 +89,7 @@ namespace Csla.Data
 
         public SmartDate GetSmartDate(string name, bool minIsEmpty)
         {
-            object value = Value(name);
+            object value = GetValue(name);
             if (value == null)
                 return new SmartDate(minIsEmpty);
             return new SmartDate(Convert.ToDateTime(value), minIsEmpty);

@@ -36,18 +36,11 @@ namespace Csla.Validation
     [Serializable()]
     public class BrokenRule
     {
-        private string _property;
         private string _description;
 
-        internal BrokenRule(string property, string description)
+        internal BrokenRule(string description)
         {
-            _property = property;
             _description = description;
-        }
-
-        public string Property
-        {
-            get { return _property; }
         }
 
         public string Description
@@ -184,14 +177,14 @@ namespace Csla.Validation
             get { return _broken.Count == 0; }
         }
 
-        public BrokenRulesCollection GetBrokenRules()
+        internal BrokenRulesCollection GetBrokenRules()
         {
             List<BrokenRule> list = new List<BrokenRule>();
             foreach (Rule rule in _rules)
             {
                 string description;
                 if (_broken.TryGetValue(rule, out description))
-                    list.Add(new BrokenRule(rule.Args.PropertyName, description));
+                    list.Add(new BrokenRule(description));
             }
             return new BrokenRulesCollection(list);
         }
