@@ -228,6 +228,15 @@ namespace SqlServer
                 if (t.IsName && next != null && next.IsSym(".") && t.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)) { i++; continue; }
                 // table hints
                 if (t.Is("WITH") && next != null && next.IsSym("(") && IsHintGroup(src, i + 1, out int hintEnd)) { i = hintEnd; continue; }
+                // ISNULL(a, b) -> IFNULL(a, b)
+                if (t.Is("ISNULL") && next != null && next.IsSym("(")) { o.Add(new Tok { Kind = TokKind.Word, Text = "IFNULL", Space = t.Space }); continue; }
+                // GETDATE() -> the current local time in the stored date form
+                if (t.Is("GETDATE") && next != null && next.IsSym("(") && i + 2 < src.Count && src[i + 2].IsSym(")"))
+                {
+                    o.Add(new Tok { Kind = TokKind.String, Text = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture), Space = t.Space });
+                    i += 2;
+                    continue;
+                }
                 o.Add(t);
             }
             RewriteTop(o);
