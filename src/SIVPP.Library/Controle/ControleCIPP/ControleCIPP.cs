@@ -1,155 +1,21 @@
 using System;
-using System.Data;
-using System.Data.SqlClient;
-using Csla;
-using Csla.Data;
 
 namespace SIVPP.Library.Controle.ControleCIPP
 {
     [Serializable()]
-    public class ControleCIPP : BusinessBase<ControleCIPP>
+    public class ControleCIPP : ControleBase<ControleCIPP>
     {
-        #region Business Methods
-
-        private Guid _id = Guid.Empty;
-        [System.ComponentModel.DataObjectField(true, false)]
-        public Guid Id
-        {
-            get { return _id; }
-        }
-
-        private StatusControleEnum _estado = StatusControleEnum.Aberto;
-        public StatusControleEnum Estado
-        {
-            get { return _estado; }
-            set
-            {
-                if (!_estado.Equals(value))
-                {
-                    _estado = value;
-                    PropertyHasChanged("Estado");
-                }
-            }
-        }
-
-        private string _motivo = string.Empty;
-        public string Motivo
-        {
-            get { return _motivo; }
-            set
-            {
-                if (value == null) value = string.Empty;
-                if (!_motivo.Equals(value))
-                {
-                    _motivo = value;
-                    PropertyHasChanged("Motivo");
-                }
-            }
-        }
-
-        private Guid _sIVPP_ResponsaveisInspecaoId = Guid.Empty;
-        public Guid SIVPP_ResponsaveisInspecaoId
-        {
-            get { return _sIVPP_ResponsaveisInspecaoId; }
-            set
-            {
-                if (!_sIVPP_ResponsaveisInspecaoId.Equals(value))
-                {
-                    _sIVPP_ResponsaveisInspecaoId = value;
-                    PropertyHasChanged("SIVPP_ResponsaveisInspecaoId");
-                }
-            }
-        }
-
-        protected override object GetIdValue()
-        {
-            return _id;
-        }
-
-        #endregion
-
-        #region Factory Methods
-
         private ControleCIPP()
         { /* require use of factory methods */ }
 
         public static ControleCIPP Get(Guid id)
         {
-            return DataPortal.Fetch<ControleCIPP>(new Criteria(id));
+            return Fetch(id);
         }
 
-        [Serializable()]
-        private class Criteria
+        protected override string Procedimento
         {
-            public Guid Id;
-
-            public Criteria(Guid id)
-            {
-                Id = id;
-            }
+            get { return "SIVPP_ControleCIPP"; }
         }
-
-        #endregion
-
-        #region Data Access
-
-        private void DataPortal_Fetch(Criteria criteria)
-        {
-            using (SqlConnection cn = new SqlConnection(Database.SivppConnection))
-            {
-                try
-                {
-                    cn.Open();
-                }
-                catch (Exception ex)
-                {
-                    throw new DatabaseConnectionException(cn, ex);
-                }
-
-                using (SqlCommand cm = cn.CreateCommand())
-                {
-                    cm.CommandType = CommandType.StoredProcedure;
-                    cm.CommandText = "SIVPP_ControleCIPP_Get";
-                    cm.Parameters.AddWithValue("@Id", criteria.Id);
-                    using (SafeDataReader dr = new SafeDataReader(cm.ExecuteReader()))
-                    {
-                        if (!dr.Read())
-                            throw new RowNotFoundException();
-                        _id = dr.GetGuid("Id");
-                        _estado = StatusControleListValue.GetEnum(dr.GetString("Estado"));
-                        _motivo = dr.GetString("Motivo");
-                        _sIVPP_ResponsaveisInspecaoId = dr.GetGuid("SIVPP_ResponsaveisInspecaoId");
-                    }
-                }
-            }
-        }
-
-        protected override void DataPortal_Update()
-        {
-            using (SqlConnection cn = new SqlConnection(Database.SivppConnection))
-            {
-                try
-                {
-                    cn.Open();
-                }
-                catch (Exception ex)
-                {
-                    throw new DatabaseConnectionException(cn, ex);
-                }
-
-                using (SqlCommand cm = cn.CreateCommand())
-                {
-                    cm.CommandType = CommandType.StoredProcedure;
-                    cm.CommandText = "SIVPP_ControleCIPP_Update";
-                    cm.Parameters.AddWithValue("@Id", _id);
-                    cm.Parameters.AddWithValue("@Estado", StatusControleListValue.GetCodigo(_estado));
-                    cm.Parameters.AddWithValue("@Motivo", _motivo);
-                    cm.Parameters.AddWithValue("@SIVPP_ResponsaveisInspecaoId", _sIVPP_ResponsaveisInspecaoId);
-                    cm.ExecuteNonQuery();
-                }
-            }
-        }
-
-        #endregion
     }
 }
