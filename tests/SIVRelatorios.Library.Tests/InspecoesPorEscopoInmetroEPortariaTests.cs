@@ -75,11 +75,12 @@ namespace SIVRelatorios.Library.Tests
         [Fact]
         public void PortariaDescritaConformeOTipoDeServico()
         {
-            Portaria("2024-03-02T08:00:00", "SR", 1, "49/2010");
-            Portaria("2024-03-03T08:00:00", "LD", 2, "01/2009", csvSerpro: "EMITIDO");
+            Portaria("2024-03-02T08:00:00", "SR", 1, "49/2010", csvSerpro: "EMITIDO");
+            Portaria("2024-03-03T08:00:00", "LD", 2, "01/2009");
             Portaria("2024-03-04T08:00:00", "CD", 1, "", subGrupo: "CVC");
             Portaria("2024-03-05T08:00:00", "LS", 1, "", projeto: "PROJETO 1");
             Portaria("2024-03-06T08:00:00", "LA", 1, "01/2009");
+            Portaria("2024-03-07T08:00:00", "SR", 1, "50/2010", csvSerpro: "PENDENTE");
 
             InspecaoPortariaPesquisa pesquisa = InspecaoPortariaPesquisa.New();
             pesquisa.AberturaDataHoraDe = "2024-03-01";
@@ -89,8 +90,9 @@ namespace SIVRelatorios.Library.Tests
             pesquisa.TodosServicos = false;
             pesquisa.TipoServico = "LD";
 
-            Assert.Equal(new[] { "49/2010", "01/2009", "(CERTIFICADO - DETRAN) - CVC", "(LAUDO SISLIT) - PROJETO 1" }, lista.Select(i => i.Portaria));
-            Assert.Equal(new[] { "PASSAGEIRO", "PASSAGEIRO SERPRO", "", "" }, lista.Select(i => i.TipoCsvNome));
+            Assert.Equal(new[] { "49/2010", "01/2009", "(CERTIFICADO - DETRAN) - CVC", "(LAUDO SISLIT) - PROJETO 1", "50/2010" }, lista.Select(i => i.Portaria));
+            Assert.Equal(new[] { "PASSAGEIRO SERPRO", "PASSAGEIRO", "", "", "PASSAGEIRO SERPRO" }, lista.Select(i => i.TipoCsvNome));
+            Assert.Equal(new[] { true, true, true, true, false }, lista.Select(i => i.IncluirItemRelatorio));
             Assert.Equal("01/2009", InspecaoPorPortariaViewListInfo.GetPortaria(pesquisa.GetFilter()));
             Assert.Single(InspecaoPorPortariaViewListInfo.GetByPortaria("49/2010"));
         }

@@ -8,10 +8,10 @@ namespace SIV.Library.Servicos
     {
         Laudo_LD = 0,
         Laudo = 0,
-        NotaFiscalWeb = 0,
+        ConsultaCsvHomologacao = 0,
         Inspecao_SR = 1,
         Visual = 1,
-        ConsultaCsvHomologacao = 1,
+        NotaFiscalWeb = 1,
         Laudo_LG = 2,
         LaudoGeral = 2,
         Laudo_LA = 3,
