@@ -22,11 +22,11 @@ namespace SIVRelatorios.Library.Tests
             ComUnidadeOrganizacional("ITL SERRA");
         }
 
-        private static void SivWin(int numero, string placa, string tipo, int status, int inspecao, int situacao, string renavam = "", string renavamSerpro = "", string csvSerpro = "")
+        private static void SivWin(int numero, string placa, string tipo, int status, int inspecao, int situacao, string renavam = "", string renavamSerpro = "", string csvSerpro = "", int statusInspecao = 1)
         {
             Executar(string.Format(
                 "INSERT INTO RelatoriosSiv_SivWin_ServicosPorVeiculo_View (ServicoNumero, AberturaDataHora, Placa, Chassi, Renavam, RenavamSerpro, TipoServico, TipoCsvNome, ServicoStatus, ValorServico, ValorBrutoServico, InspecaoId, StatusInspecao, SituacaoVeiculo, NumeroCsvSerpro) " +
-                "VALUES ({0}, '2024-03-0{0}T08:00:00', '{1}', '9BW{0}', '{6}', '{7}', '{2}', 'PASSAGEIRO', {3}, 100, 120, {4}, 1, {5}, '{8}')", numero, placa, tipo, status, inspecao, situacao, renavam, renavamSerpro, csvSerpro));
+                "VALUES ({0}, '2024-03-0{0}T08:00:00', '{1}', '9BW{0}', '{6}', '{7}', '{2}', 'PASSAGEIRO', {3}, 100, 120, {4}, {9}, {5}, '{8}')", numero, placa, tipo, status, inspecao, situacao, renavam, renavamSerpro, csvSerpro, statusInspecao));
         }
 
         private static void SivPP(int numero, string placa, string tipo, string statusServico, string statusInspecao, string equipamento = "TANQUE 1", string renavam = "")
@@ -39,7 +39,7 @@ namespace SIVRelatorios.Library.Tests
         [Fact]
         public void HistoricoDoVeiculoUmaLinhaPorServicoEmOrdem()
         {
-            SivWin(2, "ABC1234", "LD", 1, 7, 1);
+            SivWin(2, "ABC1234", "LD", 1, 7, 1, statusInspecao: 2);
             SivWin(1, "ABC1234", "LG", 1, 5, 2);
             SivWin(1, "ABC1234", "LG", 1, 6, 1);
             SivWin(3, "ABC1234", "LD", 2, 8, 0);
@@ -55,6 +55,7 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(2, todos.QtdServicosNaoCancelados);
             Assert.Equal(1, todos.QtdCanceladas);
             Assert.Equal("CSV_000002/7", todos.ListaItensServicosRealizadosPorVeiculo[1].DocumentoLaudo);
+            Assert.Equal(new[] { "", "RNC_000002/7", "" }, todos.ListaItensServicosRealizadosPorVeiculo.Select(i => i.DocumentoRNC));
             Assert.True(todos.ListaItensServicosRealizadosPorVeiculo[2].Cancelado);
             Assert.Equal(new[] { "000002" }, um.ListaItensServicosRealizadosPorVeiculo.Select(i => i.ServicoNumero));
         }

@@ -10,6 +10,7 @@ namespace SIV.Library.Servicos
         Iniciado = 0,
         Aprovado = 1,
         Finalizado = 1,
+        Reprovada = 2,
         Reprovado = 2,
         AprovadoRessalva = 2,
         Selecionado = 4,
