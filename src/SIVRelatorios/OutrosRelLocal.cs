@@ -1664,6 +1664,9 @@ namespace SIVPP.Library.Reports
                     _osCivObservacao = civ.Observacao;
                     _osCivSIVPP_ResponsaveisInspecaoInsNome = civ.InspetorNome;
                     _osCivSIVPP_ResponsaveisInspecaoRTNome = civ.ResponsavelTecnicoNome;
+
+                    _listaFotosCiv = FotoManualList.Get(civ.Id, true);
+                    RecuperarFotosCiv(_listaFotosCiv.Count);
                 }
             }
 

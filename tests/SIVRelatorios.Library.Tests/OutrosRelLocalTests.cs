@@ -38,7 +38,10 @@ namespace SIVRelatorios.Library.Tests
                 NumeroRNC = "0012-000123", Normas = "NBR 7503/RTQ 5", DataInspecao = new DateTime(2024, 3, 10), SIVPP_ResponsaveisInspecaoInsId = Inspetor });
             Inserir("SIVPP_FotosManual", new { Id = Guid.NewGuid(), SIVPP_CIPPId = _cipp, Ordem = 2, Imagem = new byte[] { 2 } });
             Inserir("SIVPP_FotosManual", new { Id = Guid.NewGuid(), SIVPP_CIPPId = _cipp, Ordem = 1, Imagem = new byte[] { 1 } });
-            Inserir("SIVPP_CIV_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoId = Os, SIVPP_OrdensServicoItensId = _itemCiv, NumeroCIV = "CIV-55" });
+            Guid civ = Guid.NewGuid();
+            Inserir("SIVPP_CIV_View", new { Id = civ, SIVPP_OrdensServicoId = Os, SIVPP_OrdensServicoItensId = _itemCiv, NumeroCIV = "CIV-55" });
+            Inserir("SIVPP_FotosManual", new { Id = Guid.NewGuid(), SIVPP_CIVId = civ, Ordem = 2, Imagem = new byte[] { 12 } });
+            Inserir("SIVPP_FotosManual", new { Id = Guid.NewGuid(), SIVPP_CIVId = civ, Ordem = 1, Imagem = new byte[] { 11 } });
             Inserir("SIVPP_DadosRncCiv_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoItensId = _itemCiv, CivNumero = "CIV-55", Item = "1.2", Descricao = "PNEU GASTO" });
             Inserir("SIVPP_DadosRncCiv_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoItensId = _itemCiv, CivNumero = "CIV-55", Item = "1.1", Descricao = "FAROL QUEIMADO" });
         }
@@ -74,6 +77,9 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(new byte[] { 1 }, os.OsCippFoto1);
             Assert.Equal(new byte[] { 2 }, os.OsCippFoto2);
             Assert.Equal("CIV-55", os.OsCivNumeroCIV);
+            Assert.Equal(new byte[] { 11 }, os.OsCivFoto1);
+            Assert.Equal(new byte[] { 12 }, os.OsCivFoto2);
+            Assert.Null(os.OsCivFoto3);
             Assert.Equal("FAROL QUEIMADO", os.OsDadosRncCivDescricao);
 
             DataSet ds = os.GetDataSetRepresentation();
