@@ -69,6 +69,8 @@ namespace SIVRelatorios.Library.Tests
                 fechamento.TotalizadorImposto.Select(t => t.NomeImposto + ":" + t.ValorTotalRetencao.ToString("0.##", CultureInfo.InvariantCulture)));
             Assert.Equal(new[] { "ACME", "BETA" }, fechamento.TotalizadorContratanteListOrdenada.Select(t => t.NomeContratante));
             Assert.Equal(new[] { 200m, 50m }, fechamento.TotalizadorContratanteListOrdenada.Select(t => t.ValorLiquidoServico));
+            Assert.Equal(new[] { 0.8m, 0.2m }, fechamento.TotalizadorContratanteListOrdenada.Select(t => t.PercentualServico));
+            Assert.Equal(1m, fechamento.TotalizadorPorContratante.Sum(t => t.PercentualServico));
             Assert.Equal(2, fechamento.QuantidadeTotalPorContratante);
         }
 

@@ -451,6 +451,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorNotaFiscal
             foreach (var item in this._totalizadorPorContratanteList)
             {
                 _quantidadeTotalPorContratante += item.Quantidade;
+                item.SetPercentual(this._totalizadorPorContratanteList.ValorTotal);
             }
 
             if (_totalNotaFiscaisSemCancelados > 0)
