@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
+using SIVRelatorios.Library.Views.ServicosItensNaoConformidade;
 using Xunit;
 using Relatorio = SIVRelatorios.Library.ServicosItensNaoConformidade.ServicosItensNaoConformidade;
 
@@ -41,6 +42,8 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(4, r.TotalNaoConformidades);
             Assert.Equal(3, r.TotalOsNaoConformidade);
             Assert.Equal(new[] { "000020", "000021", "000022" }, r.TotalizadorNaoConformidade.Select(t => t.ServicoNumero).OrderBy(s => s));
+            Assert.Equal(10, ServicosItensNaoConformidadeListInfo.GetCountServicoNaoConformidadeListInfo(string.Empty));
+            Assert.Equal(2, ServicosItensNaoConformidadeListInfo.GetCountServicoNaoConformidadeListInfo("ServicoNumero = 21"));
         }
 
         [Theory]

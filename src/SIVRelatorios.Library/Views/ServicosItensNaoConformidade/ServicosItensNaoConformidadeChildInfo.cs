@@ -207,7 +207,7 @@ namespace SIVRelatorios.Library.Views.ServicosItensNaoConformidade
 
                     using (var cm = cn.CreateCommand())
                     {
-                        string commandText = "SELECT count(*) FROM RelatoriosSivWinViewServicosItensNaoConformidade";
+                        string commandText = "SELECT count(*) FROM RelatoriosSiv_SivWin_ServicosItensNaoConformidade_View";
                         if (_filter != string.Empty)
                         {
                             commandText += " WHERE " + _filter;
