@@ -63,7 +63,15 @@ namespace Principal.Windows.Library
             _modulo = criteria.Modulo;
             using (SqlConnection cn = new SqlConnection(criteria.ConnectionString))
             {
-                cn.Open();
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
                 using (SqlCommand cm = cn.CreateCommand())
                 {
                     cm.CommandText = "SELECT COUNT(*) FROM Principal_DatabaseVersion WHERE Modulo = @Modulo";

@@ -23,23 +23,6 @@ namespace Csla
                 return (T)this;
             return DataPortal.Update<T>((T)this);
         }
-
-        public override bool Equals(object obj)
-        {
-            T other = obj as T;
-            if (other == null)
-                return false;
-            object id = GetIdValue();
-            if (id == null)
-                return ReferenceEquals(this, other);
-            return id.Equals(other.GetIdValue());
-        }
-
-        public override int GetHashCode()
-        {
-            object id = GetIdValue();
-            return id == null ? base.GetHashCode() : id.GetHashCode();
-        }
     }
 
     /// <summary>
@@ -51,21 +34,17 @@ namespace Csla
         where C : Core.BusinessBase
     {
         private System.Collections.Generic.List<C> _deletedList = new System.Collections.Generic.List<C>();
-        private bool _isChild;
 
         protected System.Collections.Generic.List<C> DeletedList
         {
             get { return _deletedList; }
         }
 
+        /// <summary>
+        /// Marks the list as part of its parent object, which saves it; the stand-in keeps no other state for it.
+        /// </summary>
         protected void MarkAsChild()
         {
-            _isChild = true;
-        }
-
-        public bool IsChild
-        {
-            get { return _isChild; }
         }
 
         public bool IsDirty

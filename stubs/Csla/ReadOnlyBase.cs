@@ -10,23 +10,6 @@ namespace Csla
     public abstract class ReadOnlyBase<T> where T : ReadOnlyBase<T>
     {
         protected abstract object GetIdValue();
-
-        public override bool Equals(object obj)
-        {
-            T other = obj as T;
-            if (other == null)
-                return false;
-            object id = GetIdValue();
-            if (id == null)
-                return ReferenceEquals(this, other);
-            return id.Equals(other.GetIdValue());
-        }
-
-        public override int GetHashCode()
-        {
-            object id = GetIdValue();
-            return id == null ? base.GetHashCode() : id.GetHashCode();
-        }
     }
 
     /// <summary>

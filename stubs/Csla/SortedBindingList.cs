@@ -21,11 +21,6 @@ namespace Csla
             _view = new List<T>(source);
         }
 
-        public T this[int index]
-        {
-            get { return _view[index]; }
-        }
-
         public void ApplySort(string propertyName, ListSortDirection direction)
         {
             PropertyDescriptor property = TypeDescriptor.GetProperties(typeof(T))[propertyName];

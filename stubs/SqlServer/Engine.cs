@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 using SQLitePCL;
 
@@ -46,14 +45,9 @@ namespace SqlServer
             db = Conn.Handle;
             Raw("PRAGMA busy_timeout = 10000");
             Raw("PRAGMA foreign_keys = OFF");   // foreign keys are enforced by triggers (see Ddl.FkTriggers)
-            Raw("PRAGMA synchronous = NORMAL");
         }
 
-        bool disposed;
-        public void Dispose() { lock (Conn) { disposed = true; try { Conn.Dispose(); } catch { } } }
-
-        /// <summary>Stops the statement running on this connection (attention from the client).</summary>
-        public void Interrupt() { lock (Conn) if (!disposed) raw.sqlite3_interrupt(db); }
+        public void Dispose() { try { Conn.Dispose(); } catch { } }
 
         // ------------------------------------------------------------------ batches and statements
         public void RunBatch(string sql, Scope scope, ISink sink) => Run(TSql.Parse(TSql.Tokenize(sql)), scope, sink);
@@ -69,7 +63,7 @@ namespace SqlServer
                 case "BEGIN": if (BeginTran()) sink.Transaction(8); return;
                 case "COMMIT": if (CommitTran(false)) sink.Transaction(9); return;
                 case "ROLLBACK": if (RollbackTran()) sink.Transaction(10); return;
-                case "CREATE": case "DROP": ExecDdl(t); sink.Done(0, 0, false); return;
+                case "CREATE": ExecDdl(t); sink.Done(0, 0, false); return;
             }
             RunSql(t, scope, sink);
         }
@@ -156,7 +150,6 @@ namespace SqlServer
             {
                 var proc = Ddl.ParseProcedure(t);
                 cat.Procs[proc.Name] = proc;
-                cat.Set(Conn, "proc", proc.Name, proc.Source);
                 return;
             }
             if (verb == "CREATE" && what == "TABLE")
@@ -186,12 +179,6 @@ namespace SqlServer
                 int where = t.FindIndex(cl, x => x.Is("WHERE"));
                 string filter = where < 0 ? "" : " WHERE " + TSql.Render(TSql.Rewrite(t.GetRange(where + 1, t.Count - where - 1)));
                 Raw($"CREATE {(unique ? "UNIQUE " : "")}INDEX {(ScriptMode ? "IF NOT EXISTS " : "")}{TSql.Quote(name)} ON {TSql.Quote(table)} ({string.Join(", ", cols)}){filter}");
-                return;
-            }
-            if (verb == "DROP" && what == "TABLE")
-            {
-                int p = k + 1;
-                Raw($"DROP TABLE {TSql.Quote(TSql.ObjectName(t, ref p))}");
                 return;
             }
             throw new TdsError(50000, $"'{verb} {what}' is not supported by the stand-in server.");
@@ -396,43 +383,11 @@ namespace SqlServer
             }
         }
 
-        /// <summary>Maps the current SQLite error to a SQL Server-like error.</summary>
+        /// <summary>The current SQLite error as a SQL Server error (a foreign-key trigger's message names the constraint).</summary>
         TdsError Fail(string sql)
         {
             string msg = raw.sqlite3_errmsg(db).utf8_to_string() ?? "unknown SQLite error";
-            string detail = $" [SQLite: {msg}] Statement: {sql}";
-            Match m;
-            if ((m = Regex.Match(msg, @"^UNIQUE constraint failed: (\w+)\.")).Success)
-            {
-                string table = m.Groups[1].Value;
-                var cols = Regex.Matches(msg, @"\w+\.(\w+)").Select(x => x.Groups[1].Value).ToList();
-                string index = null;
-                try
-                {
-                    foreach (var ix in Query($"PRAGMA index_list({TSql.Quote(table)})"))
-                    {
-                        if (Convert.ToInt64(ix[2]) != 1) continue;
-                        var ixCols = Query($"PRAGMA index_info({TSql.Quote((string)ix[1])})").Select(r => (string)r[2]).ToList();
-                        if (ixCols.Count == cols.Count && ixCols.Zip(cols).All(z => string.Equals(z.First, z.Second, StringComparison.OrdinalIgnoreCase)) && (string)ix[3] != "pk")
-                            index = (string)ix[1];
-                    }
-                }
-                catch (TdsError) { }
-                if (index != null && !index.StartsWith("sqlite_autoindex"))
-                    return new TdsError(2601, $"Cannot insert duplicate key row in object 'dbo.{table}' with unique index '{index}'.{detail}", 14);
-                return new TdsError(2627, $"Violation of PRIMARY KEY constraint 'PK_{table}'. Cannot insert duplicate key in object 'dbo.{table}'.{detail}", 14);
-            }
-            if (msg.StartsWith("The ") && msg.Contains(" statement conflicted with ")) return new TdsError(547, msg + detail);
-            if ((m = Regex.Match(msg, @"^CHECK constraint failed: (.*)$")).Success)
-                return new TdsError(547, $"The statement conflicted with the CHECK constraint \"{m.Groups[1].Value}\".{detail}");
-            if ((m = Regex.Match(msg, @"^NOT NULL constraint failed: (\w+)\.(\w+)")).Success)
-                return new TdsError(515, $"Cannot insert the value NULL into column '{m.Groups[2].Value}', table 'SIV.dbo.{m.Groups[1].Value}'; column does not allow nulls.{detail}");
-            if ((m = Regex.Match(msg, @"^no such table: (.*)$")).Success) return new TdsError(208, $"Invalid object name '{m.Groups[1].Value}'.{detail}");
-            if ((m = Regex.Match(msg, @"^no such column: (.*)$")).Success) return new TdsError(207, $"Invalid column name '{m.Groups[1].Value}'.{detail}");
-            if ((m = Regex.Match(msg, @"near ""(.*)"": syntax error")).Success) return new TdsError(102, $"Incorrect syntax near '{m.Groups[1].Value}'.{detail}", 15);
-            if (msg.Contains("syntax error") || msg.Contains("incomplete input")) return new TdsError(102, $"Incorrect syntax.{detail}", 15);
-            if (msg.Contains("database is locked") || msg.Contains("busy")) return new TdsError(1222, $"Lock request time out period exceeded.{detail}");
-            return new TdsError(50000, msg + detail);
+            return new TdsError(50000, $"{msg} Statement: {sql}");
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Data.Sqlite;
 
 namespace SqlServer
 {
@@ -11,38 +10,15 @@ namespace SqlServer
 
     internal sealed class Procedure
     {
-        public string Name, Source;
+        public string Name;
         public List<ProcParam> Params = new List<ProcParam>();
         public List<Stmt> Body;
     }
 
-    /// <summary>What SQLite cannot keep by itself: stored procedures.
-    /// Shared by all connections and mirrored in the table __standin_meta of the database file.</summary>
+    /// <summary>What SQLite cannot keep by itself: stored procedures, shared by all connections.</summary>
     internal sealed class Catalog
     {
         public readonly ConcurrentDictionary<string, Procedure> Procs = new ConcurrentDictionary<string, Procedure>(StringComparer.OrdinalIgnoreCase);
-
-        public void Load(SqliteConnection c)
-        {
-            Exec(c, "CREATE TABLE IF NOT EXISTS __standin_meta (kind TEXT NOT NULL, name TEXT NOT NULL COLLATE NOCASE, value TEXT, PRIMARY KEY (kind, name))");
-            using var cmd = c.CreateCommand();
-            cmd.CommandText = "SELECT kind, name, value FROM __standin_meta";
-            using var r = cmd.ExecuteReader();
-            while (r.Read())
-            {
-                if (r.GetString(0) == "proc") Procs[r.GetString(1)] = Ddl.ParseProcedure(TSql.Tokenize(r.GetString(2)));
-            }
-        }
-
-        public void Set(SqliteConnection c, string kind, string name, string value)
-        {
-            using var cmd = c.CreateCommand();
-            cmd.CommandText = "INSERT OR REPLACE INTO __standin_meta VALUES ($k, $n, $v)";
-            cmd.Parameters.AddWithValue("$k", kind); cmd.Parameters.AddWithValue("$n", name); cmd.Parameters.AddWithValue("$v", value);
-            cmd.ExecuteNonQuery();
-        }
-
-        static void Exec(SqliteConnection c, string sql) { using var cmd = c.CreateCommand(); cmd.CommandText = sql; cmd.ExecuteNonQuery(); }
     }
 
     /// <summary>Translation of T-SQL DDL statements into SQLite statements.</summary>
@@ -169,7 +145,7 @@ namespace SqlServer
         public static Procedure ParseProcedure(List<Tok> t)
         {
             int p = 2;   // after CREATE PROC / PROCEDURE
-            var proc = new Procedure { Name = TSql.ObjectName(t, ref p), Source = TSql.Render(t) };
+            var proc = new Procedure { Name = TSql.ObjectName(t, ref p) };
             while (p < t.Count && t[p].Kind == TokKind.Variable)
             {
                 var pp = new ProcParam { Name = t[p++].Text };

@@ -5,7 +5,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using Microsoft.Data.Sqlite;
 
 namespace SqlServer
 {
@@ -28,12 +27,6 @@ namespace SqlServer
         StandInServer(string databaseFile, int port, string[] scripts)
         {
             file = Path.GetFullPath(databaseFile);
-            using (var c = new SqliteConnection(new SqliteConnectionStringBuilder { DataSource = file, Pooling = false }.ToString()))
-            {
-                c.Open();
-                using (var cmd = c.CreateCommand()) { cmd.CommandText = "PRAGMA journal_mode = WAL"; cmd.ExecuteNonQuery(); }
-                catalog.Load(c);
-            }
             foreach (var s in scripts ?? new string[0]) ExecuteScript(s);
             listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();

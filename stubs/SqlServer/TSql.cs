@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace SqlServer
 {
-    internal enum TokKind { Word, QuotedId, String, Number, Variable, Symbol, Binary }
+    internal enum TokKind { Word, QuotedId, String, Number, Variable, Symbol }
 
     internal sealed class Tok
     {
@@ -29,8 +29,6 @@ namespace SqlServer
             {
                 case TokKind.QuotedId: return "\"" + Text.Replace("\"", "\"\"") + "\"";
                 case TokKind.String: return "'" + Text.Replace("'", "''") + "'";
-                case TokKind.Binary: return "X'" + Text + "'";
-                case TokKind.Word: return Text.IndexOfAny(new[] { '#', '$' }) >= 0 ? "\"" + Text + "\"" : Text;
                 default: return Text;
             }
         }
@@ -48,9 +46,9 @@ namespace SqlServer
         public const string DateFormat = "yyyy-MM-dd'T'HH:mm:ss.fff";
         public const string SqliteDateFmt = "'%Y-%m-%dT%H:%M:%f'";
         public static readonly Regex DateLiteral = new Regex(@"^\d{4}-\d{2}-\d{2}([ T]\d{2}:\d{2}(:\d{2}(\.\d{1,7})?)?)?$", RegexOptions.Compiled);
-        static readonly Regex GoLine = new Regex(@"^\s*GO\s*(\d+\s*)?;?\s*(--.*)?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        static readonly Regex GoLine = new Regex(@"^\s*GO\s*;?\s*(--.*)?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         static readonly string[] Hints = { "NOLOCK" };
-        static readonly string[] StatementStarts = { "SELECT", "INSERT", "UPDATE", "DELETE", "BEGIN", "DROP", "CREATE", "COMMIT", "ROLLBACK" };
+        static readonly string[] StatementStarts = { "SELECT", "INSERT", "UPDATE", "DELETE", "BEGIN", "CREATE", "COMMIT", "ROLLBACK" };
 
         // ---------------------------------------------------------------- tokenizer
         public static List<Tok> Tokenize(string s)
@@ -65,13 +63,8 @@ namespace SqlServer
                 if (c == '-' && i + 1 < n && s[i + 1] == '-') { while (i < n && s[i] != '\n') i++; space = true; continue; }
                 if (c == '/' && i + 1 < n && s[i + 1] == '*')
                 {
-                    int depth = 0;
-                    do
-                    {
-                        if (i + 1 < n && s[i] == '/' && s[i + 1] == '*') { depth++; i += 2; }
-                        else if (i + 1 < n && s[i] == '*' && s[i + 1] == '/') { depth--; i += 2; }
-                        else i++;
-                    } while (i < n && depth > 0);
+                    int close = s.IndexOf("*/", i + 2, StringComparison.Ordinal);
+                    i = close < 0 ? n : close + 2;
                     space = true; continue;
                 }
                 var t = new Tok { Space = space };
@@ -84,17 +77,9 @@ namespace SqlServer
                 }
                 else if (c == '[') { t.Kind = TokKind.QuotedId; t.Text = ReadQuoted(s, ref i, ']', "Unclosed bracket"); }
                 else if (c == '"') { t.Kind = TokKind.QuotedId; t.Text = ReadQuoted(s, ref i, '"', "Unclosed quoted identifier"); }
-                else if (c == '0' && i + 1 < n && (s[i + 1] == 'x' || s[i + 1] == 'X'))
-                {
-                    i += 2; while (i < n && Uri.IsHexDigit(s[i])) i++;
-                    t.Kind = TokKind.Binary; t.Text = s.Substring(st + 2, i - st - 2);
-                    if (t.Text.Length % 2 == 1) t.Text = "0" + t.Text;
-                }
                 else if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
                 {
                     while (i < n && (char.IsDigit(s[i]) || s[i] == '.')) i++;
-                    if (i < n && (s[i] == 'e' || s[i] == 'E') && i + 1 < n && (char.IsDigit(s[i + 1]) || ((s[i + 1] == '+' || s[i + 1] == '-') && i + 2 < n && char.IsDigit(s[i + 2]))))
-                    { i += 2; while (i < n && char.IsDigit(s[i])) i++; }
                     t.Kind = TokKind.Number; t.Text = s.Substring(st, i - st);
                 }
                 else if (c == '@')
@@ -103,7 +88,7 @@ namespace SqlServer
                     while (i < n && IsWordChar(s[i])) i++;
                     t.Kind = TokKind.Variable; t.Text = s.Substring(st, i - st);
                 }
-                else if (char.IsLetter(c) || c == '_' || c == '#')
+                else if (char.IsLetter(c) || c == '_')
                 {
                     while (i < n && IsWordChar(s[i])) i++;
                     t.Kind = TokKind.Word; t.Text = s.Substring(st, i - st);
@@ -112,17 +97,15 @@ namespace SqlServer
                 {
                     string two = i + 1 < n ? s.Substring(i, 2) : "";
                     t.Kind = TokKind.Symbol;
-                    if (two == "<>" || two == "!=" || two == "<=" || two == ">=" || two == "!<" || two == "!>" || two == "||") { t.Text = two; i += 2; }
+                    if (two == "<>" || two == "!=" || two == "<=" || two == ">=" || two == "||") { t.Text = two; i += 2; }
                     else { t.Text = c.ToString(); i++; }
-                    if (t.Text == "!<") t.Text = ">=";
-                    if (t.Text == "!>") t.Text = "<=";
                 }
                 list.Add(t);
             }
             return list;
         }
 
-        static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '#' || c == '$';
+        static bool IsWordChar(char c) => char.IsLetterOrDigit(c) || c == '_';
 
         static string ReadQuoted(string s, ref int i, char close, string error)
         {
@@ -228,15 +211,6 @@ namespace SqlServer
                 if (t.IsName && next != null && next.IsSym(".") && t.Text.Equals("dbo", StringComparison.OrdinalIgnoreCase)) { i++; continue; }
                 // table hints
                 if (t.Is("WITH") && next != null && next.IsSym("(") && IsHintGroup(src, i + 1, out int hintEnd)) { i = hintEnd; continue; }
-                // ISNULL(a, b) -> IFNULL(a, b)
-                if (t.Is("ISNULL") && next != null && next.IsSym("(")) { o.Add(new Tok { Kind = TokKind.Word, Text = "IFNULL", Space = t.Space }); continue; }
-                // GETDATE() -> the current local time in the stored date form
-                if (t.Is("GETDATE") && next != null && next.IsSym("(") && i + 2 < src.Count && src[i + 2].IsSym(")"))
-                {
-                    o.Add(new Tok { Kind = TokKind.String, Text = DateTime.Now.ToString(DateFormat, CultureInfo.InvariantCulture), Space = t.Space });
-                    i += 2;
-                    continue;
-                }
                 o.Add(t);
             }
             RewriteTop(o);

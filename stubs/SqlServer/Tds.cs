@@ -93,24 +93,20 @@ namespace SqlServer
             int A(int i, int def) => i < a.Length && int.TryParse(a[i], out var v) ? v : def;
             switch (baseName)
             {
-                case "int": case "integer": return Of(Kind.Int, 4);
-                case "bigint": return Of(Kind.Int, 8);
-                case "smallint": return Of(Kind.Int, 2);
+                case "int": return Of(Kind.Int, 4);
                 case "tinyint": return Of(Kind.Int, 1);
                 case "bit": return Of(Kind.Bit, 1);
-                case "float": return Of(Kind.Float, A(0, 53) <= 24 ? 4 : 8);
-                case "double": case "double precision": return Of(Kind.Float, 8);
-                case "real": return Of(Kind.Float, 4);
-                case "decimal": case "numeric": case "dec":
+                case "float": return Of(Kind.Float, 8);
+                case "decimal":
                     int prec = Math.Clamp(A(0, 18), 1, 38);
                     return new ColType { Kind = Kind.Decimal, Prec = (byte)prec, Scale = (byte)Math.Clamp(A(1, args == null ? 2 : 0), 0, prec) };
-                case "money": case "smallmoney": return Of(Kind.Money, 8);
-                case "datetime": case "smalldatetime": case "date": case "datetime2": case "datetimeoffset": return Of(Kind.DateTime, 8);
+                case "money": return Of(Kind.Money, 8);
+                case "datetime": return Of(Kind.DateTime, 8);
                 case "uniqueidentifier": return Of(Kind.Guid, 16);
-                case "char": case "varchar": case "nchar": case "nvarchar": case "text": case "ntext": case "sysname": case "xml": case "time":
+                case "varchar": case "nvarchar":
                     int n = A(0, 0);
-                    return new ColType { Kind = Kind.NVarChar, Size = n > 0 && n <= 4000 ? n : 4000, Max = n > 4000 || args == "max" || baseName.EndsWith("text") || baseName == "xml" };
-                case "binary": case "varbinary": case "image": case "blob": case "rowversion": case "timestamp": return new ColType { Kind = Kind.VarBinary, Max = true };
+                    return new ColType { Kind = Kind.NVarChar, Size = n > 0 && n <= 4000 ? n : 4000, Max = n > 4000 || args == "max" };
+                case "varbinary": return new ColType { Kind = Kind.VarBinary, Max = true };
                 default: return null;
             }
         }
@@ -299,19 +295,7 @@ namespace SqlServer
             byte t = r.U8();
             switch (t)
             {
-                case 0x1F: return null;
-                case 0x30: return (long)r.U8();
-                case 0x34: return (long)(short)r.U16();
-                case 0x38: return (long)r.I32();
-                case 0x7F: return r.I64();
-                case 0x32: return (long)(r.U8() != 0 ? 1 : 0);
-                case 0x3B: return (double)BitConverter.Int32BitsToSingle(r.I32());
-                case 0x3E: return BitConverter.Int64BitsToDouble(r.I64());
-                case 0x3C: return Money(r, 8);
-                case 0x7A: return Money(r, 4);
-                case 0x3D: return DateTimeValue(r, 8);
-                case 0x3A: return DateTimeValue(r, 4);
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
+                case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x24:
                 {
                     r.U8(); // max length
                     int len = r.U8();
@@ -320,13 +304,12 @@ namespace SqlServer
                     {
                         case 0x26: return len == 1 ? r.U8() : len == 2 ? (short)r.U16() : len == 4 ? (long)r.I32() : r.I64();
                         case 0x68: return (long)(r.U8() != 0 ? 1 : 0);
-                        case 0x6D: return len == 4 ? (double)BitConverter.Int32BitsToSingle(r.I32()) : BitConverter.Int64BitsToDouble(r.I64());
-                        case 0x6E: return Money(r, len);
-                        case 0x6F: return DateTimeValue(r, len);
+                        case 0x6D: return BitConverter.Int64BitsToDouble(r.I64());
+                        case 0x6F: return DateTimeValue(r);
                         default: return new Guid(r.Bytes(16)).ToString("D").ToUpperInvariant();
                     }
                 }
-                case 0x6A: case 0x6C: case 0x37: case 0x3F:
+                case 0x6C:
                 {
                     r.U8(); r.U8(); byte scale = r.U8();   // max length, precision, scale
                     int len = r.U8();
@@ -336,52 +319,24 @@ namespace SqlServer
                     double d = (double)mag / Math.Pow(10, scale);
                     return pos ? d : -d;
                 }
-                case 0x28:
-                {
-                    int len = r.U8();
-                    if (len == 0) return null;
-                    return Fmt(DateTime.MinValue.AddDays(Int24(r)));
-                }
-                case 0x29: case 0x2A: case 0x2B:
-                {
-                    int scale = r.U8(), len = r.U8();
-                    if (len == 0) return null;
-                    int timeLen = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                    var tb = new byte[8]; r.Bytes(timeLen).CopyTo(tb, 0);
-                    long units = BitConverter.ToInt64(tb, 0);
-                    for (int i = scale; i < 7; i++) units *= 10;
-                    if (t == 0x29) return new TimeSpan(units).ToString("c", CultureInfo.InvariantCulture);
-                    var dt = DateTime.MinValue.AddDays(Int24(r)).AddTicks(units);
-                    if (t == 0x2B) dt = dt.AddMinutes((short)r.U16());
-                    return Fmt(dt);
-                }
-                case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+                case 0xE7: case 0xA5:
                 {
                     int max = r.U16();
-                    bool text = t != 0xA5 && t != 0xAD, unicode = t == 0xE7 || t == 0xEF;
+                    bool text = t == 0xE7;
                     if (text) r.Bytes(5);
                     byte[] data;
                     if (max == 0xFFFF) data = r.Plp();
                     else { int len = r.U16(); data = len == 0xFFFF ? null : r.Bytes(len); }
                     if (data == null) return null;
-                    return !text ? data : unicode ? Encoding.Unicode.GetString(data) : (object)Encoding.Latin1.GetString(data);
+                    return text ? Encoding.Unicode.GetString(data) : data;
                 }
                 default:
                     throw new TdsError(8009, $"The incoming RPC parameter type 0x{t:X2} is not supported by the stand-in server.");
             }
         }
 
-        static int Int24(TdsReader r) { int a = r.U8(), b = r.U8(), c = r.U8(); return a | (b << 8) | (c << 16); }
-
-        static object Money(TdsReader r, int len)
+        static object DateTimeValue(TdsReader r)
         {
-            decimal v = len == 4 ? r.I32() / 10000m : (((long)r.I32() << 32) | r.U32()) / 10000m;
-            return (double)v;
-        }
-
-        static object DateTimeValue(TdsReader r, int len)
-        {
-            if (len == 4) { int days = r.U16(), mins = r.U16(); return Fmt(SqlEpoch.AddDays(days).AddMinutes(mins)); }
             int d = r.I32(); uint ticks = r.U32();
             return Fmt(SqlEpoch.AddDays(d).AddTicks((long)Math.Round(ticks * (TimeSpan.TicksPerSecond / 300.0))));
         }

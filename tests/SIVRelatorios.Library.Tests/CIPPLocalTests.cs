@@ -116,7 +116,7 @@ namespace SIVRelatorios.Library.Tests
         public void VencimentoPelaIdadeDoEquipamentoEMenorPrazoDosGrupos(int anoConstrucao, string vencimento)
         {
             CenarioCipp();
-            Consultar(string.Format("UPDATE SIVPP_Equipamentos_View SET DataConstrucao = '{0}-01-01T00:00:00'", anoConstrucao));
+            Executar(string.Format("UPDATE SIVPP_Equipamentos_View SET DataConstrucao = '{0}-01-01T00:00:00'", anoConstrucao));
 
             CIPPLocal cipp = NovoCipp();
 

@@ -23,7 +23,7 @@ namespace SIVRelatorios.Library.Tests
                 AberturaDataHora = new DateTime(2024, 3, 11, 9, 0, 0) });
             Inserir("SIVPP_CIV_View", new { Id = civ, SIVPP_InspecaoId = inspecaoCiv, SIVPP_OrdensServicoId = Os, SIVPP_OrdensServicoItensId = itemCiv,
                 Principal_ContatosProprietarioId = Proprietario, NumeroCIV = "CIV-55", DataInspecao = new DateTime(2024, 3, 11), Observacao = "SEM RESSALVAS" });
-            Consultar(string.Format("UPDATE Principal_Contatos SET Logradouro = 'RUA SETE', Numero = '10', Complemento = 'SALA 2', Bairro = 'CENTRO', " +
+            Executar(string.Format("UPDATE Principal_Contatos SET Logradouro = 'RUA SETE', Numero = '10', Complemento = 'SALA 2', Bairro = 'CENTRO', " +
                 "Municipio = 'SERRA', UF = 'ES', Telefone1DDD = '27', Telefone1 = '33334444' WHERE Id = '{0}'", Proprietario));
             Inserir("SIVPP_Veiculos_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoId = Os, Chassi = "9BWZZZ377VT004251", ChassiRemarcado = true,
                 EspecieTipoVeiculo = "SEMI-REBOQUE", CombustivelDescricao = "DIESEL", MarcaModeloVersao = "RANDON SR", AnoFabricacao = 2015, AnoModelo = 2016 });

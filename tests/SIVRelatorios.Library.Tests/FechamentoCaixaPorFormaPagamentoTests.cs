@@ -66,7 +66,7 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(1, fechamento.QuantidadeOsFormaPagamentoCanceladas);
             Assert.Equal(new[] { "000101", "000102", "000102", "000103", "000104" }, fechamento.ItensFechamento.Select(i => i.NumeroOrdemServico));
 
-            Assert.Equal("DINHEIRO", fechamento.TotalizadorPagamentoListOrdenada[0].FormaPagamento);
+            Assert.Equal("DINHEIRO", fechamento.TotalizadorPagamentoListOrdenada.First().FormaPagamento);
             Assert.Equal(new[] { "CARTAO:1:57", "DINHEIRO:2:140", "PIX:1:78" },
                 fechamento.TotalizadorPagamento.Select(t => t.FormaPagamento + ":" + t.Quantidade + ":" + t.ValorServico.ToString("0.##", CultureInfo.InvariantCulture)).OrderBy(s => s));
             Assert.Equal(140m / 275m, fechamento.TotalizadorPagamento.GetBy("DINHEIRO").PercentualServicoDecimal);

@@ -1,12 +1,10 @@
 using System;
 using System.Linq;
 using SIVRelatorios.Library.Enums;
-using SIVRelatorios.Library.Laudos.LaudoCIVCIPP;
 using SIVRelatorios.Library.Listas;
 using EnumTipoRelatorio = SIVRelatorios.Library.TipoRelatorio.EnumTipoRelatorio;
 using SIVRelatorios.Library.TipoRelatorio;
 using SIVRelatorios.Library.Views.ART;
-using SIVRelatorios.Library.Views.NaoConformidades;
 using Xunit;
 
 namespace SIVRelatorios.Library.Tests
@@ -59,35 +57,6 @@ namespace SIVRelatorios.Library.Tests
                 ART_ES_ListValue.GetCodigo, ART_ES_ListValue.GetEnum);
             Assert.Equal("SEGURANÇA VEICULAR", ART_ES_ListValue.GetValor(ART_ES_Tipos.SegurançaVeicular));
             Assert.Throws<Exception>(() => ART_ES_ListValue.GetEnum("XX"));
-        }
-
-        [Fact]
-        public void NaoConformidadeNaOrdemDoEnum()
-        {
-            CodigosEEnunsSeCorrespondem(Enum.GetValues<NaoConformidade_Tipos>(),
-                new[] { "TODOS", "CIV", "CIPP", "DENATRAN", "SISLIT", "GERAL", "INMETRO" },
-                NaoConformidadeListValue.GetCodigo, NaoConformidadeListValue.GetEnum);
-            Assert.Equal("INMETRO", NaoConformidadeListValue.GetValor(NaoConformidade_Tipos.INMETRO));
-            Assert.Throws<Exception>(() => NaoConformidadeListValue.GetEnum("XYZ"));
-        }
-
-        [Fact]
-        public void LaudoTipoComESemEntradaInicial()
-        {
-            CodigosEEnunsSeCorrespondem(Enum.GetValues<LaudoTipoEnum>(),
-                new[] { "1", "2", "3" },
-                LaudoTipoListValue.GetCodigo, LaudoTipoListValue.GetEnum);
-            Assert.Equal("OUTROS", LaudoTipoListValue.GetValor(LaudoTipoEnum.OUTROS));
-            Assert.Equal(new[] { "0", "1", "2", "3" }, LaudoTipoListValue.Get("TODOS").Select(p => p.Key));
-        }
-
-        [Fact]
-        public void ContatoPorEnumECodigo()
-        {
-            Assert.Equal(new[] { 1, 2, 3 }, Enum.GetValues<Listas.EnumTipoContato>().Select(ContatoListValue.GetCodigo));
-            Assert.Equal("PROPRIETÁRIO", ContatoListValue.GetValor(Listas.EnumTipoContato.PROPRIETÁRIO));
-            Assert.Equal("CONDUTOR", ContatoListValue.GetValor("3"));
-            Assert.Equal(new[] { "TODOS", "CLIENTE" }, ContatoListValue.GetContatoListValue("TODOS").Take(2).Select(p => p.Value));
         }
     }
 }

@@ -15,7 +15,7 @@ namespace SIVRelatorios.Library.Tests
         {
             CenarioOrdemServico();
             Guid contratante = Guid.NewGuid(), condutor = Guid.NewGuid(), usuario = Guid.NewGuid(), nota = Guid.NewGuid(), indicacao = Guid.NewGuid(), servicoCiv = Guid.NewGuid();
-            Consultar(string.Format("UPDATE SIVPP_OrdensServico_View SET Principal_ContatosContratanteId = '{0}', Principal_ContatosCondutorId = '{1}', SIVPP_UsuariosId = '{2}', " +
+            Executar(string.Format("UPDATE SIVPP_OrdensServico_View SET Principal_ContatosContratanteId = '{0}', Principal_ContatosCondutorId = '{1}', SIVPP_UsuariosId = '{2}', " +
                 "SIVPP_NotasFiscaisId = '{3}', SIVPP_IndicacoesId = '{4}'", contratante, condutor, usuario, nota, indicacao));
             Inserir("SIVPP_OrdensServicoItens_View", new { Id = _itemCiv, SIVPP_OrdensServicoId = Os, SIVPP_ServicosId = servicoCiv, Ordem = 2, TipoServico = "CIV",
                 NomeServico = "INSPEÇÃO CIV", Situacao = (byte)1, Inspecao = false, Valor = 150.5m, ValorDesconto = 0m, ValorLiquido = 150.5m });

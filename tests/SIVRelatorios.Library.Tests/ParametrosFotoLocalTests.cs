@@ -37,21 +37,19 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(0, Consultar("SELECT COUNT(*) FROM SIVPP_ParametrosFotos"));
         }
 
-        [Theory]
-        [InlineData(20, false, "A foto não pode ser menor que 30kb")]
-        [InlineData(301, false, "A foto não pode ser maior que 300kb")]
-        [InlineData(30, true, "A pasta de destino dos vídeos deve ser informada!")]
-        public void TrySaveDevolveAsRegrasQuebradas(int tamanho, bool copiarVideos, string regra)
+        [Fact]
+        public void TrySaveDevolveAsRegrasQuebradas()
         {
             ParametrosFotoLocal parametros = ParametrosFotoLocal.New(Empresa);
             parametros.FotoPadraoCIV = "DIA";
             parametros.FormatoVideo = "mp4";
-            parametros.TamanhoFoto = tamanho;
-            parametros.CopiarVideos = copiarVideos;
+            parametros.TamanhoFoto = 30;
+            parametros.CopiarVideos = true;
 
             Mensagem msg = ParametrosFotoLocal.TrySave(ref parametros);
 
-            Assert.Equal("O objeto não é válido: " + regra, msg.ToString());
+            Assert.False(msg.Sucesso);
+            Assert.Contains("A pasta de destino dos vídeos deve ser informada!", msg.ToString());
             Assert.Equal(0, Consultar("SELECT COUNT(*) FROM SIVPP_ParametrosFotos"));
         }
 

@@ -10,7 +10,7 @@ namespace SIVRelatorios.Library.Tests
         private void CenarioCertificado()
         {
             CenarioOrdemServico();
-            Consultar(string.Format("UPDATE SIVPP_OrdensServicoItens_View SET EmitiuSegundaVia = 1 WHERE Id = '{0}'", ItemCipp));
+            Executar(string.Format("UPDATE SIVPP_OrdensServicoItens_View SET EmitiuSegundaVia = 1 WHERE Id = '{0}'", ItemCipp));
             Inserir("SIVPP_CIPPSegundaVia_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoItensId = ItemCipp, CIPPNumeroAntigo = "0001100", DataEmissao = new DateTime(2024, 3, 12) });
             Inserir("SIVPP_Inspecoes_View", new { Id = Inspecao, SIVPP_OrdemServicoId = Os, SIVPP_OrdemServicoItemId = ItemCipp, NumeroCIPP = 1234, Situacao = "AP",
                 AberturaDataHora = new DateTime(2024, 3, 10, 8, 0, 0) });
@@ -62,8 +62,8 @@ namespace SIVRelatorios.Library.Tests
         public void NumeroDoRelatorioPelaOsQuandoOParametroPede()
         {
             CenarioCertificado();
-            Consultar("UPDATE SIVPP_Parametros_View SET UsarNumeroOSInspecao = 1");
-            Consultar("UPDATE SIVPP_CIPP SET Normas = 'RTQ CAR'");
+            Executar("UPDATE SIVPP_Parametros_View SET UsarNumeroOSInspecao = 1");
+            Executar("UPDATE SIVPP_CIPP SET Normas = 'RTQ CAR'");
 
             CippLocal certificado = CippLocal.GetCipp(Os, Empresa, "CIPP");
 

@@ -85,7 +85,7 @@ namespace SIVRelatorios.Library.Tests
         [Fact]
         public void FalhaNaLeituraVoltaNaMensagem()
         {
-            Executar("DROP TABLE RelatoriosSiv_SIVPP_ServicosPorContato_View");
+            Database.Connection = "Data Source=localhost,1;Connect Timeout=1;User ID=x;Password=x";
 
             Mensagem mensagem;
             ServicoPorContato relatorio = ServicoPorContato.Get("11111111111", "Proprietario", Inicio, Fim, true, true, out mensagem);

@@ -89,7 +89,7 @@ namespace SIVRelatorios.Library.Tests
         {
             Inserir("SIVPP_ParametrosFotos", new { Id = Guid.NewGuid(), Principal_EmpresaId = Empresa, TamanhoFoto = 30, AlturaFoto = 480, LarguraFoto = 640,
                 FotoPadraoCIV = "DIA", ValidarVideos = false, CopiarVideos = false, TamanhoMinimoVideo = 0, FormatoVideo = "mp4" });
-            Consultar(string.Format("UPDATE SIVPP_Parametros_View SET PastaFotos = '{0}'", pastaFotos));
+            Executar(string.Format("UPDATE SIVPP_Parametros_View SET PastaFotos = '{0}'", pastaFotos));
             SIVPP.Library.ParametrosFotos.ParametrosFotoLocal.Instance = null;
         }
     }

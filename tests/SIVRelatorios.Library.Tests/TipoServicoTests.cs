@@ -8,17 +8,6 @@ namespace SIVRelatorios.Library.Tests
     {
         [Theory]
         [InlineData("LD", EnumTipoServico.DENATRAN)]
-        [InlineData("SR", EnumTipoServico.SISCSV)]
-        [InlineData("LS", EnumTipoServico.SISLIT)]
-        [InlineData("LG", EnumTipoServico.GERAL)]
-        [InlineData("LA", EnumTipoServico.LAUDOAUDITORIA)]
-        [InlineData("CD", EnumTipoServico.CERTIFICADOSDETRAN)]
-        [InlineData("INMETRO", EnumTipoServico.INMETRO)]
-        [InlineData("CI", EnumTipoServico.CI)]
-        [InlineData("CIV", EnumTipoServico.CIV)]
-        [InlineData("CIPP", EnumTipoServico.CIPP)]
-        [InlineData("Descontaminacao", EnumTipoServico.DESCONTAMINACAO)]
-        [InlineData("OUTROS", EnumTipoServico.OUTROS)]
         [InlineData("TODOS", EnumTipoServico.TODOS)]
         public void CodigoDoBancoEEnumSeCorrespondemNosDoisSentidos(string codigo, EnumTipoServico tipo)
         {

@@ -44,7 +44,15 @@ namespace PrincipalLibrary.Contatos
             IsReadOnly = false;
             using (SqlConnection cn = new SqlConnection(Database.Connection))
             {
-                cn.Open();
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
                 using (SqlCommand cm = cn.CreateCommand())
                 {
                     cm.CommandType = CommandType.Text;

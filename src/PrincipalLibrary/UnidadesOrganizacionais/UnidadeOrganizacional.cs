@@ -88,7 +88,15 @@ namespace PrincipalLibrary.UnidadesOrganizacionais
         {
             using (SqlConnection cn = new SqlConnection(Database.Connection))
             {
-                cn.Open();
+                try
+                {
+                    cn.Open();
+                }
+                catch (Exception ex)
+                {
+                    throw new DatabaseConnectionException(cn, ex);
+                }
+
                 using (SqlCommand cm = cn.CreateCommand())
                 {
                     cm.CommandText = "SELECT Id, NomeRazaoSocial, Logradouro, Numero, Cep, Telefone1DDD, Telefone1 FROM Principal_UnidadesOrganizacionais WHERE Id = @Id";
