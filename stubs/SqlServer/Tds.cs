@@ -28,7 +28,6 @@ namespace SqlServer
         public TdsBuf I32(int v) { w.Write(v); return this; }
         public TdsBuf U32(uint v) { w.Write(v); return this; }
         public TdsBuf I64(long v) { w.Write(v); return this; }
-        public TdsBuf F32(float v) { w.Write(v); return this; }
         public TdsBuf F64(double v) { w.Write(v); return this; }
         public TdsBuf Raw(byte[] b) { w.Write(b); return this; }
         public TdsBuf Utf16(string s) { w.Write(Encoding.Unicode.GetBytes(s)); return this; }
@@ -163,7 +162,7 @@ namespace SqlServer
                         else if (v is string s && long.TryParse(s.Trim(), NumberStyles.Integer, inv, out var ps)) l = ps;
                         else if (v is string s2 && bool.TryParse(s2, out var bs)) l = bs ? 1 : 0;
                         else return false;
-                        bool fits = Size == 8 || (Size == 4 ? l >= int.MinValue && l <= int.MaxValue : Size == 2 ? l >= short.MinValue && l <= short.MaxValue : l >= 0 && l <= 255);
+                        bool fits = Size == 8 || (Size == 4 ? l >= int.MinValue && l <= int.MaxValue : l >= 0 && l <= 255);
                         result = l; return fits;
                     case Kind.Bit:
                         if (v is long b) result = b != 0;
@@ -250,10 +249,10 @@ namespace SqlServer
                 case Kind.Int:
                     long l = (long)v;
                     b.U8(Size);
-                    if (Size == 1) b.U8((byte)l); else if (Size == 2) b.U16((ushort)(short)l); else if (Size == 4) b.I32((int)l); else b.I64(l);
+                    if (Size == 1) b.U8((byte)l); else if (Size == 4) b.I32((int)l); else b.I64(l);
                     break;
                 case Kind.Bit: b.U8(1).U8((bool)v ? 1 : 0); break;
-                case Kind.Float: if (Size == 4) b.U8(4).F32((float)(double)v); else b.U8(8).F64((double)v); break;
+                case Kind.Float: b.U8(8).F64((double)v); break;
                 case Kind.Money:
                     long cents = (long)decimal.Round((decimal)v * 10000m);
                     b.U8(8).I32((int)(cents >> 32)).U32((uint)cents);
