@@ -12,8 +12,8 @@ namespace SIVRelatorios.Library.Tests
         private static void EscopoInmetro(string data, string tipo, int status, string portaria, string csvSerpro = "", string subGrupo = "")
         {
             Executar(string.Format(
-                "INSERT INTO RelatoriosSiv_SivWin_InspecoesPorEscopoInmetro_View (Id, AberturaDataHora, TipoServico, Status, Portaria, PortariaDescricao, Descricao, StatusCsvSerpro, SubGrupo) " +
-                "VALUES ('{0}', '{1}', '{2}', {3}, '{4}', 'PORTARIA {4}', 'GNV', '{5}', '{6}')", Guid.NewGuid(), data, tipo, status, portaria, csvSerpro, subGrupo));
+                "INSERT INTO RelatoriosSiv_SivWin_InspecoesPorEscopoInmetro_View (Id, AberturaDataHora, TipoServico, Status, Portaria, PortariaDescricao, Descricao, TipoCsvNome, TipoCsvSerproNome, StatusCsvSerpro, SubGrupo) " +
+                "VALUES ('{0}', '{1}', '{2}', {3}, '{4}', 'PORTARIA {4}', 'GNV', 'GNV', 'ONIBUS', '{5}', '{6}')", Guid.NewGuid(), data, tipo, status, portaria, csvSerpro, subGrupo));
         }
 
         private static void Portaria(string data, string tipo, int status, string portaria, string csvSerpro = "", string subGrupo = "", string projeto = "")
@@ -35,9 +35,9 @@ namespace SIVRelatorios.Library.Tests
         [Fact]
         public void EscopoInmetroDoPeriodoPaginadoEContado()
         {
-            EscopoInmetro("2024-03-02T08:00:00", "SR", 1, "49/2010");
-            EscopoInmetro("2024-03-03T08:00:00", "LD", 2, "01/2009", csvSerpro: "EMITIDO");
-            EscopoInmetro("2024-03-04T08:00:00", "LD", 1, "01/2009", csvSerpro: "PENDENTE");
+            EscopoInmetro("2024-03-02T08:00:00", "LD", 1, "01/2009");
+            EscopoInmetro("2024-03-03T08:00:00", "SR", 2, "49/2010", csvSerpro: "EMITIDO");
+            EscopoInmetro("2024-03-04T08:00:00", "SR", 1, "49/2010", csvSerpro: "PENDENTE");
             EscopoInmetro("2024-03-05T08:00:00", "LG", 1, "", subGrupo: "GUINCHO");
             EscopoInmetro("2024-03-05T09:00:00", "LA", 1, "01/2009");
             EscopoInmetro("2024-03-05T10:00:00", "SR", 0, "49/2010");
@@ -48,10 +48,11 @@ namespace SIVRelatorios.Library.Tests
             InspecaoPorEscopoInmetroViewListInfo pagina = InspecaoPorEscopoInmetroViewListInfo.Get(filtro, "AberturaDataHora", 2, 3);
             InspecaoPorEscopoInmetroViewListInfo todos = InspecaoPorEscopoInmetroViewListInfo.Get(PesquisaEscopo(true).GetFilter(), "AberturaDataHora");
 
-            Assert.Equal(new[] { "PORTARIA 49/2010", "PORTARIA 01/2009", "PORTARIA 01/2009" }, lista.Select(i => i.PortariaDescricao));
+            Assert.Equal(new[] { "PORTARIA 01/2009", "PORTARIA 49/2010", "PORTARIA 49/2010" }, lista.Select(i => i.PortariaDescricao));
             Assert.Equal(new[] { true, true, false }, lista.Select(i => i.IncluirItemRelatorio));
-            Assert.Equal("Portaria 49/2010 - GNV", lista[0].Descricao);
-            Assert.Equal(new[] { "LD", "LD" }, pagina.Select(i => i.TipoServicoCodigo));
+            Assert.Equal(new[] { "GNV", "ONIBUS", "ONIBUS" }, lista.Select(i => i.TipoCsvNome));
+            Assert.Equal("Portaria 01/2009 - GNV", lista[0].Descricao);
+            Assert.Equal(new[] { "SR", "SR" }, pagina.Select(i => i.TipoServicoCodigo));
             Assert.Equal(3, pagina.TotalRowCount);
             Assert.Equal(3, InspecaoPorEscopoInmetroViewListInfo.GetCount(filtro));
             Assert.Equal(4, todos.Count);

@@ -6,10 +6,10 @@ namespace SIV.Library.Servicos
     /// </summary>
     public enum TipoServicoEnum
     {
-        Laudo_LD = 0,
+        Inspecao_SR = 0,
         Laudo = 0,
         ConsultaCsvHomologacao = 0,
-        Inspecao_SR = 1,
+        Laudo_LD = 1,
         Visual = 1,
         NotaFiscalWeb = 1,
         Laudo_LG = 2,
