@@ -116,7 +116,7 @@ namespace SIVRelatorios.Library.Views.FechamentoCaixaPorFormaPagamento
             {
                 if (_placa.Equals(String.Empty))
                 {
-                    _placa = "-";
+                    return "-";
                 }
                 return _placa;
             }
