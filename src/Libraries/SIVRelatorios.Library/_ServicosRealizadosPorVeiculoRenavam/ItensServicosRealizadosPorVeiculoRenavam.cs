@@ -202,16 +202,17 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculoRenavam
         {
             get
             {
+                string inspecaoId = _inspecaoId;
                 if (_projeto == "civ" || _projeto == "cipp")
                 {
-                    if (!String.IsNullOrEmpty(NumeroCIV)) _inspecaoId = NumeroCIV.ToString();
-                    else _inspecaoId = NumeroCIPP.ToString();
+                    if (!String.IsNullOrEmpty(NumeroCIV)) inspecaoId = NumeroCIV.ToString();
+                    else inspecaoId = NumeroCIPP.ToString();
                 }
 
                 switch (_tipoServico)
                 {
                     case EnumTipoRelatorioSivWinSIVPP.Denatran:
-                        return "CSV_" + _servicoNumero + "/" + _inspecaoId;
+                        return "CSV_" + _servicoNumero + "/" + inspecaoId;
                     case EnumTipoRelatorioSivWinSIVPP.SISCSV:
                         if (!string.IsNullOrEmpty(_csvSerpro))
                         {
@@ -219,13 +220,13 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculoRenavam
                         }
                         return string.Empty;
                     case EnumTipoRelatorioSivWinSIVPP.LaudoGeral:
-                        return "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                        return "Laudo_" + _servicoNumero + "/" + inspecaoId;
                     case EnumTipoRelatorioSivWinSIVPP.CIV:
                         if (_situacaoVeiculo == SituacaoVeiculoInspecao.Aprovada)
-                            return "Certificado_" + _servicoNumero + "/" + _inspecaoId;
+                            return "Certificado_" + _servicoNumero + "/" + inspecaoId;
                         return String.Empty;
                     case EnumTipoRelatorioSivWinSIVPP.CIPP:
-                        return "Certificado_" + _servicoNumero + "/" + _inspecaoId;
+                        return "Certificado_" + _servicoNumero + "/" + inspecaoId;
                     default:
                         return string.Empty;
                 }
@@ -269,30 +270,31 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculoRenavam
             get
             {
                 string doc = String.Empty;
+                string inspecaoId = _inspecaoId;
 
                 if (_projeto == "civ" || _projeto == "cipp" || _projeto == "descontaminacao")
                 {
-                    _inspecaoId = _ordemServicoID.ToString();
+                    inspecaoId = _ordemServicoID.ToString();
                 }
 
                 switch (_tipoServico)
                 {
                     case EnumTipoRelatorioSivWinSIVPP.Denatran:
-                        doc = "CSV_" + _servicoNumero + "/" + _inspecaoId;
+                        doc = "CSV_" + _servicoNumero + "/" + inspecaoId;
                         break;
                     case EnumTipoRelatorioSivWinSIVPP.SISCSV:
-                        doc = "SISCSV_" + _servicoNumero + "/" + _inspecaoId;
+                        doc = "SISCSV_" + _servicoNumero + "/" + inspecaoId;
                         break;
                     case EnumTipoRelatorioSivWinSIVPP.LaudoGeral:
-                        doc = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                        doc = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                         break;
                     case EnumTipoRelatorioSivWinSIVPP.CIV:
                         if (_situacaoVeiculo == SituacaoVeiculoInspecao.Aprovada)
-                            doc = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                            doc = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                         else doc = string.Empty;
                         break;
                     case EnumTipoRelatorioSivWinSIVPP.CIPP:
-                        doc = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                        doc = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                         break;
                     default:
                         doc = string.Empty;
