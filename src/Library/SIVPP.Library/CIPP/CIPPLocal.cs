@@ -1803,7 +1803,7 @@ namespace SIVPP.Library.CIPP
                         }
                         dataVencimento = _dataInspecao.Date.AddMonths(meses);
 
-                        if (_dataVencimento.IsEmpty || _dataVencimento.Date > dataVencimento.Date)
+                        if (_dataVencimento.IsEmpty || _dataVencimento.Date >= dataVencimento.Date)
                         {
                             _mesesInseridosParaVencimento = meses;
                         }
@@ -2035,6 +2035,7 @@ namespace SIVPP.Library.CIPP
                 ParametroViewListInfo parametroLista = ParametroViewListInfo.GetByEmpresaId(lista[0].Principal_EmpresasId);
                 if (parametroLista.Count > 0)
                 {
+                    string numeroRNC = this.NumeroRNC;
                     NumeroRNCFormatado = string.Empty;
                     IdentificacaoNumeroRNCEnum tipoIdentificacaoRNC = IdentificacaoNumeroRNCListValue.GetEnum(parametroLista[0].NumeroRNCTipo);
                     if (tipoIdentificacaoRNC.Equals(IdentificacaoNumeroRNCEnum.OS))
@@ -2048,7 +2049,7 @@ namespace SIVPP.Library.CIPP
                     }
                     else
                     {
-                        this.NumeroRNCFormatado = string.Format("{0}-{1}", this.NumeroOiapp, this.NumeroRNC);
+                        this.NumeroRNCFormatado = string.Format("{0}-{1}", this.NumeroOiapp, numeroRNC);
                     }
                 }
             }
