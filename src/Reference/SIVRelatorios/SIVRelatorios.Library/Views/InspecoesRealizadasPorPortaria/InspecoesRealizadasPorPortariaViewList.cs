@@ -115,7 +115,7 @@ namespace SIVRelatorios.Library.Views.InspecoesRealizadasPorPortaria
 				{
 					cmdTxt =
 						string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SivWin_InspecoesRealizadasPorPortaria_View WITH (NOLOCK) {1}) " +
-						              "as Result WHERE Row >= {2} AND Row <= {3}", sortOrder, filter, criteria.RowStart, criteria.RowEnd);
+						              "as Result WHERE Row >= {2} AND Row <= {3}", sortOrder != string.Empty ? sortOrder : " ORDER BY (SELECT NULL)", filter, criteria.RowStart, criteria.RowEnd);
 
 				}
 			}
