@@ -169,7 +169,7 @@ namespace SIVRelatorios.Library.InspecoesPorEscopoInmetro
                 else
                 {
                     if (!_isSivPP)
-                        sb.Append(string.Format("(TipoServico = 'SR' OR  TipoServico = 'LD')"));
+                        sb.Append(string.Format("(TipoServico = 'SR' OR  TipoServico = 'LD') AND "));
                 }
             }
             else
@@ -179,8 +179,8 @@ namespace SIVRelatorios.Library.InspecoesPorEscopoInmetro
 
             if (_genericFilter != string.Empty)
             {
-                FilterParser.Parse(_genericFilter);
                 sb.Append("(");
+                sb.Append(FilterParser.Parse(_genericFilter));
                 sb.Append(")");
             }
 
