@@ -69,7 +69,7 @@ namespace SIVRelatorios.Library.Views.ServicosVeiculo
     #endregion
     public static ServicosPorVeiculoSivWinViewListInfo GetPorPeriodoTipo(string filtro)
     {
-      return GetServicosPorVeiculoSivWinViewListInfo(string.Format("{0}  ORDER BY ServicoNumero", filtro));
+      return GetServicosPorVeiculoSivWinViewListInfo(string.Format("{0}  ORDER BY ServicoNumero", string.IsNullOrEmpty(filtro) ? "1=1" : filtro));
     }
   }
 }
