@@ -229,7 +229,7 @@ namespace SIVRelatorios.Library.InspecoesPorPortaria
                 else
                 {
                     sql = string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SivWin_InspecoesPorPortaria_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                        sqlOrder, sqlFilter, criteria.RowStart, criteria.RowEnd);
+                        sqlOrder != string.Empty ? sqlOrder : " ORDER BY (SELECT NULL)", sqlFilter, criteria.RowStart, criteria.RowEnd);
                 }
             }
             else
