@@ -155,7 +155,7 @@ namespace SIVRelatorios.Library.InspecoesPorPortaria
                 {
                     if (_isSivPP == false)
                     {
-                        sb.Append(string.Format("(TipoServico = 'SR' OR  TipoServico = 'LD')"));
+                        sb.Append(string.Format("(TipoServico = 'SR' OR  TipoServico = 'LD') AND "));
                     }
                 }
             }
@@ -163,18 +163,18 @@ namespace SIVRelatorios.Library.InspecoesPorPortaria
 
             if (_genericFilter != string.Empty)
             {
-                OtimizaCsla.FilterParser.Parse(_genericFilter);
                 sb.Append("(");
+                sb.Append(OtimizaCsla.FilterParser.Parse(_genericFilter));
                 sb.Append(")");
             }
 
             string retorno = sb.ToString();
-            if (retorno != string.Empty && retorno.Substring(retorno.Length - 5, 5) == " AND ")
+            if (retorno.Length >= 5 && retorno.Substring(retorno.Length - 5, 5) == " AND ")
             {
                 retorno = retorno.Remove(retorno.Length - 5, 5);
             }
 
-            if (retorno != string.Empty && retorno.Substring(retorno.Length - 5, 5) == " OR )")
+            if (retorno.Length >= 5 && retorno.Substring(retorno.Length - 5, 5) == " OR )")
             {
                 retorno = retorno.Remove(retorno.Length - 5, 4);
             }
