@@ -124,7 +124,7 @@ namespace SIVPP.Library.CIPP
                 else
                 {
                     commandText = string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.SIVPP_CIPP_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                                                orderPart, wherePart, criteria.RowStart, criteria.RowEnd);
+                                                orderPart != string.Empty ? orderPart : " ORDER BY Id", wherePart, criteria.RowStart, criteria.RowEnd);
                 }
             }
             else
@@ -308,7 +308,13 @@ namespace SIVPP.Library.CIPP
 
         public static CIPPViewListInfoLocal GetByCippNumero(string numeroCipp)
         {
-            return Get(FilterParser.Format("NumeroCIPP like '%{0}%' Or NumeroCIPP like '%{1}%'", numeroCipp, Convert.ToInt32(numeroCipp)), "DataInspecao");
+            return Get(FilterParser.Format("NumeroCIPP like '%{0}%' Or NumeroCIPP like '%{1}%'", numeroCipp, ToNumeroCipp(numeroCipp)), "DataInspecao");
+        }
+
+        private static string ToNumeroCipp(string numeroCipp)
+        {
+            int numero;
+            return int.TryParse(numeroCipp, out numero) ? numero.ToString() : numeroCipp;
         }
 
         public static CIPPViewListInfoLocal GetByOrdemServicoId(Guid ordemServicoId)
