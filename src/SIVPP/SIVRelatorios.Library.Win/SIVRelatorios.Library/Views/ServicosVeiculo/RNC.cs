@@ -24,7 +24,7 @@ namespace SIVRelatorios.Library.Views.ServicosVeiculo
             {
                 if (_aberturaDataHora.Equals(new SmartDate(false)))
                     return "-";
-                return _aberturaDataHora.ToString("dd/MM/yyyy hh:mm:ss");
+                return _aberturaDataHora.ToString("dd/MM/yyyy HH:mm:ss");
             }
         }
 
@@ -233,7 +233,7 @@ namespace SIVRelatorios.Library.Views.ServicosVeiculo
             _tipoCsvNome = dr.GetString("TipoCsvNome");
             _tipoLaudoNome = dr.GetString("TipoLaudoNome");
             _projetoSisLitIdentificacao = dr.GetString("ProjetoSisLitIdentificacao");
-             _valorServico = dr.GetDecimal("ValorServico").ToString();
+             _valorServico = dr.GetDecimal("ValorServico").ToString("C");
             _subGrupoDescricao = dr.GetString("SubGrupoDescricao");
 
 
