@@ -29,6 +29,7 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(2, ci.QuantidadeTotal);
             Assert.Equal(1, ci.QuantidadeTotalCancelados);
             Assert.Equal(new[] { "500", "501" }, ci.Itens.Select(i => i.NumeroCICIVCIPP));
+            Assert.Equal(new[] { "Aprovado", "Aprovado" }, ci.Itens.Select(i => i.EstadoCICIVCIPP));
             Assert.Equal("CI substituído", ci.Itens[1].TabelaCertificadoCanceladoMotivo);
             Assert.EndsWith("SERVIÇO CANCELADO", ci.Itens[1].TipoCsvNome);
         }

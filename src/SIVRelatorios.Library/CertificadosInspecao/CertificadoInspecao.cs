@@ -617,7 +617,7 @@ namespace SIVRelatorios.Library.CertificadosInspecao
 
             _sequencial = sequencial;
 
-            _estadoCICIVCIPP = "Reprovado";
+            _estadoCICIVCIPP = _estado.ToString();
         }
 
         /// <summary>
