@@ -474,7 +474,7 @@ namespace SIVPP.Library.Reports
                 {
                     foreach (OrdemServicoItemViewChildInfo dr in listaOrdemServicoItem)
                     {
-                        if (projeto.ToUpper() == "CIV")
+                        if (dr.TipoServico.ToUpper() == projeto.ToUpper())
                         {
                             ordemServicoItemCivInfo = dr;
                             break;
@@ -536,7 +536,8 @@ namespace SIVPP.Library.Reports
                 }
 
                 InspecoesViewListInfo listaInspecao = null;
-                InspecoesViewListInfo.TryObterUltimaInspecao(ordemServicoItemCivInfo.Id, out listaInspecao);
+                if (ordemServicoItemCivInfo == null || !InspecoesViewListInfo.TryObterUltimaInspecao(ordemServicoItemCivInfo.Id, out listaInspecao).Sucesso || listaInspecao.Count == 0)
+                    return;
 
                 ParametrosFotosViewListInfo listaParametrosFotos = ParametrosFotosViewListInfo.GetByEmpresaId(empresaId);
                 if (listaParametrosFotos.Count > 0)
@@ -559,6 +560,7 @@ namespace SIVPP.Library.Reports
                         RecuperarFotos(_listaFotosCiv.Count);
 
 
+                    if (_fotoList != null)
                     foreach (FotoViewChildInfo item in _fotoList)
                     {
                         ParametrosFotos.ParametrosFotoLocal.EmpresaId = empresaId;

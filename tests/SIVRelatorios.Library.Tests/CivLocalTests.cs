@@ -64,5 +64,24 @@ namespace SIVRelatorios.Library.Tests
                 File.Delete(pasta + "\\2024frente.jpg");
             }
         }
+
+        [Fact]
+        public void CertificadoLeOItemDoCivMesmoForaDoPrimeiroLugarDaOs()
+        {
+            CenarioOrdemServico();
+            Guid itemCiv = Guid.NewGuid(), inspecaoCiv = Guid.NewGuid();
+            Inserir("SIVPP_OrdensServicoItens_View", new { Id = itemCiv, SIVPP_OrdensServicoId = Os, SIVPP_ServicosId = Guid.NewGuid(), Ordem = 2, TipoServico = "CIV",
+                NomeServico = "INSPEÇÃO CIV", Situacao = (byte)1, Valor = 150m });
+            Inserir("SIVPP_Inspecoes_View", new { Id = inspecaoCiv, SIVPP_OrdemServicoId = Os, SIVPP_OrdemServicoItemId = itemCiv, Situacao = "AP",
+                AberturaDataHora = new DateTime(2024, 3, 11, 9, 0, 0) });
+            Inserir("SIVPP_CIV_View", new { Id = Guid.NewGuid(), SIVPP_InspecaoId = inspecaoCiv, SIVPP_OrdensServicoId = Os, SIVPP_OrdensServicoItensId = itemCiv,
+                Principal_ContatosProprietarioId = Proprietario, NumeroCIV = "CIV-56", DataInspecao = new DateTime(2024, 3, 11), Observacao = "SEM RESSALVAS" });
+            Inserir("SIVPP_Veiculos_View", new { Id = Guid.NewGuid(), SIVPP_OrdensServicoId = Os, Chassi = "9BWZZZ377VT004251", EspecieTipoVeiculo = "CAMINHAO" });
+
+            CivLocal certificado = CivLocal.GetCiv(Os, Empresa, "CIV");
+
+            Assert.Equal("SEM RESSALVAS", certificado.CivObservacao);
+            Assert.Equal("9BWZZZ377VT004251", certificado.CaracteristicaChassiCRLV);
+        }
     }
 }
