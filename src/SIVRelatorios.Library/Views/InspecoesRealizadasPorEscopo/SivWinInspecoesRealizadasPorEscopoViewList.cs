@@ -186,8 +186,8 @@ namespace SIVRelatorios.Library.Views.InspecoesRealizadasPorEscopo
 			  }
 			  else
 			  {
-			    sql = string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SivWin_InspecoesRealizadasPorEscopo_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-			    orderBy, strFilter, criteria.RowStart, criteria.RowEnd);
+			    sql = string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SivWin_InspecoesRealizadasPorEscopo_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3} ORDER BY Row",
+			    orderBy != string.Empty ? orderBy : " ORDER BY ServicoNumero", strFilter, criteria.RowStart, criteria.RowEnd);
 			  }
 			}
 			else
