@@ -182,10 +182,10 @@ namespace SIVRelatorios.Library.Views.Selos
             _denatranCsvNumero = dr.GetInt32("DenatranCsvNumero");
             _denatranCsvDigitoVerificador = dr.GetByte("DenatranCsvDigitoVerificador");
 
-            if (_denatranCsvDigitoVerificador == 0 && _denatranCsvNumero == 0)
+            if (_denatranCsvDigitoVerificador == 0 && _denatranCsvNumero == 0 && dr.GetString("NumeroCsvSerpro").Length >= 15)
                 _denatranCsvDigitoVerificador = int.Parse(dr.GetString("NumeroCsvSerpro").Substring(9, 6));
 
-            if (_denatranCsvNumero == 0)
+            if (_denatranCsvNumero == 0 && dr.GetString("NumeroCsvSerpro").Length >= 9)
                 _denatranCsvNumero = int.Parse(dr.GetString("NumeroCsvSerpro").Substring(0, 9));
         }
     }
