@@ -29,6 +29,10 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(new[] { 3 }, ServicoSivWinViewListInfo.GetServicosPorId(3).Select(s => s.Id));
             Assert.Equal(new[] { 2 }, ServicoSivWinViewListInfo.GetServicosPorServicoNumero(101).Select(s => s.Id));
             Assert.Equal(2, ServicoSivWinViewListInfo.GetCountServicoSivWinViewListInfo("Status <> 2"));
+
+            Executar("INSERT INTO RelatoriosSiv_SivWin_Servicos_View (Id, ServicoNumero, AberturaDataHora, TipoServico, Status, SubGrupoId, DataLimiteRetorno) " +
+                "VALUES (4, 103, '2024-03-01T08:00:00', 'LG', 4, 7, '2024-03-02T00:00:00')");
+            Assert.Equal("Atrasado", ServicoSivWinViewListInfo.GetServicosPorSubGrupoId(7)[0].StatusString);
         }
 
         [Fact]
