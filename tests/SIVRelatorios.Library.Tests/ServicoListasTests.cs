@@ -46,6 +46,10 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(new[] { 100 }, tipoLaudo.Select(s => s.ServicoNumero));
             Assert.Equal("LAUDO DE ALTERACAO", tipoLaudo[0].TipoCsvNome);
             Assert.Equal(2, ServicoViewListInfo.GetCountServicoViewListInfo(string.Empty));
+
+            Executar("INSERT INTO RelatoriosSivWinViewServicos (Id, ServicoNumero, AberturaDataHora, TipoServico, Status, TipoLaudoId, DataLimiteRetorno) " +
+                "VALUES (3, 102, '2024-03-01T08:00:00', 'LG', 4, 7, '2024-03-02T00:00:00')");
+            Assert.Equal("Atrasado", ServicoViewListInfo.GetServicosPorTipoLaudoId("7")[0].StatusString);
         }
 
         [Fact]

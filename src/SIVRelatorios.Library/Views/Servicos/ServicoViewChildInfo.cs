@@ -156,7 +156,7 @@ namespace SIVRelatorios.Library.Views.Servicos
         /// </summary>
         public string StatusString
         {
-            get { return this._status.ToString(); }
+            get { return this.Status.ToString(); }
         }
 
         /// <summary>
