@@ -734,6 +734,7 @@ CREATE TABLE RelatoriosSiv_SivWin_ServicosPorContato_View (
     ProjetoRQAIdentificacao nvarchar(100) NULL,
     TipoLaudoNome nvarchar(100) NULL,
     Descricao nvarchar(255) NULL,
+    Placa varchar(10) NULL,
     PlacaSerpro varchar(10) NULL,
     Chassi varchar(30) NULL,
     MarcaModelo nvarchar(100) NULL,

@@ -502,6 +502,8 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
                     _marcaModelo = dr.GetString("MarcaModeloSerpro");
                 }
 
+                _placa = dr.GetString("Placa");
+
                 if (string.IsNullOrEmpty(_placa))
                 {
                     _placa = dr.GetString("PlacaSerpro");
