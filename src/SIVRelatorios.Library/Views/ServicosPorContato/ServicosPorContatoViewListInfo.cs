@@ -119,7 +119,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
                                       criteria.RowEnd, filter, sortOrder)
                                   : string.Format(
                                       "SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SIVPP_ServicosPorContato_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                                      sortOrder, filter, criteria.RowStart, criteria.RowEnd);
+                                      sortOrder != string.Empty ? sortOrder : " ORDER BY (SELECT NULL)", filter, criteria.RowStart, criteria.RowEnd);
             }
             else
             {
@@ -145,7 +145,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
             {
                 if (criteria.RetrieveTotalRowCount)
                 {
-                    _totalRowCount = GetCount(criteria.Filter);
+                    _totalRowCount += DataPortal.Execute(new GetCountCommand(criteria.Filter, "dbo.RelatoriosSiv_SIVPP_ServicosPorContato_View")).Count;
                 }
             }
             else
@@ -157,11 +157,11 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
 
         private void ExecuteFetchSivWin(SqlConnection cn, FilterCriteria criteria)
         {
-            criteria.Filter = string.Format("{0} {1} (TipoServico <> 'LA' AND TipoServico <> 'SA')", criteria.Filter, string.IsNullOrEmpty(criteria.Filter) ? string.Empty : "AND" );
+            string sivWinFilter = string.Format("{0} {1} (TipoServico <> 'LA' AND TipoServico <> 'SA')", criteria.Filter, string.IsNullOrEmpty(criteria.Filter) ? string.Empty : "AND" );
             string filter = string.Empty;
-            if (criteria.Filter != string.Empty)
+            if (sivWinFilter != string.Empty)
             {
-                filter = " WHERE " + criteria.Filter;
+                filter = " WHERE " + sivWinFilter;
             }
 
             string sortOrder = string.Empty;
@@ -179,7 +179,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
                                       criteria.RowEnd, filter, sortOrder)
                                   : string.Format(
                                       "SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SivWin_ServicosPorContato_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                                      sortOrder, filter, criteria.RowStart, criteria.RowEnd);
+                                      sortOrder != string.Empty ? sortOrder : " ORDER BY (SELECT NULL)", filter, criteria.RowStart, criteria.RowEnd);
             }
             else
             {
@@ -205,7 +205,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
             {
                 if (criteria.RetrieveTotalRowCount)
                 {
-                    _totalRowCount = GetCount(criteria.Filter);
+                    _totalRowCount = GetCount(sivWinFilter);
                 }
             }
             else
@@ -328,6 +328,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
         {
             private int _count;
             private string _filter = string.Empty;
+            private string _view = "dbo.RelatoriosSiv_SivWin_ServicosPorContato_View";
 
             public int Count
             {
@@ -338,6 +339,12 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
             public GetCountCommand(string filter)
             {
                 _filter = filter;
+            }
+
+            public GetCountCommand(string filter, string view)
+            {
+                _filter = filter;
+                _view = view;
             }
 
             protected override void DataPortal_Execute()
@@ -355,7 +362,7 @@ namespace SIVRelatorios.Library.Views.ServicosPorContato
 
                     using (var cmd = cn.CreateCommand())
                     {
-                        string sqlCommand = "SELECT count(*) FROM dbo.RelatoriosSiv_SivWin_ServicosPorContato_View WITH (NOLOCK)";
+                        string sqlCommand = "SELECT count(*) FROM " + _view + " WITH (NOLOCK)";
                         if (_filter != string.Empty)
                         {
                             sqlCommand += " WHERE " + _filter;
