@@ -287,7 +287,7 @@ namespace SIVRelatorios.Library.Views.ServicosVeiculo.CippGerador
                 {
                     foreach (OrdemServicoItemViewChildInfo ordemServicoItem in ordemServicoItemList)
                     {
-                        if (projeto.ToUpper() == "CIPP")
+                        if (projeto.ToUpper() == "CIPP" && ordemServicoItem.TipoServico == "CIPP")
                         {
                             ordemServicoItemCipp = ordemServicoItem;
                             break;
