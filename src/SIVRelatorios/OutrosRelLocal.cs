@@ -1435,7 +1435,7 @@ namespace SIVPP.Library.Reports
                     _osCippDataVencimentoString = cipp.DataVencimentoString;
                     _osCippDescontaminadorNome = cipp.DescontaminadorNome;                    
 
-                    if (string.IsNullOrEmpty(equipamento.NumeroEquipamento))
+                    if (equipamento == null || string.IsNullOrEmpty(equipamento.NumeroEquipamento))
                     {
                         _osCippEquipamentoNumero = "NA";
                     }
