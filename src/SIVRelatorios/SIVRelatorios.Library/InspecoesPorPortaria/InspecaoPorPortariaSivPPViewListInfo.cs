@@ -269,7 +269,7 @@ namespace SIVRelatorios.Library.InspecoesPorPortaria
                         criteria.RowEnd, filter, sortOrder);
                 else
                     selectCommand = string.Format("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.RelatoriosSiv_SIVPP_InspecoesPorPortaria_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                        sortOrder, filter, criteria.RowStart, criteria.RowEnd);
+                        sortOrder != string.Empty ? sortOrder : " ORDER BY (SELECT NULL)", filter, criteria.RowStart, criteria.RowEnd);
             }
             else
             {
