@@ -250,7 +250,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorServico
             }
             else
             {
-                _portariaSubGrupoProjetoTipoServico = string.Format("{0}/{1} - {2}", _tipoServico, tipoServico, "SERVIÇO CANCELADO");
+                _portariaSubGrupoProjetoTipoServico = string.Format("{0}/{1} - {2}", _portariaSubGrupoProjetoTipoServico.Replace(" - SERVIÇO CANCELADO", string.Empty), tipoServico, "SERVIÇO CANCELADO");
             }
         }
 
