@@ -175,22 +175,23 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculo
         {
             get
             {
+                String inspecaoId = this._inspecaoId;
                 if (_projeto == "civ" || _projeto == "cipp")
                 {
                     if (!String.IsNullOrEmpty(NumeroCIV))
                     {
-                        _inspecaoId = NumeroCIV.ToString();
+                        inspecaoId = NumeroCIV.ToString();
                     }
                     else
                     {
-                        _inspecaoId = NumeroCIPP.ToString();
+                        inspecaoId = NumeroCIPP.ToString();
                     }
                 }
                 switch (_tipoServico)
                 {
                     case EnumTipoRelatorioSivWinSIVPP.Denatran:
                         {
-                            return "CSV_" + _servicoNumero + "/" + _inspecaoId;
+                            return "CSV_" + _servicoNumero + "/" + inspecaoId;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.SISCSV:
                         {
@@ -202,18 +203,18 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculo
                         }
                     case EnumTipoRelatorioSivWinSIVPP.LaudoGeral:
                         {
-                            return "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                            return "Laudo_" + _servicoNumero + "/" + inspecaoId;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.CIV:
                         {
                             if (_situacaoVeiculo == SituacaoVeiculoInspecao.Aprovado)
-                                return "Certificado_" + _servicoNumero + "/" + _inspecaoId;
+                                return "Certificado_" + _servicoNumero + "/" + inspecaoId;
 
                             return String.Empty;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.CIPP:
                         {
-                            return "Certificado_" + _servicoNumero + "/" + _inspecaoId;
+                            return "Certificado_" + _servicoNumero + "/" + inspecaoId;
                         }
                     default:
                         {
@@ -250,28 +251,29 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculo
             get
             {
                 String strRetorno = "";
+                String inspecaoId = this._inspecaoId;
 
                 if (_projeto == "civ" || _projeto == "cipp" || _projeto == "descontaminacao")
                 {
-                    _inspecaoId = _ordemServicoID.ToString();
+                    inspecaoId = _ordemServicoID.ToString();
                 }
 
                 switch (_tipoServico)
                 {
                     case EnumTipoRelatorioSivWinSIVPP.Denatran:
                         {
-                            strRetorno = "CSV_" + _servicoNumero + "/" + _inspecaoId;
+                            strRetorno = "CSV_" + _servicoNumero + "/" + inspecaoId;
                             break;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.LaudoGeral:
                         {
-                            strRetorno = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                            strRetorno = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                             break;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.CIV:
                         {
                             if (_situacaoVeiculo == SituacaoVeiculoInspecao.Aprovado)
-                                strRetorno = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                                strRetorno = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                             else
                                 strRetorno = String.Empty;
 
@@ -279,12 +281,12 @@ namespace SIVRelatorios.Library.ServicosRealizadosPorVeiculo
                         }
                     case EnumTipoRelatorioSivWinSIVPP.CIPP:
                         {
-                            strRetorno = "Laudo_" + _servicoNumero + "/" + _inspecaoId;
+                            strRetorno = "Laudo_" + _servicoNumero + "/" + inspecaoId;
                             break;
                         }
                     case EnumTipoRelatorioSivWinSIVPP.SISCSV:
                         {
-                            strRetorno = "SISCSV_" + _servicoNumero+"/"+_inspecaoId;
+                            strRetorno = "SISCSV_" + _servicoNumero+"/"+inspecaoId;
                             break;
                         }
                     default:
