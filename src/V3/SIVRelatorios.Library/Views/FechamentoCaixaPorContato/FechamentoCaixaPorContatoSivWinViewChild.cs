@@ -68,7 +68,7 @@ namespace SIVRelatorios.Library.Views.FechamentoCaixaPorContato
         { get { return _formaPagamento; } set { _formaPagamento = value; } }
 
         public string Placa
-        { get { if (_placa.Equals(string.Empty)) { _placa = "-"; } return _placa; } }
+        { get { if (_placa.Equals(string.Empty)) { return "-"; } return _placa; } }
 
         public string Chassi
         { get { if (_chassi.Equals(string.Empty)) { _chassi = "-"; } return _chassi; } }
