@@ -136,6 +136,7 @@ namespace SIVRelatorios.Library.Views.InspecoesPorEscopo
                 _portariaDescricao = dr.GetString("NomeProjeto");
             _statusInspecao = dr.GetByte("StatusInspecao");
             _portariaInmetro = dr.GetString("PortariaInmetro");
+            _projetoSisLitIdentificacao = dr.GetString("ProjetoSisLitIdentificacao");
             _tipoCsvLaudoProjeto = dr.GetString("TipoCsvNome");
             if (_tipoCsvLaudoProjeto.Equals(string.Empty))
                 _tipoCsvLaudoProjeto = dr.GetString("TipoLaudoNome");
