@@ -355,8 +355,8 @@ public static Mensagem TryGetFotosParaEnvio(Guid inspecaoId, out FotoViewListInf
                 else
                 {
                     selectCommand = String.Format
-                        ("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.SIVPP_Fotos_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3}",
-                    orderBy, filter, criteria.RowStart, criteria.RowEnd);
+                        ("SELECT TOP {3} * FROM (SELECT ROW_NUMBER() OVER ({0}) AS Row, * FROM dbo.SIVPP_Fotos_View WITH (NOLOCK) {1}) as Result WHERE Row >= {2} AND Row <= {3} ORDER BY Row",
+                    orderBy == String.Empty ? " ORDER BY (SELECT NULL)" : orderBy, filter, criteria.RowStart, criteria.RowEnd);
                 }
             }
             else
