@@ -84,5 +84,18 @@ namespace SIVRelatorios.Library.Tests
             Assert.Equal(0, relatorio.QuantidadeTotalInspecoes);
             Assert.Equal("00:00:00", relatorio.MediaTotalTempo);
         }
+
+        [Fact]
+        public void PortariaSoComInspecoesCanceladasNaoSomaDeNovoAPortariaAnterior()
+        {
+            Inspecao(1, 10, "2024-03-04T08:00:00", "2024-03-04T09:00:00", 1, "49/2010", "PASSAGEIRO");
+            Inspecao(2, 11, "2024-03-05T08:00:00", "2024-03-05T09:00:00", 3, "01/2009", "CARGA");
+
+            InspecoesRealizadasPorPortaria relatorio = InspecoesRealizadasPorPortaria.GetInspecoesRealizadasPorPortaria(Inicio, Fim, EnumTipoRelatorio.Denatran);
+
+            Assert.Equal(1, relatorio.QuantidadeTotalInspecoesAprovadas);
+            Assert.Equal(1, relatorio.QuantidadeTotalInspecoes);
+            Assert.Equal("01:00:00", relatorio.MediaTotalTempo);
+        }
     }
 }

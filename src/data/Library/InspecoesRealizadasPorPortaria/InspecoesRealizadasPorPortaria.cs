@@ -242,6 +242,8 @@ namespace SIVRelatorios.Library.InspecoesRealizadasPorPortaria
 
             foreach (string portariaTipoCsvInspecao in _itensInspecoesRealizadasPorPortaria.Select(x => x.PortariaTipoCsv).Distinct())
             {
+                itemTotalizadorAnterior = null;
+
                 foreach (ItensInspecoesRealizadasPorPortaria itemInspecao in
                     _itensInspecoesRealizadasPorPortaria.Where(itens => itens.PortariaTipoCsv.Equals(portariaTipoCsvInspecao)))
                 {
