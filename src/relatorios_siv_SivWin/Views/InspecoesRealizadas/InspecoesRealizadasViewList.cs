@@ -133,7 +133,9 @@ namespace SIVRelatorios.Library.Views.InspecoesRealizadas
                         number++;
                     }
                 }
-
+            }
+            foreach (InspecoesRealizadasViewChild item in lista30Dias)
+            {
                 foreach (InspecoesRealizadasViewChild itemB in this)
                 {
                     if (itemB.ServicoNumero == item.ServicoNumero && itemB.DataHoraInicio == item.DataHoraInicio)
