@@ -45,7 +45,7 @@ namespace SIVPP.Library.ParametrosFotos
                     if (lista.Count > 0)
                         _instance = ParametrosFotoLocal.Get(lista[0].Id);
                     else
-                        _instance = ParametrosFotoLocal.New(SivppPrincipal.UserIdentity.PrincipalEmpresaId);
+                        _instance = ParametrosFotoLocal.New(_empresaId);
 
                     return _instance;
                 }
