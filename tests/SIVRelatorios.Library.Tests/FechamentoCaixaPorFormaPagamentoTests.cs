@@ -112,6 +112,18 @@ namespace SIVRelatorios.Library.Tests
         }
 
         [Fact]
+        public void PortariaPagaEmDuasFormasNaMesmaOsRecebeOValorInteiro()
+        {
+            ComIntegracaoSIVPP();
+            SivPP("000201", "CIV", "2024-03-07T10:00:00", "BOLETO", 100, 60, 60, "PORTARIA CIV");
+            SivPP("000201", "CIV", "2024-03-07T10:00:00", "PIX", 100, 40, 40, "PORTARIA CIV");
+
+            FechamentoCaixaPorFormaPagamento fechamento = Fechamento();
+
+            Assert.Equal(100m, fechamento.TotalizadorPortaria.GetBy("PORTARIA CIV").ValorServico);
+        }
+
+        [Fact]
         public void SemIntegracaoAsLinhasDoSivppFicamDeFora()
         {
             SivWin(101, "2024-03-05T09:00:00", "DINHEIRO", 100, 100, 100);

@@ -763,7 +763,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
                             valorSoma = lista.Sum(x => x.ValorLiquidoRecebimento);
                             valorSomaBruto = lista.Sum(x => x.ValorBrutoRecebimento);
 
-                            IEnumerable<string> listaPortaria = listaSivPP.Where(itemServico => itemServico.NumeroOrdemServico.Equals(item.NumeroOrdemServico)).Select(itemServico => itemServico.TipoServico + itemServico.PortariaInmetro);
+                            IEnumerable<string> listaPortaria = listaSivPP.Where(itemServico => itemServico.NumeroOrdemServico.Equals(item.NumeroOrdemServico)).Select(itemServico => itemServico.TipoServico + itemServico.PortariaInmetro).Distinct();
 
                             if (valorSoma != 0)
                             {
