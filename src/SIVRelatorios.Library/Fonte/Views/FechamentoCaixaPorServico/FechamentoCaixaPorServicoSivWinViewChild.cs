@@ -122,7 +122,7 @@ namespace SIVRelatorios.Library.Views.FechamentoCaixaPorServico
             {
                 if (_placa.Equals(string.Empty))
                 {
-                    _placa = "-";
+                    return "-";
                 }
 
                 return _placa;

@@ -113,7 +113,7 @@ namespace SIVRelatorios.Library.Views.FechamentoCaixaPorFormaPagamento
             {
                 if (_placa.Equals(String.Empty))
                 {
-                    _placa = "-";
+                    return "-";
                 }
                 return _placa; 
             }

@@ -68,7 +68,7 @@ namespace SIVRelatorios.Library.Views.FechamentoCaixaPorNotaFiscal
             {
                 if (_placa.Equals(String.Empty))
                 {
-                    _placa = "-";
+                    return "-";
                 }
                 return _placa; 
             }
