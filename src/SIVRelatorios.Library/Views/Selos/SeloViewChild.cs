@@ -181,12 +181,13 @@ namespace SIVRelatorios.Library.Views.Selos
             _numeroCI = dr.GetInt32("NumeroCI"); 
             _denatranCsvNumero = dr.GetInt32("DenatranCsvNumero");
             _denatranCsvDigitoVerificador = dr.GetByte("DenatranCsvDigitoVerificador");
+            string numeroCsvSerpro = dr.GetString("NumeroCsvSerpro");
 
-            if (_denatranCsvDigitoVerificador == 0 && _denatranCsvNumero == 0 && dr.GetString("NumeroCsvSerpro").Length >= 15)
-                _denatranCsvDigitoVerificador = int.Parse(dr.GetString("NumeroCsvSerpro").Substring(9, 6));
+            if (_denatranCsvDigitoVerificador == 0 && _denatranCsvNumero == 0 && numeroCsvSerpro.Length >= 15)
+                _denatranCsvDigitoVerificador = int.Parse(numeroCsvSerpro.Substring(9, 6));
 
-            if (_denatranCsvNumero == 0 && dr.GetString("NumeroCsvSerpro").Length >= 9)
-                _denatranCsvNumero = int.Parse(dr.GetString("NumeroCsvSerpro").Substring(0, 9));
+            if (_denatranCsvNumero == 0 && numeroCsvSerpro.Length >= 9)
+                _denatranCsvNumero = int.Parse(numeroCsvSerpro.Substring(0, 9));
         }
     }
 
