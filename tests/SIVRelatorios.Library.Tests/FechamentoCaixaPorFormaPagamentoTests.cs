@@ -31,14 +31,14 @@ namespace SIVRelatorios.Library.Tests
         }
 
         private static void SivPP(string os, string tipo, string data, string formaPagamento, decimal servico, decimal bruto, decimal liquido,
-            string descricao, string situacao = "FI", string indicacao = "DESPACHANTE X", string usuario = "CAIO", string contratante = "GAMA")
+            string descricao, string situacao = "FI", string indicacao = "DESPACHANTE X", string usuario = "CAIO", string contratante = "GAMA", int sequencia = 1)
         {
             Executar(string.Format(
                 "INSERT INTO RelatoriosSiv_SIVPP_FechamentoCaixaPorFormaPagamento_View (NumeroOrdemServico, TipoServico, Situacao, AberturaDataHora, " +
                 "LancamentoSequencia, LancamentoExcluido, FormaPagamento, ValorServico, ValorBrutoRecebimento, ValorLiquidoRecebimento, Indicacao, " +
                 "OrdemServicoEmitidoUsuarioNome, Contratante, Descricao) " +
-                "VALUES ('{0}', '{1}', '{2}', '{3}', 1, 0, '{4}', {5}, {6}, {7}, {8}, '{9}', '{10}', '{11}')",
-                os, tipo, situacao, data, formaPagamento, Numero(servico), Numero(bruto), Numero(liquido), Texto(indicacao), usuario, contratante, descricao));
+                "VALUES ('{0}', '{1}', '{2}', '{3}', {12}, 0, '{4}', {5}, {6}, {7}, {8}, '{9}', '{10}', '{11}')",
+                os, tipo, situacao, data, formaPagamento, Numero(servico), Numero(bruto), Numero(liquido), Texto(indicacao), usuario, contratante, descricao, sequencia));
         }
 
         private static FechamentoCaixaPorFormaPagamento Fechamento(EnumTipoRelatorioSivWinSIVPP tipo = EnumTipoRelatorioSivWinSIVPP.TODOS, bool somenteComFormaPagamento = false)
@@ -121,6 +121,20 @@ namespace SIVRelatorios.Library.Tests
             FechamentoCaixaPorFormaPagamento fechamento = Fechamento();
 
             Assert.Equal(100m, fechamento.TotalizadorPortaria.GetBy("PORTARIA CIV").ValorServico);
+        }
+
+        [Fact]
+        public void LancamentoCujoNumeroApareceDentroDeOutroTambemSoma()
+        {
+            ComIntegracaoSIVPP();
+            SivPP("000201", "CIV", "2024-03-07T10:00:00", "DINHEIRO", 100, 60, 60, "PORTARIA CIV", sequencia: 12);
+            SivPP("000201", "CIV", "2024-03-07T10:00:00", "DINHEIRO", 100, 40, 40, "PORTARIA CIV", sequencia: 1);
+
+            FechamentoCaixaPorFormaPagamento fechamento = Fechamento();
+
+            Assert.Equal("12 / 1", fechamento.ItensFechamento.Single().LancamentoSequencia);
+            Assert.Equal(100m, fechamento.ItensFechamento.Single().ValorPagamento);
+            Assert.Equal(100m, fechamento.ValorTotal);
         }
 
         [Fact]

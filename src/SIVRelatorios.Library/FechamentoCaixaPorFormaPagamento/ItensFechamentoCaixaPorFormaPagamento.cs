@@ -392,7 +392,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
 
         public void ConcatenarLancamentoSequencia(string lancamentoSequencia)
         {
-            if (this._lancamentoSequencia.Contains(lancamentoSequencia))
+            if (Array.IndexOf(this._lancamentoSequencia.Split(new[] { " / " }, StringSplitOptions.None), lancamentoSequencia) >= 0)
             {
                 return;
             }
