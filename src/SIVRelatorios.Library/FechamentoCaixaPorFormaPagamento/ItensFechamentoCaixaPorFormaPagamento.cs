@@ -390,9 +390,14 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
             }
         }
 
+        public bool PossuiLancamentoSequencia(string lancamentoSequencia)
+        {
+            return Array.IndexOf(this._lancamentoSequencia.Split(new[] { " / " }, StringSplitOptions.None), lancamentoSequencia) >= 0;
+        }
+
         public void ConcatenarLancamentoSequencia(string lancamentoSequencia)
         {
-            if (Array.IndexOf(this._lancamentoSequencia.Split(new[] { " / " }, StringSplitOptions.None), lancamentoSequencia) >= 0)
+            if (PossuiLancamentoSequencia(lancamentoSequencia))
             {
                 return;
             }

@@ -612,7 +612,7 @@ namespace SIVRelatorios.Library.FechamentoCaixaPorFormaPagamento
                             servicosLancados.First().FormaPagamento = servicoItem.FormaPagamento;
                         }
 
-                        if (servicosLancados.Where(item => item.FormaPagamento.Equals(servicoItem.FormaPagamento) && item.LancamentoSequencia.Split(new[] { " / " }, StringSplitOptions.None).Contains(servicoItem.LancamentoSequencia.ToString())).Count() == 0)
+                        if (servicosLancados.Where(item => item.FormaPagamento.Equals(servicoItem.FormaPagamento) && item.PossuiLancamentoSequencia(servicoItem.LancamentoSequencia.ToString())).Count() == 0)
                         {
                             servicosLancados.First().ConcatenarLancamentoSequencia(servicoItem.LancamentoSequencia.ToString());
                             servicosLancados.First().IncrementarValorLiquidoRecebimento(servicoItem.ValorLiquidoRecebimento, servicoItem.ValorBrutoRecebimento);
